@@ -5,6 +5,7 @@ using System.Collections.Generic;
 namespace ZalraRex
 {
     //---------------------- The Mainframe ------------------------
+    public delegate void EnhancedEventHandler(IEventArgs e);
     public delegate void ValueChangedDelegate(DateTime NewValue);
     //--------------------------------------------------------------
     //---------- Message Boxes ---------------
@@ -46,6 +47,8 @@ namespace ZalraRex
     public delegate void StatusIndicatorUpdateEventHandler(StatusIndicatorUpdateEventArgs e);
     //---------- laser controller ---------------
     public delegate void UpdateLaserPowerEventHandlerDelegate(double Power);
+    //---------- tower light ---------------
+    public delegate void ChangingLightTowerState(TowerLightManager.States OldState, TowerLightManager.States NewState);
     //---------- Other Classes ----------
     public delegate void WriteOutputBack(int address, bool state, string name);
     /// <summary>

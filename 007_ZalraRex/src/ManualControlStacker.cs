@@ -107,7 +107,7 @@ namespace ZalraRex
         {
             try
             {
-                _stacker.MoveSpeed = radioButtonFast.Checked ? StateMachineStacker.Speeds.Fast : StateMachineStacker.Speeds.Slow;
+                _stacker.MoveSpeed = radioButtonFast.Checked ? StateMachineStacker.Speeds.FAST : StateMachineStacker.Speeds.SLOW;
             }
             catch (Exception ex)
             {

@@ -303,7 +303,7 @@ namespace ZalraRex
                     IsAlreadyDone = false;
                     // The step starts its work and returns a description; it sets IsAlreadyDone
                     // when nothing needs waiting for.
-                    string description = method(out _error, out IsAlreadyDone);
+                    string description = method(ref _error, ref IsAlreadyDone);
                     #region Check to see if we should wait for this state
                     if (IsAlreadyDone)
                     {

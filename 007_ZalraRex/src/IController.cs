@@ -1,0 +1,9 @@
+namespace ZalraRex
+{
+    /// <summary>
+    /// A motion or device controller.
+    /// </summary>
+    public interface IController
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZalraRex
+{
+    /// <summary>
+    /// A device reached through a connection.
+    /// </summary>
+    public interface IDeviceConnection
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZalraRex
+{
+    /// <summary>
+    /// The driver behind an oscilloscope.
+    /// </summary>
+    public interface IScopeDriver
+    {
+    }
+}
