@@ -305,7 +305,7 @@ namespace ApplicatorReaderInterface.CALVENEX {
             bs.SetBits(DayOfYear, 28, 20);
             bs.SetBits(mShift, 19, 18);
             bs.SetBits(mSerialNumber, 17, 4);
-            bs.SetBits(0, 4, 0);   // NOT YET DEFINED
+            bs.SetBits(0, 3, 0);   // NOT YET DEFINED
 
             // Now, we group teBytes back into ushorts, taking care to get things backwards AGVIN,
             //  so we can output them in the right order!
