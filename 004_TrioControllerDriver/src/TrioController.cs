@@ -141,11 +141,12 @@ namespace TrioControllerDriver
         }
 
         /// <summary>
-        /// Runs on a serial port worker thread. It reads whole lines while bytes remain and queues
-        /// non-empty ones; parsing is left to the input timer.
+        /// Runs on a serial port worker thread, or from the input timer under Mono. It reads whole
+        /// lines while bytes remain and queues non-empty ones; parsing is left to the input timer.
         /// </summary>
         private void _AsyncPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
+            lock (_AsyncPort)
             try
             {
                 String ReceivedData = string.Empty;
@@ -395,7 +396,7 @@ namespace TrioControllerDriver
                     }
                     if (StatusIndicatorUpdateEvent != null)
                     {
-                        StatusIndicatorUpdateEvent(new StatusIndicatorUpdateArgs(CONNECTED, _name, StatusIndicator.Colors.Normal));
+                        StatusIndicatorUpdateEvent(new StatusIndicatorUpdateArgs(CONNECTED, _name, StatusIndicator.Colors.Green));
                     }
                 }
             }
@@ -412,7 +413,7 @@ namespace TrioControllerDriver
 
                     if (StatusIndicatorUpdateEvent != null)
                     {
-                        StatusIndicatorUpdateEvent(new StatusIndicatorUpdateArgs(NOTCONNECTED, _name, StatusIndicator.Colors.Error));
+                        StatusIndicatorUpdateEvent(new StatusIndicatorUpdateArgs(NOTCONNECTED, _name, StatusIndicator.Colors.Red));
                     }
                 }
 
@@ -435,6 +436,9 @@ namespace TrioControllerDriver
         /// <param name="e"></param>
         private void _inputQtimer_Elapsed(object sender, ElapsedEventArgs e)
         {
+            // Mono never raises DataReceived, so waiting bytes are also read here with the same
+            // handler; the lock keeps this and the event from reading at once.
+            if (_AsyncPort.IsOpen && _AsyncPort.BytesToRead > 0 && System.Threading.Monitor.TryEnter(_AsyncPort)) { _AsyncPort_DataReceived(_AsyncPort, null); System.Threading.Monitor.Exit(_AsyncPort); }
             // Parses queued serial lines. Field 0 is a hex sequence number and field 1 a
             // two-letter type; the remaining fields depend on the type.
             if (_inputQ.Count <= 0) return;
@@ -1026,9 +1030,9 @@ namespace TrioControllerDriver
 
         public StatusIndicatorUpdateArgs UpdateInfo
         {
-            // Always reports Not Connected with the Disabled colour. Live state is sent only
+            // Always reports Not Connected with no colour (None). Live state is sent only
             // through StatusIndicatorUpdateEvent.
-            get { return new StatusIndicatorUpdateArgs(NOTCONNECTED, _name, StatusIndicator.Colors.Disabled); }
+            get { return new StatusIndicatorUpdateArgs(NOTCONNECTED, _name, StatusIndicator.Colors.None); }
         }
 
         #endregion
