@@ -1,4 +1,3 @@
-using SystemTools;
 using System.Data.SqlServerCe;
 
 namespace GardeLin

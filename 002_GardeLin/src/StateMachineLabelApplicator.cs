@@ -7,6 +7,7 @@ using ApplicatorReaderInterface;
 using System.Diagnostics;
 using YamahaControllerDriver;
 using GardeLin.Properties;
+using CALVENEX = ApplicatorReaderInterface.CALVENEX;
 namespace GardeLin
 {
 	/// <summary>
@@ -152,7 +153,7 @@ namespace GardeLin
 					"Tension Roller Lift",
 					IOSystem.GetInput(Settings.Default.InputTensionRollerLiftExtended),
 					IOSystem.GetInput(Settings.Default.InputTensionRollerLiftRetracted) ,
-					null,
+					(OutputPoint)null,
 					IOSystem.GetOutput(Settings.Default.OutputTensionRollerLiftRetract) ,
 					Settings.Default.TimeoutAirCylinderMotionMS,
 					Settings.Default.DelayAirCyliderSettleMS,
@@ -165,7 +166,7 @@ namespace GardeLin
 					"Tension Lock Pad Lift",
 					IOSystem.GetInput(Settings.Default.InputTensionLockPadLiftExtended),
 					IOSystem.GetInput(Settings.Default.InputTensionLockPadLiftRetracted) ,
-					null,
+					(OutputPoint)null,
 					IOSystem.GetOutput(Settings.Default.OutputTensionLockPadLiftRetract) ,
 					Settings.Default.TimeoutAirCylinderMotionMS,
 					Settings.Default.DelayAirCyliderSettleMS,

@@ -1,10 +1,7 @@
 using System;
 using System.Windows.Forms;
 using ZalraRex;
-using SystemTools;
-using ControllerDriverInterfaceLib;
 using YamahaControllerDriver;
-using RFIDDataCommunications;
 using GardeLin.Properties;
 
 namespace GardeLin

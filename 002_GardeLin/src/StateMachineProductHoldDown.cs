@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
 using ZalraRex;
-using SystemTools;
 using YamahaControllerDriver;
 using GardeLin.Properties;
-using ControllerDriverInterfaceLib;
 
 namespace GardeLin
 {
