@@ -615,14 +615,14 @@ namespace GardeLin
             {
                 StatusIndicator.Colors Temp;
                 // The check is case-sensitive: any description containing "Not", such as "Not
-                // Connected", sets the indicator OFF. Everything else sets it ON.
+                // Connected", sets the indicator red. Everything else sets it green.
                 if (e.Description.Contains("Not"))
                 {
-                    Temp = StatusIndicatorUpdateArgs.OFF;
+                    Temp = StatusIndicator.Colors.Red;
                 }
                 else
                 {
-                    Temp = StatusIndicatorUpdateArgs.ON;
+                    Temp = StatusIndicator.Colors.Green;
                 }
 
                 _statusIndicatorUpdate(new StatusIndicatorUpdateArgs(e.Description, Temp));
@@ -655,12 +655,12 @@ namespace GardeLin
         }
 
         /// <summary>
-        /// Every call returns a new "Not Connected" / OFF value, whatever the current connection
+        /// Every call returns a new "Not Connected" / red value, whatever the current connection
         /// state.
         /// </summary>
         public StatusIndicatorUpdateArgs UpdateInfo
         {
-            get { return new StatusIndicatorUpdateArgs("Not Connected", "Digital I/O", StatusIndicatorUpdateArgs.OFF); }
+            get { return new StatusIndicatorUpdateArgs("Not Connected", "Digital I/O", StatusIndicator.Colors.Red); }
         }
 
         #endregion

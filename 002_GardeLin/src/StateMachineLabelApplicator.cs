@@ -300,7 +300,7 @@ namespace GardeLin
 			
 			_rfidReader.NextTag.SerialNumber = 1; //Start with 1 instead of zero
 			#endregion
-			_operatorStatus.RaiseStatus("Not Ready", StatusIndicator.Colors.Orange);
+			_operatorStatus.RaiseStatus("Not Ready", StatusIndicator.Colors.Yellow);
 		}
 		
 		public void FindFirstLabel()
@@ -544,7 +544,7 @@ namespace GardeLin
 				if(!ThreadFindAndAquireLabel()) return;
 			}
 
-			_operatorStatus.RaiseStatus("Ready", StatusIndicator.Colors.Lime);
+			_operatorStatus.RaiseStatus("Ready", StatusIndicator.Colors.Green);
 			#endregion
 
 			#region Apply
@@ -1329,9 +1329,9 @@ namespace GardeLin
 		{
 			get
 			{
-				// The colour here is always Lime whatever the state. Only
+				// The colour here is always Green whatever the state. Only
 				// RaiseStatusIndicatorEvent derives the colour from the state value.
-				return new StatusIndicatorUpdateArgs(_currentState.ToString(), StatusIndicator.Colors.Lime);
+				return new StatusIndicatorUpdateArgs(_currentState.ToString(), StatusIndicator.Colors.Green);
 			}
 		}
 		#endregion
@@ -1532,7 +1532,7 @@ namespace GardeLin
 			_vacuumPuffLabelApplication.StopVacuum();
 			_vacuumPuffLabelApplication.Puffer.StopPuff();
 			_stateMachineProductHoldDown.ProductClamp1SM.ExtendOutput.TurnOff();
-			_operatorStatus.RaiseStatus("Not Ready", StatusIndicator.Colors.Orange);
+			_operatorStatus.RaiseStatus("Not Ready", StatusIndicator.Colors.Yellow);
 			State = States.Fault;
 			// Only safety, enable or air-pressure faults force a re-init on the next Start. Other
 			// faults resume straight into the apply loop.
