@@ -265,7 +265,6 @@ namespace ZalraRex
                             new TracingErrorEventArgs(_name, _error));
                     }
                     _singleStepping = false;
-                    _inProcess = false;
                     return false;
                 }
                 else
