@@ -1,6 +1,6 @@
 -- Tables of GardeLin's profile and tag-log databases, with the columns Database.cs names.
 -- DatabaseSchema.CreateIfMissing runs this in each database file the connection-string
--- settings name when that file is missing; statements are separated by semicolons.
+-- settings name when that file is missing. It is split into statements at each semicolon.
 CREATE TABLE PROFILETABLE (
     ID INTEGER PRIMARY KEY AUTOINCREMENT,
     Name NVARCHAR(100),
