@@ -124,6 +124,9 @@ namespace ZalraRex
     {
         //data fields
         SerialPort _port;
+        // Mono's SerialPort never raises DataReceived: while the port is open this timer also runs
+        // the read when bytes are waiting.
+        System.Timers.Timer _readTimer;
 
         /// <summary>
         /// The connection cannot be used until Init creates the port, because Connect, Send,
@@ -146,6 +149,8 @@ namespace ZalraRex
                 // with.
                 _port.Encoding= Encoding.UTF8;
                 _port.DataReceived += new SerialDataReceivedEventHandler(_port_DataReceived);
+                _readTimer = new System.Timers.Timer(10);
+                _readTimer.Elapsed += delegate { if (_port.IsOpen && _port.BytesToRead > 0) _port_DataReceived(_port, null); };
             }
             catch (Exception ex)
             {
@@ -156,10 +161,12 @@ namespace ZalraRex
 
         /// <summary>
         /// SerialPort raises this on a secondary thread, and a message can arrive in several
-        /// pieces. Text is gathered in _recievedBuffer until the end marker shows up.
+        /// pieces. Text is gathered in _recievedBuffer until the end marker shows up. The read
+        /// timer runs it too, so one reader at a time holds the buffer.
         /// </summary>
         private void _port_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
+            lock (_recievedBuffer)
             try
             {
                 string data = _port.ReadExisting();
@@ -221,6 +228,7 @@ namespace ZalraRex
             try
             {
                 _port.Open();
+                _readTimer.Start();
                 // Returns true on success. A failed open throws instead of returning false.
                 _isConnected = true;
             }
@@ -241,6 +249,7 @@ namespace ZalraRex
             {
                 // Errors on close are traced and swallowed, and the connection is marked
                 // disconnected either way.
+                _readTimer.Stop();
                 _port.Close();
                 _isConnected = false;
             }

@@ -32,6 +32,9 @@ namespace ZalraRex
         protected ManualResetEvent _mrePortAccess = new ManualResetEvent(true);
         protected System.Timers.Timer _tmrRead;
         protected System.Timers.Timer _tmrTimeout;
+        // Mono's SerialPort never raises DataReceived: while the port is open this timer also runs
+        // the read when bytes are waiting.
+        private System.Timers.Timer _tmrPoll;
 
         private bool _initialized;
         protected Queue _commandQ;
@@ -183,6 +186,7 @@ namespace ZalraRex
             _port.DataReceived += new SerialDataReceivedEventHandler(_port_DataReceived);
 
             _port.Open();
+            _tmrPoll.Start();
             
             // Drops command pairings left from an earlier session.
             _commandQ.Clear();
@@ -204,6 +208,7 @@ namespace ZalraRex
         public void Disconnect()
         {
             _tmrRead.Stop();
+            _tmrPoll.Stop();
             _port.Close();
             _port.DataReceived -= new SerialDataReceivedEventHandler(_port_DataReceived);
             _tmrRead.Elapsed -= new ElapsedEventHandler(_tmrRead_Elapsed);
@@ -231,6 +236,8 @@ namespace ZalraRex
             _commandQ = new Queue();
             _tmrRead = new System.Timers.Timer(ProcessIntervalMS);
             _tmrTimeout = new System.Timers.Timer(TimeoutMS);
+            _tmrPoll = new System.Timers.Timer(10);
+            _tmrPoll.Elapsed += delegate { if (_port.IsOpen && _port.BytesToRead > 0) _port_DataReceived(_port, null); };
             _initialized = true; 
         }
 
@@ -306,9 +313,10 @@ namespace ZalraRex
         {
         }
 
-        //event handler
+        //event handler; the poll timer runs it too, so one reader at a time holds the buffer
         private void _port_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
+            lock (_recievedB)
             try
             {
                 // Stops the read timer while new data comes in. Restarting it after appending
