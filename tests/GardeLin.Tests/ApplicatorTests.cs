@@ -1,0 +1,188 @@
+using System.Data;
+using System.Data.SqlServerCe;
+using System.Linq;
+using GardeLin.Properties;
+using ZalraRex;
+using Xunit;
+
+namespace GardeLin.Tests
+{
+    /// <summary>The label applicator's sequences against the stand-ins, reaching their completion or their error text.</summary>
+    [Collection("Machine")]
+    public class ApplicatorTests
+    {
+        private readonly Machine _m;
+        private readonly StateMachineLabelApplicator _sm;
+
+        public ApplicatorTests(Machine m)
+        {
+            _m = m;
+            _sm = m.NewApplicator();
+            Settings.Default.RequireVacuumAtLabelAcquire = false;
+        }
+
+        private bool Sent(string line)
+        {
+            lock (_m.TrioDevice.Received) return _m.TrioDevice.Received.Contains(line);
+        }
+
+        /// <summary>The driver starts a program by address as one serial byte, address - 100.</summary>
+        private bool Started(int address)
+        {
+            return Sent("serial " + (char)(address - 100));
+        }
+
+        private void Forget()
+        {
+            lock (_m.TrioDevice.Received) _m.TrioDevice.Received.Clear();
+        }
+
+        private int TagsLogged()
+        {
+            SqlCeCommand cmd = new SqlCeCommand();
+            cmd.Connection = new SqlCeConnection(Settings.Default.DatabaseLoggingConnectionString);
+            cmd.CommandText = "SELECT ID FROM LOGGINGTABLE";
+            DataSet ds = new DataSet();
+            cmd.Connection.Open();
+            new SqlCeDataAdapter(cmd).Fill(ds);
+            cmd.Connection.Close();
+            return ds.Tables[0].Rows.Count;
+        }
+
+        [Fact]
+        public void InitSetsTheCylindersAndHomesBothAxesThroughTheYamahas()
+        {
+            IEventArgs done = Machine.Run(_sm, _sm.Init);
+
+            Assert.NotNull(done);
+            Assert.False(done.IsError, done.Description);
+            Assert.True(Machine.Until(() => _sm.Initialized));   // set once the completed sequence returns
+            lock (_m.LabelAppAxisDevice.Received) Assert.Contains("@ORG", _m.LabelAppAxisDevice.Received);
+            lock (_m.TapePositAxisDevice.Received) Assert.Contains("@ORG", _m.TapePositAxisDevice.Received);
+            Assert.True(_sm.TensionLockPadLiftSM.ExtendedInput.On);
+        }
+
+        [Fact]
+        public void FindFirstLabelRunsPrepareThenFindRegistrationMark()
+        {
+            Forget();
+            IEventArgs done = Machine.Run(_sm, _sm.FindFirstLabel);
+
+            Assert.NotNull(done);
+            Assert.False(done.IsError, done.Description);
+            Assert.True(Started(IOContainer.TRIO_PREPARE_ACQUIRE_LABEL_PROGRAM_START));
+            Assert.True(Started(IOContainer.TRIO_FIND_REGISTRATION_MARK_PROGRAM_START));
+        }
+
+        [Fact]
+        public void ClampAndApplyRunsClampAndApplyThenReleasesTheProduct()
+        {
+            Forget();
+            IEventArgs done = Machine.Run(_sm, _sm.ClampAndApply);
+
+            Assert.NotNull(done);
+            Assert.False(done.IsError, done.Description);
+            Assert.True(Started(IOContainer.TRIO_CLAMP_PRODUCT_PROGRAM_START));
+            Assert.True(Started(IOContainer.TRIO_APPLY_LABEL_PROGRAM_START));
+            Assert.True(_sm.StateMachineProductHoldDown.ProductClamp1SM.RetractedInput.On);
+        }
+
+        [Fact]
+        public void AcquireAndApplyWritesLogsAndCountsTheTag()
+        {
+            int logged = TagsLogged();
+            uint serial = _sm.RfidReader.NextTag.SerialNumber;
+            _sm.State = StateMachineLabelApplicator.States.Running;
+            IEventArgs done = Machine.Run(_sm, _sm.AcquireAndApplyLabel);
+            _sm.State = StateMachineLabelApplicator.States.Stopped;
+
+            Assert.NotNull(done);
+            Assert.False(done.IsError, done.Description);
+            Assert.Equal(1, _sm.ProductionCounterGood.CurrentCount);
+            Assert.Equal(logged + 1, TagsLogged());
+            Assert.Equal(serial + 1, _sm.RfidReader.NextTag.SerialNumber);
+        }
+
+        [Fact]
+        public void AcquireAndApplyOnAWrittenTagCountsItBadAndRejectsTheLabel()
+        {
+            Assert.NotNull(Machine.Run(_sm, _sm.WriteReadTag));
+            Forget();
+            _sm.State = StateMachineLabelApplicator.States.Running;
+            IEventArgs done = Machine.Run(_sm, _sm.AcquireAndApplyLabel);
+            _sm.State = StateMachineLabelApplicator.States.Stopped;
+
+            Assert.NotNull(done);
+            Assert.True(done.IsError);
+            Assert.Equal(Settings.Default.ErrorTextLabelProgramVerifyFailed, done.Description);
+            Assert.Equal(1, _sm.ProductionCounterBad.CurrentCount);
+            Assert.True(Started(IOContainer.TRIO_REJECT_LABEL_PROGRAM_START));
+        }
+
+        [Fact]
+        public void AcquireWithoutVacuumEndsInLabelNotFound()
+        {
+            Settings.Default.RequireVacuumAtLabelAcquire = true;
+            _sm.State = StateMachineLabelApplicator.States.Running;
+            IEventArgs done = Machine.Run(_sm, _sm.AcquireAndApplyLabel);
+            Settings.Default.RequireVacuumAtLabelAcquire = false;
+
+            Assert.NotNull(done);
+            Assert.True(done.IsError);
+            Assert.Equal(Settings.Default.ErrorTextLabelNotFound, done.Description);
+            Assert.True(Machine.Until(() => _sm.State == StateMachineLabelApplicator.States.Running));   // put back after the fault
+        }
+
+        [Fact]
+        public void WriteReadTagWritesAndVerifiesTheNextTag()
+        {
+            IEventArgs done = Machine.Run(_sm, _sm.WriteReadTag);
+
+            Assert.NotNull(done);
+            Assert.False(done.IsError);
+            Assert.True(_sm.RfidReader.TagsCompared);
+        }
+
+        [Fact]
+        public void StartEnablesTheSafetySystemAndRunsACycle()
+        {
+            int logged = TagsLogged();
+            _sm.State = StateMachineLabelApplicator.States.Running;
+            IEventArgs done = Machine.Run(_sm, _sm.Start);
+            _sm.State = StateMachineLabelApplicator.States.Stopped;
+
+            Assert.NotNull(done);
+            Assert.False(done.IsError, done.Description);
+            Assert.True(_m.Safety.IsEnabled());
+            Assert.Equal(logged + 1, TagsLogged());
+        }
+
+        [Fact]
+        public void StopWhenIdleReleasesTheClamp()
+        {
+            _m.IO.GetOutput(Settings.Default.OutputProductClampExtend).TurnOn();
+            Assert.True(Machine.Until(() => _sm.StateMachineProductHoldDown.ProductClamp1SM.ExtendedInput.On));
+
+            Assert.True(_sm.Stop());
+            Assert.True(Machine.Until(() => _sm.StateMachineProductHoldDown.ProductClamp1SM.RetractedInput.On));
+        }
+
+        [Fact]
+        public void StopDuringASequenceRunsTheClearProgram()
+        {
+            Forget();
+            _m.TrioDevice.Command("in 4 0");
+            IEventArgs done = null;
+            System.Threading.Thread run = new System.Threading.Thread(() => done = Machine.Run(_sm, _sm.Init));
+            run.Start();
+            Assert.True(Machine.Until(() => Sent("SETVR 1009 1")));   // waiting for the take-up reel
+
+            Assert.False(_sm.Stop());
+            Assert.True(Machine.Until(() => Sent("SETVR 103 0")));
+            _m.TrioDevice.Command("in 4 1");
+            run.Join();
+            Assert.NotNull(done);
+            Assert.False(done.IsError, done.Description);
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System.Collections.Concurrent;
+using GardeLin.Properties;
+using ZalraRex;
+using Xunit;
+
+namespace GardeLin.Tests
+{
+    /// <summary>Controller events from the Trio stand-in reach IOContainer's points, programs and axes.</summary>
+    [Collection("Machine")]
+    public class IOContainerTests
+    {
+        private readonly Machine _m;
+
+        public IOContainerTests(Machine m)
+        {
+            _m = m;
+        }
+
+        [Fact]
+        public void InputChangeReachesItsPoint()
+        {
+            InputPoint confirm = _m.IO.GetInput(Settings.Default.InputLabelConfirm);
+            _m.TrioDevice.Command("in 5 1");
+            Assert.True(Machine.Until(() => confirm.On));
+            _m.TrioDevice.Command("in 5 0");
+            Assert.True(Machine.Until(() => confirm.Off));
+        }
+
+        [Theory]
+        [InlineData(0, null)]
+        [InlineData(9000, "Registration mark not found")]
+        [InlineData(9100, "Label not found")]
+        [InlineData(8000, "Motion not enabled")]
+        [InlineData(8100, "Reject label area full")]
+        [InlineData(905, "InputGuardClosed InputLabelConfirm")]
+        public void ProgramCompletionCarriesTheErrorText(int error, string text)
+        {
+            BlockingCollection<MotionCompleteEventArgs> done = new BlockingCollection<MotionCompleteEventArgs>();
+            MotionCompleteEventHandler h = e => done.Add(e);
+            _m.IO.AcquireLabelPG.ProgramCompleteEvent += h;
+            _m.TrioDevice.Command("mc " + IOContainer.TRIO_ACQUIRE_LABEL_PROGRAM_START + " " + error);
+            MotionCompleteEventArgs c;
+            bool came = done.TryTake(out c, Machine.Ms);
+            _m.IO.AcquireLabelPG.ProgramCompleteEvent -= h;
+
+            Assert.True(came);
+            Assert.Equal(text != null, c.IsError);
+            if (text != null)
+                Assert.Equal("Error (" + text + ") in ACQUIRE_LABEL Program", c.ErrorDescription);
+        }
+
+        [Fact]
+        public void AxisMoveCompletesAndReportsItsPosition()
+        {
+            BlockingCollection<MotionCompleteEventArgs> done = new BlockingCollection<MotionCompleteEventArgs>();
+            MotionCompleteEventHandler h = e => done.Add(e);
+            IMotionAxis axis = _m.IO.LabelApplicationAxis;
+            axis.MotionCompleteEvent += h;
+            axis.AbsoluteMove(42.5);
+            MotionCompleteEventArgs c;
+            bool came = done.TryTake(out c, Machine.Ms);
+            axis.MotionCompleteEvent -= h;
+
+            Assert.True(came);
+            Assert.False(c.IsError);
+            Assert.True(Machine.Until(() => axis.ActualPosition == 42.5));
+        }
+    }
+}
