@@ -146,15 +146,42 @@ namespace GardeLin.Tests
         [Fact]
         public void StartEnablesTheSafetySystemAndRunsACycle()
         {
+            // Guard closed (9) and system enabled (10) are active low. The test acts as the safety
+            // controller: it enables the system once the enable program has run.
+            _m.TrioDevice.Command("in 9 0");
+            _m.TrioDevice.Command("in 10 1");
+            Assert.True(Machine.Until(() => !_m.Safety.IsEnabled()));
+            new System.Threading.Thread(() =>
+            {
+                Machine.Until(() => Sent("RUN ENABLE_ALL"));
+                System.Threading.Thread.Sleep(500);
+                _m.TrioDevice.Command("in 10 0");
+            }).Start();
             int logged = TagsLogged();
             _sm.State = StateMachineLabelApplicator.States.Running;
-            IEventArgs done = Machine.Run(_sm, _sm.Start);
+            IEventArgs done = Machine.Run(_sm, () => _sm.Start());
             _sm.State = StateMachineLabelApplicator.States.Stopped;
 
             Assert.NotNull(done);
             Assert.False(done.IsError, done.Description);
             Assert.True(_m.Safety.IsEnabled());
             Assert.Equal(logged + 1, TagsLogged());
+        }
+
+        [Fact]
+        public void StartWithTheGuardOpenNamesIt()
+        {
+            _m.TrioDevice.Command("in 10 1");
+            _m.TrioDevice.Command("in 9 1");
+            Assert.True(Machine.Until(() => !_m.Safety.IsEnabled() && _m.IO.GetInput(Settings.Default.InputGuardClosed).Off));
+            IEventArgs done = Machine.Run(_sm, () => _sm.Start());
+            _m.TrioDevice.Command("in 9 0");
+            _m.TrioDevice.Command("in 10 0");
+
+            Assert.NotNull(done);
+            Assert.True(done.IsError);
+            Assert.Equal("Safety System Cannot be Enabled - Check: Guard Closed", done.Description);
+            Assert.True(Machine.Until(() => _m.Safety.IsEnabled()));
         }
 
         [Fact]
