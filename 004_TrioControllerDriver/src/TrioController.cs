@@ -384,8 +384,6 @@ namespace TrioControllerDriver
         {
             if (_isConnected)
             {
-                _isConnected = false;
-
                 if (!_connectionHistory)
                 {
                     // Connected is reported only when the previous tick left the history flag
@@ -418,10 +416,12 @@ namespace TrioControllerDriver
                 }
 
             }
+            // The history keeps this tick's state before the flag is cleared.
+            _connectionHistory = _isConnected;
+            _isConnected = false;
             // Queues the serial test write ("1" on the port). The OK line expected in reply sets
             // _isConnected before the next tick.
             SetGlobalVariable(TRIO_SERIAL_TEST, 1);
-            _connectionHistory = _isConnected;
             
 
         }

@@ -45,7 +45,7 @@ namespace TrioControllerStandIn
         private FileStream _serialIn, _serialOut;
         private volatile bool _stopped;
 
-        /// <summary>Lines the stand-in has received over TCP and serial, for a person or a test.</summary>
+        /// <summary>Lines received over TCP and serial (lock it to read).</summary>
         public readonly List<string> Received = new List<string>();
         public int Port { get { return ((IPEndPoint)_listener.LocalEndpoint).Port; } }
 
@@ -101,7 +101,7 @@ namespace TrioControllerStandIn
             lock (_lock)
             {
                 byte[] b = Encoding.ASCII.GetBytes(line + "\r\n");
-                try { _serialOut.Write(b, 0, b.Length); _serialOut.Flush(); } catch (IOException) { }
+                try { _serialOut.Write(b, 0, b.Length); _serialOut.Flush(); } catch (Exception) { }
             }
         }
 
@@ -112,6 +112,7 @@ namespace TrioControllerStandIn
             {
                 int n;
                 try { n = _serialIn.Read(buf, 0, buf.Length); } catch (Exception) { if (_stopped) return; Thread.Sleep(50); continue; }
+                if (_stopped) return;
                 if (n <= 0) { Thread.Sleep(20); continue; }
                 for (int i = 0; i < n; i++) SerialByte(buf[i]);
             }
@@ -119,7 +120,7 @@ namespace TrioControllerStandIn
 
         private void SerialByte(byte b)
         {
-            lock (_lock) Received.Add("serial " + (b >= 32 && b < 127 ? ((char)b).ToString() : "byte " + b));
+            lock (Received) Received.Add("serial " + (b >= 32 && b < 127 ? ((char)b).ToString() : "byte " + b));
             if (b == '1') Send("OK");
             else if (b == '0') SetOutput(38, false);
             else if (b == '2') { SendAxis(0); SendAxis(1); }
@@ -242,7 +243,7 @@ namespace TrioControllerStandIn
         /// <summary>Carries out one AxSyleRo call and returns its reply line.</summary>
         public string Call(string line)
         {
-            lock (_lock) Received.Add(line);
+            lock (Received) Received.Add(line);
             int sp = line.IndexOf(' ');
             string verb = sp < 0 ? line : line.Substring(0, sp), rest = sp < 0 ? "" : line.Substring(sp + 1);
             string[] a = rest.Split(' ');
