@@ -127,7 +127,9 @@ namespace TrioControllerDriver
             _outputQtimer = new Timer(10);
             _outputQtimer.Elapsed += new ElapsedEventHandler(_outputQtimer_Elapsed);
             _inputQtimer = new Timer(10);
-            _inputQtimer.Elapsed += new ElapsedEventHandler(_inputQtimer_Elapsed);
+            // Mono never raises DataReceived, so each tick also reads waiting bytes with the same
+            // handler. The port lock keeps ticks and the event from reading or parsing at once.
+            _inputQtimer.Elapsed += (s, e) => { if (!System.Threading.Monitor.TryEnter(_AsyncPort)) return; try { if (_AsyncPort.IsOpen && _AsyncPort.BytesToRead > 0) _AsyncPort_DataReceived(s, null); _inputQtimer_Elapsed(s, e); } finally { System.Threading.Monitor.Exit(_AsyncPort); } };
             // Every 10 s this timer checks for an OK reply and queues the next probe.
             _ConnectedTimer = new Timer(10000);
             _ConnectedTimer.Elapsed += new ElapsedEventHandler(_ConnectedTimer_Elapsed);
@@ -436,9 +438,6 @@ namespace TrioControllerDriver
         /// <param name="e"></param>
         private void _inputQtimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            // Mono never raises DataReceived, so waiting bytes are also read here with the same
-            // handler; the lock keeps this and the event from reading at once.
-            if (_AsyncPort.IsOpen && _AsyncPort.BytesToRead > 0 && System.Threading.Monitor.TryEnter(_AsyncPort)) { _AsyncPort_DataReceived(_AsyncPort, null); System.Threading.Monitor.Exit(_AsyncPort); }
             // Parses queued serial lines. Field 0 is a hex sequence number and field 1 a
             // two-letter type; the remaining fields depend on the type.
             if (_inputQ.Count <= 0) return;

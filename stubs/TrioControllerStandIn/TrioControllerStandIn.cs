@@ -27,7 +27,7 @@ namespace TrioControllerStandIn
 {
     public class TrioStandIn : IDisposable
     {
-        private class Prog { public string Name; public int Address, Axis, SetInput = -1; public string Move; }
+        private class Prog { public string Name; public int Address, Axis, SetInput = -1, SetState, IfInput = -1, IfState; public string Move; }
         private class Follow { public int Input, Output; public bool Invert; }
         private class Axis { public double Position, Speed, FsLimit = 200, RsLimit; public int Status; }
 
@@ -73,7 +73,8 @@ namespace TrioControllerStandIn
                 else if (w[0] == "prog")
                 {
                     Prog p = new Prog { Name = w[1], Address = int.Parse(w[2]), Axis = int.Parse(w[3]) };
-                    if (w.Length > 5 && w[4] == "set") p.SetInput = int.Parse(w[5]);
+                    if (w.Length > 6 && w[4] == "set") { p.SetInput = int.Parse(w[5]); p.SetState = int.Parse(w[6]); }
+                    if (w.Length > 9 && w[7] == "if") { p.IfInput = int.Parse(w[8]); p.IfState = int.Parse(w[9]); }
                     else if (w.Length > 4) p.Move = w[4];
                     _progs.Add(p);
                 }
@@ -189,7 +190,7 @@ namespace TrioControllerStandIn
                 if (p.Move == "abs") { a.Position = target; a.Status = 0; }
                 if (p.Move == "rel") { a.Position += target; a.Status = 0; }
                 if (p.Name == "HOME") { foreach (Axis h in _axes) { h.Position = 0; h.Status = 0; } }
-                if (p.SetInput >= 0) SetInput(p.SetInput, true);
+                if (p.SetInput >= 0 && (p.IfInput < 0 || _inputs[p.IfInput] == (p.IfState != 0))) SetInput(p.SetInput, p.SetState != 0);
             }
             Send(string.Format("MC,{0:X},{1:X},{2:X}", p.Address, error, p.Axis));
             if (p.Move != null || p.Name == "HOME") SendAxis(p.Axis);

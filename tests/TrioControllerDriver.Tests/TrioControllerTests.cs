@@ -96,6 +96,7 @@ namespace TrioControllerDriver.Tests
             r.Trio.Init(r.IO);
             var pg = new TrioProgramFastExecution(r.Trio, "AUTO MODE", 178, 103);
             pg.Run();
+            Rig.Until(() => r.Got("serial N"), "start byte 78 (the start and the cancel take different links)");
             pg.Stop();
             var e = Rig.Next(mc);
             Assert.Equal(178, e.Address);
@@ -108,12 +109,13 @@ namespace TrioControllerDriver.Tests
         {
             InputPoint enabled = r.In(10);
             r.Trio.Init(r.IO);
+            Assert.True(enabled.State);
             var pg = new TrioProgram(r.Trio, "ENABLE_ALL", 160, 16);
             pg.Run();
             var e = Rig.Next(mc);
             Assert.Equal(16, e.Address);
             Assert.Equal(0, e.Error);
-            Rig.Until(() => enabled.State, "system enabled input");
+            Rig.Until(() => !enabled.State, "system enabled input (active low)");
             pg.Run();
             pg.Stop();
             Assert.Equal(1, Rig.Next(mc).Error);
