@@ -10,7 +10,7 @@
 //   mc ADDR ERROR [AXIS] send a completion with that error code (numbers decimal)
 //   axis N STATUS        set axis N's status word (bit 512 forward limit, 1024 reverse) and send AX
 //   raw TEXT             send TEXT as it is
-//   quit
+//   quit                 (at the end of standard input it serves on until stopped)
 // The wiring file (wiring.txt beside this file) says which input follows which output.
 // Start: mono TrioControllerStandIn.exe SERIAL-DEVICE-PTY [TCP-PORT (3240)] [WIRING-FILE]
 using System;
@@ -341,6 +341,8 @@ namespace TrioControllerStandIn
                 Console.WriteLine("Trio controller stand-in on 127.0.0.1:" + s.Port + ", serial " + args[0]);
                 string line;
                 while ((line = Console.ReadLine()) != null && s.Command(line)) { }
+                // Without standard input (end of file) it serves on until it is stopped.
+                if (line == null) Thread.Sleep(Timeout.Infinite);
             }
             return 0;
         }
