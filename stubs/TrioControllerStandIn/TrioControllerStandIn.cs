@@ -194,6 +194,7 @@ namespace TrioControllerStandIn
             }
             Send(string.Format("MC,{0:X},{1:X},{2:X}", p.Address, error, p.Axis));
             if (p.Move != null || p.Name == "HOME") SendAxis(p.Axis);
+            if (p.Name == "ENABLE_ALL") { SendAxis(0); SendAxis(1); }
         }
 
         /// <summary>Ends a running program early with error 1 (manual cancel).</summary>
