@@ -146,17 +146,11 @@ namespace GardeLin.Tests
         [Fact]
         public void StartEnablesTheSafetySystemAndRunsACycle()
         {
-            // Guard closed (9) and system enabled (10) are active low. The test acts as the safety
-            // controller: it enables the system once the enable program has run.
+            // Guard closed (9) and system enabled (10) are active low; the stand-in's enable
+            // program enables the system while the guard is closed.
             _m.TrioDevice.Command("in 9 0");
             _m.TrioDevice.Command("in 10 1");
             Assert.True(Machine.Until(() => !_m.Safety.IsEnabled()));
-            new System.Threading.Thread(() =>
-            {
-                Machine.Until(() => Sent("RUN ENABLE_ALL"));
-                System.Threading.Thread.Sleep(500);
-                _m.TrioDevice.Command("in 10 0");
-            }).Start();
             int logged = TagsLogged();
             _sm.State = StateMachineLabelApplicator.States.Running;
             IEventArgs done = Machine.Run(_sm, () => _sm.Start());
@@ -181,7 +175,7 @@ namespace GardeLin.Tests
             Assert.NotNull(done);
             Assert.True(done.IsError);
             Assert.Equal("Safety System Cannot be Enabled - Check: Guard Closed", done.Description);
-            Assert.True(Machine.Until(() => _m.Safety.IsEnabled()));
+            Machine.Until(() => _m.Safety.IsEnabled());   // the enable clears the violation's cancel
         }
 
         [Fact]

@@ -17,13 +17,19 @@ namespace GardeLin.Tests
         }
 
         [Fact]
-        public void InputChangeReachesItsPoint()
+        public void IOChangeReachesTheInputOrOutputAtItsAddress()
         {
             InputPoint confirm = _m.IO.GetInput(Settings.Default.InputLabelConfirm);
             _m.TrioDevice.Command("in 5 1");
             Assert.True(Machine.Until(() => confirm.On));
             _m.TrioDevice.Command("in 5 0");
             Assert.True(Machine.Until(() => confirm.Off));
+
+            OutputPoint trigger = _m.IO.GetOutput(Settings.Default.OutputBarcodeReaderTrigger);
+            _m.TrioDevice.Command("in 44 1");
+            Assert.True(Machine.Until(() => trigger.On));
+            _m.TrioDevice.Command("in 44 0");
+            Assert.True(Machine.Until(() => trigger.Off));
         }
 
         [Theory]
