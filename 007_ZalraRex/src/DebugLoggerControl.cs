@@ -44,8 +44,8 @@ namespace ZalraRex
 
         /// <summary>
         /// Registers (or re-levels) the listener for Name. The first name set up is this log's
-        /// designation. With ExtraDevicesOnly, only entries of the devices added through
-        /// AddExtraDevices are shown.
+        /// designation. Once devices are added through AddExtraDevices, or with ExtraDevicesOnly,
+        /// only their entries are shown.
         /// </summary>
         public void SetupTraceListener(string Name, TraceLevel Level, bool ExtraDevicesOnly)
         {
@@ -98,7 +98,7 @@ namespace ZalraRex
         {
             set
             {
-                if (_extraDevicesOnly)
+                if (_extraDevicesOnly || _extraDevices.Count > 0)
                 {
                     lock (_extraDevices)
                         if (!_extraDevices.Exists(d => value.Device.Contains(d)))

@@ -28,7 +28,7 @@ namespace TrioControllerStandIn
     public class TrioStandIn : IDisposable
     {
         private class Prog { public string Name; public int Address, Axis, SetInput = -1, SetState, IfInput = -1, IfState; public string Move; }
-        private class Follow { public int Input, Output; public bool Invert; }
+        private class Follow { public int Input, Output = -1, Vr = -1; public bool Invert; }
         private class Axis { public double Position, Speed, FsLimit = 200, RsLimit; public int Status; }
 
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
@@ -69,7 +69,12 @@ namespace TrioControllerStandIn
                 if (w.Length == 0) continue;
                 if (w[0] == "delay") _delay = int.Parse(w[1]);
                 else if (w[0] == "init") _inputs[int.Parse(w[1])] = true;
-                else if (w[0] == "in") _follows.Add(new Follow { Input = int.Parse(w[1]), Output = int.Parse(w[3]), Invert = w.Length > 4 && w[4] == "not" });
+                else if (w[0] == "in")
+                {
+                    Follow f = new Follow { Input = int.Parse(w[1]), Invert = w.Length > 4 && w[4] == "not" };
+                    if (w[2] == "vr") f.Vr = int.Parse(w[3]); else f.Output = int.Parse(w[3]);
+                    _follows.Add(f);
+                }
                 else if (w[0] == "prog")
                 {
                     Prog p = new Prog { Name = w[1], Address = int.Parse(w[2]), Axis = int.Parse(w[3]) };
@@ -146,9 +151,15 @@ namespace TrioControllerStandIn
         private void SetOutput(int address, bool state)
         {
             _outputs[address] = state;
+            Drive(f => f.Output == address, state);
+        }
+
+        /// <summary>Inputs wired to a written output or VR follow it after the delay.</summary>
+        private void Drive(Predicate<Follow> wired, bool state)
+        {
             foreach (Follow f in _follows)
             {
-                if (f.Output != address) continue;
+                if (!wired(f)) continue;
                 Follow g = f;
                 new Timer(x => SetInput(g.Input, state != g.Invert), null, _delay, Timeout.Infinite);
             }
@@ -257,6 +268,7 @@ namespace TrioControllerStandIn
                     int vr = int.Parse(a[0]);
                     double v = double.Parse(a[1], Inv);
                     _vr[vr] = v;
+                    Drive(f => f.Vr == vr, v != 0);
                     if (vr == 1023 && v == 1) Send("OK");
                     if (vr == 103) StartProgram((int)v);
                     if (vr == 1001 && v == 1) { List<int> run; lock (_lock) run = new List<int>(_running.Keys); run.ForEach(Cancel); }
