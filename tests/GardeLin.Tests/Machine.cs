@@ -125,7 +125,7 @@ namespace GardeLin.Tests
 
         public void Dispose()
         {
-            if (Trio != null) Trio.Quit();
+            try { if (Trio != null) Trio.Quit(); } catch (Exception) { }
             if (TrioDevice != null) TrioDevice.Dispose();
             if (LabelAppAxisDevice != null) LabelAppAxisDevice.Dispose();
             if (TapePositAxisDevice != null) TapePositAxisDevice.Dispose();
