@@ -192,15 +192,17 @@ namespace GardeLin.Tests
         public void StopDuringASequenceRunsTheClearProgram()
         {
             Forget();
-            _m.TrioDevice.Command("in 4 0");
+            _m.TrioDevice.Command("in 2 1");   // the product stays on its sensor, so the release waits
+            System.Threading.ManualResetEvent releasing = new System.Threading.ManualResetEvent(false);
+            _sm.StateMachineStatusEvent += e => { if (e.Description.StartsWith("Start Move")) releasing.Set(); };
             IEventArgs done = null;
-            System.Threading.Thread run = new System.Threading.Thread(() => done = Machine.Run(_sm, _sm.Init));
+            System.Threading.Thread run = new System.Threading.Thread(() => done = Machine.Run(_sm, _sm.ClampAndApply));
             run.Start();
-            Assert.True(Machine.Until(() => Sent("SETVR 1009 1")));   // waiting for the take-up reel
+            Assert.True(releasing.WaitOne(Machine.Ms));
 
             Assert.False(_sm.Stop());
             Assert.True(Machine.Until(() => Sent("SETVR 103 0")));
-            _m.TrioDevice.Command("in 4 1");
+            _m.TrioDevice.Command("in 2 0");
             run.Join();
             Assert.NotNull(done);
             Assert.False(done.IsError, done.Description);

@@ -76,7 +76,6 @@ namespace GardeLin.Tests
             Safety = new SafetySystem("Safety System", false,
                 new ItemList<InputPoint>(IO.GetInput(Settings.Default.InputEstopButton), IO.GetInput(Settings.Default.InputGuardClosed)),
                 IO.GetInput(Settings.Default.InputSystemEnabled), IO.GetInput(Settings.Default.InputSystemPressureOk));
-            TrioDevice.Command("in 4 1"); // the take-up reel has no slack
         }
 
         /// <summary>
