@@ -151,6 +151,7 @@ namespace TrioControllerStandIn
         private void SetOutput(int address, bool state)
         {
             _outputs[address] = state;
+            Send("IO," + address.ToString("X") + "," + (state ? 1 : 0));
             Drive(f => f.Output == address, state);
         }
 

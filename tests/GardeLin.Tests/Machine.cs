@@ -67,12 +67,6 @@ namespace GardeLin.Tests
             LabelAppAxis = new YamahaController("Label Application Axis", Settings.Default.YamahaLabelApplicationComPort);
             TapePositAxis = new YamahaController("Tape Positioner Axis", Settings.Default.YamahaTapePositionerComPort);
             IO = new IOContainer(Trio, LabelAppAxis, TapePositAxis);
-            // The stand-in does not report output changes back, so each write is taken as done.
-            foreach (OutputPoint o in IO.OutputPoints)
-            {
-                OutputPoint p = o;
-                p.WriteBack += (a, s, n) => p.UpdateStateFromController(s);
-            }
             Safety = new SafetySystem("Safety System", false,
                 new ItemList<InputPoint>(IO.GetInput(Settings.Default.InputEstopButton), IO.GetInput(Settings.Default.InputGuardClosed)),
                 IO.GetInput(Settings.Default.InputSystemEnabled), IO.GetInput(Settings.Default.InputSystemPressureOk));
