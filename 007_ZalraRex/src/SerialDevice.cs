@@ -319,9 +319,10 @@ namespace ZalraRex
             lock (_recievedB)
             try
             {
-                // Stops the read timer while new data comes in. Restarting it after appending
-                // means ReadData runs only once the line has been quiet for the full interval.
-                ThreadPool.QueueUserWorkItem(ReadTimerControl, false);
+                // Stops the read timer while new data comes in (at once, so the queued restart below
+                // cannot run before it). Restarting it after appending means ReadData runs only once
+                // the line has been quiet for the full interval.
+                ReadTimerControl(false);
                 String Received = _port.ReadExisting();
                 if (_port.Encoding != Encoding.ASCII)
                 {

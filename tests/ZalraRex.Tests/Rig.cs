@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Concurrent;
+using System.IO;
+using System.Windows.Forms;
 using System.Threading;
 using Xunit;
 
@@ -36,6 +39,58 @@ namespace ZalraRex.Tests
             enable.UpdateStateFromController(true);
             Assert.True(up.WaitOne(Ms));
             return s;
+        }
+
+        /// <summary>Sets an input and waits until its handlers have heard of it.</summary>
+        public static void Set(InputPoint p, bool state)
+        {
+            var heard = new ManualResetEvent(false);
+            UpdateIOPoint h = (a, s) => { if (s == state) heard.Set(); };
+            p.NewState += h;
+            p.UpdateStateFromController(state);
+            Assert.True(heard.WaitOne(Ms));
+            p.NewState -= h;
+        }
+
+        /// <summary>Pumps this thread's window messages until the condition holds.</summary>
+        public static void Pump(Func<bool> done)
+        {
+            var until = DateTime.Now.AddMilliseconds(Ms);
+            while (!done() && DateTime.Now < until) { Application.DoEvents(); Thread.Sleep(10); }
+            Assert.True(done(), "not reached within " + Ms + " ms");
+        }
+
+        /// <summary>
+        /// The folder Logger and SystemDebug look in: the assembly's folder lowercased (the same folder on
+        /// Windows; under Mono a folder of its own). Made if missing; made is the topmost folder this made.
+        /// </summary>
+        public static string LowerAppDir(out string made)
+        {
+            string dir = Path.GetDirectoryName(typeof(Logger).Assembly.Location).ToLower();
+            made = dir;
+            while (!Directory.Exists(Path.GetDirectoryName(made))) made = Path.GetDirectoryName(made);
+            if (Directory.Exists(made)) made = null;
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        public static void Remove(string made)
+        {
+            if (made != null && Directory.Exists(made)) Directory.Delete(made, true);
+        }
+
+        public static T Find<T>(Control c, string name) where T : Control
+        {
+            return (T)c.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>A shown form holding the control, for handle-bound work (BeginInvoke, PerformClick).</summary>
+        public static Form Host(Control c)
+        {
+            var f = new Form();
+            f.Controls.Add(c);
+            f.Show();
+            return f;
         }
     }
 }

@@ -196,7 +196,7 @@ namespace ZalraRex.Tests
             Assert.True(e.IsError);
             Assert.Equal("jammed", e.Description);
             Assert.Equal(new[] { "A", "B" }, ran.ToArray());
-            Assert.True(s.Failed);
+            Assert.True(SpinWait.SpinUntil(() => s.Failed, Rig.Ms));
         }
 
         [Fact]
