@@ -54,11 +54,11 @@ namespace ZalraRex.Tests
             sd.AddDebugItem("ZrxAlpha");
             sd.AddDebugItem("ZrxBeta");
             string name = "zrx" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".xml";
-            string made, file = Rig.LowerAppDir(out made) + "/" + name;
-            File.WriteAllText(file, "<systemDebugList><debugItem name=\"ZrxAlpha\"/></systemDebugList>");
+            string file = Rig.LowerAppDir() + "/" + name;
             using (Rig.Host(sd))
                 try
                 {
+                    File.WriteAllText(file, "<systemDebugList><debugItem name=\"ZrxAlpha\"/></systemDebugList>");
                     sd.Init(name);
                     var items = Rig.Find<CheckedListBox>(sd, "chkLstBoxDebugItems");
                     Assert.Equal(new[] { "ZrxAlpha" }, items.CheckedItems.Cast<string>());
@@ -73,7 +73,7 @@ namespace ZalraRex.Tests
                     new TraceEntry("three", System.Diagnostics.TraceLevel.Info, "ZrxBeta");
                     Rig.Pump(() => log.Items.Count > 1);
                 }
-                finally { File.Delete(file); Rig.Remove(made); }
+                finally { Rig.Clean(file); }
         }
 
         /// <summary>Presses OK on a shown dialog; a message box it opens is closed and its caption returned.</summary>

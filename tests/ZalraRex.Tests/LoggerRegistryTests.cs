@@ -10,19 +10,14 @@ namespace ZalraRex.Tests
         [Fact]
         public void WriteAppendsToNamedLogInLogsFolderBesideAssembly()
         {
-            string made, logs = Rig.LowerAppDir(out made) + "/Logs", name = "zrx" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            bool had = Directory.Exists(logs);
+            string name = "zrx" + Guid.NewGuid().ToString("N").Substring(0, 8), file = Rig.LowerAppDir() + "/Logs/" + name + ".log";
             try
             {
                 Logger.Write(name, "first", false);
                 Logger.Write(name + ".log", "second");
-                Assert.Equal(new[] { "first", "second" }, File.ReadAllLines(logs + "/" + name + ".log"));
+                Assert.Equal(new[] { "first", "second" }, File.ReadAllLines(file));
             }
-            finally
-            {
-                File.Delete(logs + "/" + name + ".log");
-                Rig.Remove(made ?? (had ? null : logs));
-            }
+            finally { Rig.Clean(file); }
         }
 
         [Fact]

@@ -62,21 +62,28 @@ namespace ZalraRex.Tests
 
         /// <summary>
         /// The folder Logger and SystemDebug look in: the assembly's folder lowercased (the same folder on
-        /// Windows; under Mono a folder of its own). Made if missing; made is the topmost folder this made.
+        /// Windows; under Mono a twin, or the real one where MONO_IOMAP maps the call). Made if missing.
         /// </summary>
-        public static string LowerAppDir(out string made)
+        public static string LowerAppDir()
         {
             string dir = Path.GetDirectoryName(typeof(Logger).Assembly.Location).ToLower();
-            made = dir;
-            while (!Directory.Exists(Path.GetDirectoryName(made))) made = Path.GetDirectoryName(made);
-            if (Directory.Exists(made)) made = null;
             Directory.CreateDirectory(dir);
             return dir;
         }
 
-        public static void Remove(string made)
+        /// <summary>
+        /// Deletes a file made under LowerAppDir, in either tree, then the folders on both paths that are
+        /// left empty, up to where the two paths meet (never recursively).
+        /// </summary>
+        public static void Clean(string lowerFile)
         {
-            if (made != null && Directory.Exists(made)) Directory.Delete(made, true);
+            string real = Path.GetDirectoryName(typeof(Logger).Assembly.Location);
+            Func<string, string> r = p => p.Length > real.Length ? real + p.Substring(real.Length) : real.Substring(0, p.Length);
+            File.Delete(lowerFile);
+            File.Delete(r(lowerFile));
+            for (string d = Path.GetDirectoryName(lowerFile); d != r(d); d = Path.GetDirectoryName(d))
+                foreach (var x in new[] { d, r(d) })
+                    try { Directory.Delete(x); } catch (IOException) { }
         }
 
         public static T Find<T>(Control c, string name) where T : Control
