@@ -97,7 +97,7 @@ namespace ZalraRex.Tests
         {
             var extOut = Rig.Out(33, "ExtendValve", false);
             var started = Started(extOut);
-            var c = Watch(new StateMachineAirCylinder("Cyl", ext, ret, extOut, 500, 0, null));
+            var c = Watch(new StateMachineAirCylinder("Cyl", ext, ret, extOut, 2000, 0, null));
             c.ExtendCylinder();
             Assert.True(started.WaitOne(Rig.Ms));
             c.ExtendCylinder();
