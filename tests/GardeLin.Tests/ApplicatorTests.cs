@@ -1,5 +1,3 @@
-using System.Data;
-using System.Data.SqlServerCe;
 using System.Linq;
 using GardeLin.Properties;
 using ZalraRex;
@@ -39,14 +37,7 @@ namespace GardeLin.Tests
 
         private int TagsLogged()
         {
-            SqlCeCommand cmd = new SqlCeCommand();
-            cmd.Connection = new SqlCeConnection(Settings.Default.DatabaseLoggingConnectionString);
-            cmd.CommandText = "SELECT ID FROM LOGGINGTABLE";
-            DataSet ds = new DataSet();
-            cmd.Connection.Open();
-            new SqlCeDataAdapter(cmd).Fill(ds);
-            cmd.Connection.Close();
-            return ds.Tables[0].Rows.Count;
+            return Machine.TagLog("ID").Rows.Count;
         }
 
         [Fact]

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
 using GardeLin;
@@ -60,15 +59,7 @@ namespace GardeLin.Tests
             DateTime at = new DateTime(2026, 3, 4, 5, 6, 7);
             Database.LogTagEvent("TAG-1", "Verified", "", 2, 120, 35, at);
 
-            SqlCeCommand cmd = new SqlCeCommand();
-            cmd.Connection = new SqlCeConnection(Settings.Default.DatabaseLoggingConnectionString);
-            cmd.CommandText = "SELECT TagData, ResultCode, WriteAttempts, ProcessTimeMS, Time_Stamp FROM LOGGINGTABLE";
-            DataSet ds = new DataSet();
-            cmd.Connection.Open();
-            new SqlCeDataAdapter(cmd).Fill(ds);
-            cmd.Connection.Close();
-
-            DataRow row = Assert.Single(ds.Tables[0].Rows.Cast<DataRow>());
+            DataRow row = Assert.Single(Machine.TagLog("TagData, ResultCode, WriteAttempts, ProcessTimeMS, Time_Stamp").Rows.Cast<DataRow>());
             Assert.Equal("TAG-1", row["TagData"]);
             Assert.Equal("Verified", row["ResultCode"]);
             Assert.Equal(2L, Convert.ToInt64(row["WriteAttempts"]));

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlServerCe;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -106,6 +108,19 @@ namespace GardeLin.Tests
             ended.WaitOne(Ms);
             sm.StateMachineCompleteEvent -= h;
             return done;
+        }
+
+        /// <summary>The rows of the tag log, with the columns named.</summary>
+        public static DataTable TagLog(string Columns)
+        {
+            SqlCeCommand cmd = new SqlCeCommand();
+            cmd.Connection = new SqlCeConnection(Settings.Default.DatabaseLoggingConnectionString);
+            cmd.CommandText = "SELECT " + Columns + " FROM LOGGINGTABLE";
+            DataSet ds = new DataSet();
+            cmd.Connection.Open();
+            new SqlCeDataAdapter(cmd).Fill(ds);
+            cmd.Connection.Close();
+            return ds.Tables[0];
         }
 
         /// <summary>Waits until the condition holds; false when it did not within the time.</summary>
