@@ -35,6 +35,11 @@ namespace ZalraRex {
         }
         ///<summary>Post a SafetySystemEvent event when the system has been violated.</summary>
         protected virtual void SendViolationEvent() {
+            if (SafetySystemEvent != null) {
+                SafetySystemEvent(new SafetySystemEventArgs(false,true,string.Empty));
+            }
+            //post status indicator update
+            SendStatusIndicatorUpdateEvent("System Violated",StatusIndicator.Colors.Red);
         }//end of SendViolationEvent()
         ///<summary>Post a SafetySystemEvent event when the air pressure is too low.</summary>
         protected virtual void SendAirPressureEvent() {

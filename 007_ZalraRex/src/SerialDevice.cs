@@ -356,6 +356,7 @@ namespace ZalraRex
         private void SendDataDirect(object state)
         {
             new TraceEntry("Sending Data Direct: " + state.ToString(), TraceLevel.Verbose, _name);
+            _tmrTimeout.Stop();
             _mrePortAccess.Set();
             string command = _commandQ.Count > 0 ? _commandQ.Dequeue().ToString() : string.Empty;
             ProcessData(true, state.ToString(), command); 

@@ -164,6 +164,8 @@ namespace ZalraRex
 					bool success = aResult.AsyncWaitHandle.WaitOne( 1000, false );
 					if (success)
 					{
+						// A refused connect also signals the handle; EndConnect throws for it.
+						_socket.EndConnect( aResult );
 						// setup read callback
 						StateObject so = new StateObject();
 						// Arms the receive loop. Without it no data would ever reach

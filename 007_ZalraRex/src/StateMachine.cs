@@ -257,12 +257,13 @@ namespace ZalraRex
                 // safety manager is hooked, so there is nothing to unhook.
                 if (_inProcess)
                 {
-                    _error = "State machine already executing!  Wait until current execution complete.";
-                    new TraceEntry(_error, TraceLevel.Error, _name);
+                    // A local, so the running execution's _error is left as it is.
+                    string error = "State machine already executing!  Wait until current execution complete.";
+                    new TraceEntry(error, TraceLevel.Error, _name);
                     if (StateMachineCompleteEvent != null)
                     {
                         StateMachineCompleteEvent(
-                            new TracingErrorEventArgs(_name, _error));
+                            new TracingErrorEventArgs(_name, error));
                     }
                     _singleStepping = false;
                     return false;

@@ -99,6 +99,20 @@ namespace ZalraRex.Tests
         }
 
         [Fact]
+        public void ManagerReportsAZoneViolationInRed()
+        {
+            var m = Manager(new InputPoint(13, "EStop", "I:13"), Rig.Enabled(guard, enable, null), Rig.Out(43, "EnableSystem", false));
+            var status = new BlockingCollection<StatusIndicatorUpdateArgs>();
+            m.SafetySystemEvent += ev.Add;
+            m.StatusIndicatorUpdateEvent += status.Add;
+            Rig.Set(enable, false);   // the safety relay drops with the guard
+            guard.UpdateStateFromController(false);
+            var e = Rig.Next(ev);
+            Assert.True(e.SystemViolated && !e.SystemEnabled);
+            Assert.Equal(StatusIndicator.Colors.Red, Rig.Next(status).Color);
+        }
+
+        [Fact]
         public void EStopCancelsEverySystemAndBlocksEnable()
         {
             var estop = new InputPoint(13, "EStop", "I:13");

@@ -70,6 +70,16 @@ namespace ZalraRex.Tests
         }
 
         [Fact]
+        public void AnOkReplyEndsTheReadTimeout()
+        {
+            var timeouts = new BlockingCollection<IEventArgs>();
+            _robot.SerialDeviceReadTimeoutEvent += timeouts.Add;
+            _robot.Send("SRVO 1");
+            Assert.Equal("SRVO 1=OK", Rig.Next(_robot.Replies));
+            Assert.False(timeouts.TryTake(out _, 1000));
+        }
+
+        [Fact]
         public void ReplyTimeoutAndUninitializedConnectAreErrors()
         {
             var timeouts = new BlockingCollection<IEventArgs>();
