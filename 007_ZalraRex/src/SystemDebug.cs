@@ -63,7 +63,7 @@ namespace ZalraRex
 
 			System.Reflection.Assembly o = System.Reflection.Assembly.GetExecutingAssembly();
 			string dir = System.IO.Path.GetDirectoryName(o.Location);
-			string path = dir.ToLower();
+			string path = dir;
 			string FileName= path + @"\" + DefaultDebugFileName;
 
 			try

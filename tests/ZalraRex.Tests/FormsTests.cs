@@ -54,7 +54,7 @@ namespace ZalraRex.Tests
             sd.AddDebugItem("ZrxAlpha");
             sd.AddDebugItem("ZrxBeta");
             string name = "zrx" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".xml";
-            string file = Rig.LowerAppDir() + "/" + name;
+            string file = Path.Combine(Path.GetDirectoryName(typeof(SystemDebug).Assembly.Location), name);   // the mixed-case test folder
             using (Rig.Host(sd))
                 try
                 {
@@ -73,7 +73,7 @@ namespace ZalraRex.Tests
                     new TraceEntry("three", System.Diagnostics.TraceLevel.Info, "ZrxBeta");
                     Rig.Pump(() => log.Items.Count > 1);
                 }
-                finally { Rig.Clean(file); }
+                finally { File.Delete(file); }
         }
 
         /// <summary>Presses OK on a shown dialog; a message box it opens is closed and its caption returned.</summary>
