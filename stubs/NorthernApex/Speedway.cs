@@ -3,7 +3,10 @@
 // Own code, written from the callers in 005_ApplicatorReaderInterface. Nothing is sent anywhere:
 // the reader and one 96-bit Gen2 tag in its field are kept in process. Configuration calls succeed
 // and are remembered, an inventory reports the tag's current PC and EPC, TagWrite changes the tag's
-// EPC memory bank, and GetTagWriteNtf reports the result. Two members exist only for tests:
+// EPC memory bank, and GetTagWriteNtf reports the result. Each product brings one blank tag: the
+// written tag stays in the field, so scans and verifies read it, until the next write's inventory
+// (one whose halt filter passes a blank tag and not the written one) finds the next product's
+// blank tag in its place. Two members exist only for tests:
 // TagInField (take the tag out of the field) and TagWriteWordLimit (a tag that gets too little
 // power to finish a write).
 using System;
@@ -21,7 +24,9 @@ namespace NorthernApex.RFID.Impinj
         private const byte EPCMemBank = 1;
         private const int PCWord = 1;
         private const int FirstEPCWord = 2;
-        private ushort[] mEPCBank = new ushort[] { 0, 0x3000, 0, 0, 0, 0, 0, 0 };
+        private static readonly ushort[] BlankEPCBank = new ushort[] { 0, 0x3000, 0, 0, 0, 0, 0, 0 };
+        private ushort[] mEPCBank = (ushort[])BlankEPCBank.Clone();
+        private bool mTagWritten;
 
         private bool mTagInField = true;
         private int mTagWriteWordLimit = 0;
@@ -237,6 +242,11 @@ namespace NorthernApex.RFID.Impinj
                 mFilterMask = Mask;
                 mFilterValue = Value;
                 mFilterCompare = Compare;
+                if (mTagWritten && HaltFilterOn && !Halts(mEPCBank) && Halts(BlankEPCBank))
+                {
+                    mEPCBank = (ushort[])BlankEPCBank.Clone();
+                    mTagWritten = false;
+                }
                 mTagReported = false;
                 mHalted = false;
                 mState = ModemStates.Inventory;
@@ -257,10 +267,7 @@ namespace NorthernApex.RFID.Impinj
 
                 mTagReported = true;
                 if (mHaltFilterOn)
-                {
-                    bool equal = (mEPCBank[mFilterWord] & mFilterMask) == (mFilterValue & mFilterMask);
-                    mHalted = (mFilterCompare == 0) == equal;
-                }
+                    mHalted = Halts(mEPCBank);
 
                 ushort pc = mEPCBank[PCWord];
                 int words = Math.Min(pc >> 11, mEPCBank.Length - FirstEPCWord);
@@ -268,6 +275,15 @@ namespace NorthernApex.RFID.Impinj
                 Array.Copy(mEPCBank, FirstEPCWord, epc, 0, words);
                 return new InventoryNtf(pc, epc, mHalted);
             }
+        }
+
+        /// <summary>
+        /// Whether the halt filter passes a tag with this EPC bank.
+        /// </summary>
+        private bool Halts(ushort[] Bank)
+        {
+            bool equal = (Bank[mFilterWord] & mFilterMask) == (mFilterValue & mFilterMask);
+            return (mFilterCompare == 0) == equal;
         }
 
         /// <summary>
@@ -335,7 +351,10 @@ namespace NorthernApex.RFID.Impinj
                 }
 
                 if (count > 0)
+                {
                     Array.Copy(Data, 0, mEPCBank, RowAddr, count);
+                    mTagWritten = true;
+                }
                 mPendingWriteNtf = new TagWriteNtf(result, (ushort)(result == TagWriteNtf.WriteResultCode.Success ? 0 : RowAddr + count));
                 return true;
             }

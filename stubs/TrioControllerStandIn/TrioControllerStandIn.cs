@@ -9,9 +9,11 @@
 //   in ADDR 0|1          set an input (sends "seq,IO,addr,state")
 //   mc ADDR ERROR [AXIS] send a completion with that error code (numbers decimal)
 //   axis N STATUS        set axis N's status word (bit 512 forward limit, 1024 reverse) and send AX
+//   labels 0|1           0: the tape has run out of labels, so a pick leaves the pad empty
 //   raw TEXT             send TEXT as it is
 //   quit                 (at the end of standard input it serves on until stopped)
-// The wiring file (wiring.txt beside this file) says which input follows which output.
+// The wiring file (wiring.txt beside this file) says which input follows which output, and which
+// programs pick a label onto the applicator pad (held by a vacuum output) or place it off the pad.
 // Start: mono TrioControllerStandIn.exe SERIAL-DEVICE-PTY [TCP-PORT (3240)] [WIRING-FILE]
 using System;
 using System.Collections.Generic;
@@ -27,8 +29,8 @@ namespace TrioControllerStandIn
 {
     public class TrioStandIn : IDisposable
     {
-        private class Prog { public string Name; public int Address, Axis, SetInput = -1, SetState, IfInput = -1, IfState; public string Move; }
-        private class Follow { public int Input, Output = -1, Vr = -1; public bool Invert; }
+        private class Prog { public string Name; public int Address, Axis, SetInput = -1, SetState, IfInput = -1, IfState, Output = -1; public string Move; }
+        private class Follow { public int Input, Output = -1, Vr = -1; public bool Invert, Label; }
         private class Axis { public double Position, Speed, FsLimit = 200, RsLimit; public int Status; }
 
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
@@ -43,7 +45,7 @@ namespace TrioControllerStandIn
         private int _delay = 150, _base, _seq;
         private TcpListener _listener;
         private FileStream _serialIn, _serialOut;
-        private volatile bool _stopped;
+        private volatile bool _stopped, _labelOnPad, _labels = true;
 
         /// <summary>Lines received over TCP and serial (lock it to read).</summary>
         public readonly List<string> Received = new List<string>();
@@ -71,7 +73,7 @@ namespace TrioControllerStandIn
                 else if (w[0] == "init") _inputs[int.Parse(w[1])] = true;
                 else if (w[0] == "in")
                 {
-                    Follow f = new Follow { Input = int.Parse(w[1]), Invert = w.Length > 4 && w[4] == "not" };
+                    Follow f = new Follow { Input = int.Parse(w[1]), Invert = w.Length > 4 && w[4] == "not", Label = w.Length > 4 && w[4] == "label" };
                     if (w[2] == "vr") f.Vr = int.Parse(w[3]); else f.Output = int.Parse(w[3]);
                     _follows.Add(f);
                 }
@@ -81,6 +83,7 @@ namespace TrioControllerStandIn
                     if (w.Length > 6 && w[4] == "set") { p.SetInput = int.Parse(w[5]); p.SetState = int.Parse(w[6]); }
                     if (w.Length > 9 && w[7] == "if") { p.IfInput = int.Parse(w[8]); p.IfState = int.Parse(w[9]); }
                     else if (w.Length > 4) p.Move = w[4];
+                    if (w.Length > 5 && (p.Move == "pick" || p.Move == "place")) p.Output = int.Parse(w[5]);
                     _progs.Add(p);
                 }
             }
@@ -155,15 +158,23 @@ namespace TrioControllerStandIn
             Drive(f => f.Output == address, state);
         }
 
-        /// <summary>Inputs wired to a written output or VR follow it after the delay.</summary>
+        /// <summary>
+        /// Inputs wired to a written output or VR follow it after the delay; a label-sensing input
+        /// is on only while a label is on the pad as well.
+        /// </summary>
         private void Drive(Predicate<Follow> wired, bool state)
         {
             foreach (Follow f in _follows)
             {
                 if (!wired(f)) continue;
                 Follow g = f;
-                new Timer(x => SetInput(g.Input, state != g.Invert), null, _delay, Timeout.Infinite);
+                new Timer(x => SetInput(g.Input, Senses(g, state)), null, _delay, Timeout.Infinite);
             }
+        }
+
+        private bool Senses(Follow f, bool state)
+        {
+            return state != f.Invert && (!f.Label || _labelOnPad);
         }
 
         /// <summary>Starts the program with this address (VR 103); it completes after the delay.</summary>
@@ -202,11 +213,24 @@ namespace TrioControllerStandIn
                 if (p.Move == "abs") { a.Position = target; a.Status = 0; }
                 if (p.Move == "rel") { a.Position += target; a.Status = 0; }
                 if (p.Name == "HOME") { foreach (Axis h in _axes) { h.Position = 0; h.Status = 0; } }
+                if (p.Move == "pick" || p.Move == "place") Hold(p.Output, p.Move == "pick");
                 if (p.SetInput >= 0 && (p.IfInput < 0 || _inputs[p.IfInput] == (p.IfState != 0))) SetInput(p.SetInput, p.SetState != 0);
             }
             Send(string.Format("MC,{0:X},{1:X},{2:X}", p.Address, error, p.Axis));
             if (p.Move != null || p.Name == "HOME") SendAxis(p.Axis);
             if (p.Name == "ENABLE_ALL") { SendAxis(0); SendAxis(1); }
+        }
+
+        /// <summary>
+        /// A label program ends with the label held on the pad by the vacuum output (pick), or off
+        /// the pad with that output off (place); the inputs that follow the output have it at once.
+        /// </summary>
+        private void Hold(int output, bool held)
+        {
+            _labelOnPad = held && _labels;
+            _outputs[output] = held;
+            Send("IO," + output.ToString("X") + "," + (held ? 1 : 0));
+            foreach (Follow f in _follows) if (f.Output == output) SetInput(f.Input, Senses(f, held));
         }
 
         /// <summary>Ends a running program early with error 1 (manual cancel).</summary>
@@ -330,6 +354,7 @@ namespace TrioControllerStandIn
                 case "mc": Send(string.Format("MC,{0:X},{1:X},{2:X}", int.Parse(a[0]), int.Parse(a[1]), a.Length > 2 ? int.Parse(a[2]) : 0)); break;
                 case "axis": _axes[int.Parse(a[0])].Status = int.Parse(a[1]); SendAxis(int.Parse(a[0])); break;
                 case "raw": SendRaw(w[1]); break;
+                case "labels": _labels = a[0] != "0"; break;
                 default: Console.Error.WriteLine("unknown: " + line); break;
             }
             return true;

@@ -16,7 +16,6 @@ namespace GardeLin.Tests
         {
             _m = m;
             _sm = m.NewApplicator();
-            Settings.Default.RequireVacuumAtLabelAcquire = false;
         }
 
         private bool Sent(string line)
@@ -95,9 +94,9 @@ namespace GardeLin.Tests
         }
 
         [Fact]
-        public void AcquireAndApplyOnAWrittenTagCountsItBadAndRejectsTheLabel()
+        public void AcquireAndApplyWithNoTagInTheFieldCountsItBadAndRejectsTheLabel()
         {
-            Assert.NotNull(Machine.Run(_sm, _sm.WriteReadTag));
+            ((Machine.StandInReaderControl)_sm.RfidReader.ReaderCtrl).Reader.TagInField = false;
             Forget();
             _sm.State = StateMachineLabelApplicator.States.Running;
             IEventArgs done = Machine.Run(_sm, _sm.AcquireAndApplyLabel);
@@ -111,17 +110,18 @@ namespace GardeLin.Tests
         }
 
         [Fact]
-        public void AcquireWithoutVacuumEndsInLabelNotFound()
+        public void StartWithNoLabelsOnTheTapeEndsInLabelNotFound()
         {
-            Settings.Default.RequireVacuumAtLabelAcquire = true;
+            _m.TrioDevice.Command("labels 0");
             _sm.State = StateMachineLabelApplicator.States.Running;
-            IEventArgs done = Machine.Run(_sm, _sm.AcquireAndApplyLabel);
-            Settings.Default.RequireVacuumAtLabelAcquire = false;
+            IEventArgs done = Machine.Run(_sm, () => _sm.Start());
+            _m.TrioDevice.Command("labels 1");
 
             Assert.NotNull(done);
             Assert.True(done.IsError);
             Assert.Equal(Settings.Default.ErrorTextLabelNotFound, done.Description);
             Assert.True(Machine.Until(() => _sm.State == StateMachineLabelApplicator.States.Running));   // put back after the fault
+            _sm.State = StateMachineLabelApplicator.States.Stopped;
         }
 
         [Fact]
@@ -135,7 +135,7 @@ namespace GardeLin.Tests
         }
 
         [Fact]
-        public void StartEnablesTheSafetySystemAndRunsACycle()
+        public void StartEnablesTheSafetySystemAndRunsThreeProductsInARow()
         {
             // Guard closed (9) and system enabled (10) are active low; the stand-in's enable
             // program enables the system while the guard is closed.
@@ -144,13 +144,32 @@ namespace GardeLin.Tests
             Assert.True(Machine.Until(() => !_m.Safety.IsEnabled()));
             int logged = TagsLogged();
             _sm.State = StateMachineLabelApplicator.States.Running;
+            for (int product = 1; product <= 3; product++)
+            {
+                IEventArgs done = Machine.Run(_sm, () => _sm.Start());
+                Assert.NotNull(done);
+                Assert.False(done.IsError, done.Description);
+            }
+            _sm.State = StateMachineLabelApplicator.States.Stopped;
+
+            Assert.True(_m.Safety.IsEnabled());
+            Assert.Equal(3, _sm.ProductionCounterGood.CurrentCount);
+            Assert.Equal(3, _sm.ShiftCounterGood.CurrentCount);
+            var rows = Machine.TagLog("TagData, ResultCode").Rows.Cast<System.Data.DataRow>().Skip(logged).ToList();
+            Assert.Equal(3, rows.Count);
+            Assert.All(rows, r => Assert.EndsWith(", Verified", (string)r["ResultCode"]));
+            Assert.Equal(3, rows.Select(r => r["TagData"]).Distinct().Count());
+        }
+
+        [Fact]
+        public void StartInSetupPlacesTheTestLabel()
+        {
+            _sm.State = StateMachineLabelApplicator.States.Setup;
             IEventArgs done = Machine.Run(_sm, () => _sm.Start());
             _sm.State = StateMachineLabelApplicator.States.Stopped;
 
             Assert.NotNull(done);
             Assert.False(done.IsError, done.Description);
-            Assert.True(_m.Safety.IsEnabled());
-            Assert.Equal(logged + 1, TagsLogged());
         }
 
         [Fact]

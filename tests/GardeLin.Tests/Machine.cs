@@ -59,7 +59,6 @@ namespace GardeLin.Tests
             Settings.Default.TrioControllerComPort = Link("trio");
             Settings.Default.YamahaLabelApplicationComPort = Link("yamaha-label");
             Settings.Default.YamahaTapePositionerComPort = Link("yamaha-tape");
-            Settings.Default.RetriesRegistrationFindMin = 2;
             TrioDevice = new TrioStandIn(Path.Combine(_dir, "trio-dev"), 3240, Path.Combine(root, "stubs/TrioControllerStandIn/wiring.txt"));
             LabelAppAxisDevice = new YamahaStandIn(Path.Combine(_dir, "yamaha-label-dev"));
             TapePositAxisDevice = new YamahaStandIn(Path.Combine(_dir, "yamaha-tape-dev"));
@@ -74,15 +73,21 @@ namespace GardeLin.Tests
                 IO.GetInput(Settings.Default.InputSystemEnabled), IO.GetInput(Settings.Default.InputSystemPressureOk));
         }
 
+        /// <summary>The reader control as Program makes it, with its Speedway stand-in in reach.</summary>
+        public class StandInReaderControl : ReaderControl
+        {
+            public StandInReaderControl()
+                : base(Settings.Default.ReaderIPAddress, Settings.Default.ReaderTxPowerdBm, Settings.Default.ReaderAntennas) { }
+            public NorthernApex.RFID.Impinj.Speedway Reader { get { return mSpeedway; } }
+        }
+
         /// <summary>
-        /// A label applicator with its own reader, whose stand-in holds one blank tag (a written
-        /// tag is not written again), stopped and not initialized.
+        /// A label applicator with its own reader, whose stand-in brings a blank tag with each
+        /// product, stopped and not initialized.
         /// </summary>
         public StateMachineLabelApplicator NewApplicator()
         {
-            RFIDTagManager reader = new RFIDTagManager("RFID Reader",
-                new ReaderControl(Settings.Default.ReaderIPAddress, Settings.Default.ReaderTxPowerdBm, Settings.Default.ReaderAntennas));
-            return new StateMachineLabelApplicator("Label Applicator", Safety, IO, reader);
+            return new StateMachineLabelApplicator("Label Applicator", Safety, IO, new RFIDTagManager("RFID Reader", new StandInReaderControl()));
         }
 
         /// <summary>A socat pty pair DIR/NAME-dev (the device's end) and DIR/NAME-app (the program's); returns the program's end.</summary>

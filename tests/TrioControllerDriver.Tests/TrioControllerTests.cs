@@ -44,13 +44,13 @@ namespace TrioControllerDriver.Tests
         [Fact]
         public void OutputPointWriteReachesControllerAndItsSensor()
         {
-            InputPoint sensor = r.In(16);
-            var valve = new OutputPoint(32, "Vacuum", false);
+            InputPoint sensor = r.In(29);
+            var valve = new OutputPoint(37, "TapeClampPad", false);
             r.IO.OutputPoints.Add(valve);
             r.Trio.Init(r.IO);
             valve.TurnOn();
-            Rig.Until(() => sensor.State, "vacuum sensor on");
-            Assert.True(r.Got("OP 32 1"));
+            Rig.Until(() => sensor.State, "tape clamp pad extended");
+            Assert.True(r.Got("OP 37 1"));
         }
 
         [Fact]
