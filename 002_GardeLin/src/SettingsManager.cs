@@ -1,6 +1,7 @@
 #region
 
 using System;
+using System.Configuration;
 using System.Windows.Forms;
 using GardeLin.Properties;
 
@@ -36,6 +37,10 @@ namespace GardeLin
 
         private void btnSave_Click(object sender, EventArgs e)
         {
+            // Mono saves a setting still at its default as an empty value, which the next start
+            // then reads instead of the default; set to itself, each value is saved as it stands.
+            foreach (SettingsPropertyValue value in Settings.Default.PropertyValues)
+                value.PropertyValue = value.PropertyValue;
             Settings.Default.Save();
         }
     }
