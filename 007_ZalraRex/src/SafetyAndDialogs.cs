@@ -35,9 +35,7 @@ namespace ZalraRex {
         }
         ///<summary>Post a SafetySystemEvent event when the system has been violated.</summary>
         protected virtual void SendViolationEvent() {
-            if (SafetySystemEvent != null) {
-                SafetySystemEvent(new SafetySystemEventArgs(false,true,string.Empty));
-            }
+            SendSafetyEvent(false, false, true, string.Empty);
             //post status indicator update
             SendStatusIndicatorUpdateEvent("System Violated",StatusIndicator.Colors.Red);
         }//end of SendViolationEvent()
