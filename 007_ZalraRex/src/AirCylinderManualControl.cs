@@ -52,6 +52,8 @@ namespace ZalraRex
                 // is not missed.
                 if (chkboxMotionCompleteEvent.Checked)
                 {
+                    // Removed first so a second Go before completion still shows one dialog.
+                    _AirCylinder.StateMachineCompleteEvent -= new EnhancedEventHandler(_AirCylinder_StateMachineCompleteEvent);
                     _AirCylinder.StateMachineCompleteEvent += new EnhancedEventHandler(_AirCylinder_StateMachineCompleteEvent);
                 }
 

@@ -237,12 +237,11 @@ namespace ZalraRex
                 txtCurrentVelocity.Text = parameters.Velocity.ToString();
 
                 // The slider is seeded from the live speed only while it still reads 0, so a value
-                // the user has set is never overwritten. For example, velocity 25 with MaxVelocity
-                // 50 gives 50. A velocity above MaxVelocity gives more than 100, which TrackBar
-                // rejects with an exception that is caught below.
+                // the user has set is never overwritten. For example, velocity 25 (or -25 in a
+                // negative jog) with MaxVelocity 50 gives 50; a speed above MaxVelocity gives 100.
                 if (trackBarVelocity.Value == 0)
                 {
-                    trackBarVelocity.Value = (int)(((double)100.0 * parameters.Velocity) / _axis.MaxVelocity);
+                    trackBarVelocity.Value = Math.Min(trackBarVelocity.Maximum, (int)(((double)100.0 * Math.Abs(parameters.Velocity)) / _axis.MaxVelocity));
                 }
             }
             catch (Exception ex)
@@ -268,21 +267,25 @@ namespace ZalraRex
 
         private void btnHome_Click(object sender, EventArgs e)
         {
-            _axis.ErrorEvent += new EnhancedEventHandler(_axis_ErrorEvent);
-            _axis.HomeCompleteEvent += new MotionCompleteEventHandler(_axis_HomeCompleteEvent);
             if (!this.IsObstructed())
             {
+                // Removed first so repeated clicks keep a single subscription of each.
+                _axis.ErrorEvent -= new EnhancedEventHandler(_axis_ErrorEvent);
+                _axis.HomeCompleteEvent -= new MotionCompleteEventHandler(_axis_HomeCompleteEvent);
+                _axis.ErrorEvent += new EnhancedEventHandler(_axis_ErrorEvent);
+                _axis.HomeCompleteEvent += new MotionCompleteEventHandler(_axis_HomeCompleteEvent);
                 _axis.Home();
             }
         }
 
         private void btnGoCommandMove_Click(object sender, EventArgs e)
         {
-            _axis.ErrorEvent += new EnhancedEventHandler(_axis_ErrorEvent);
-            _axis.MotionCompleteEvent += new MotionCompleteEventHandler(_axis_MotionCompleteEvent);
-
             if (!this.IsObstructed())
             {
+                _axis.ErrorEvent -= new EnhancedEventHandler(_axis_ErrorEvent);
+                _axis.MotionCompleteEvent -= new MotionCompleteEventHandler(_axis_MotionCompleteEvent);
+                _axis.ErrorEvent += new EnhancedEventHandler(_axis_ErrorEvent);
+                _axis.MotionCompleteEvent += new MotionCompleteEventHandler(_axis_MotionCompleteEvent);
                 if (rdbtnAbsMove.Checked)
                 {
                     // The input spans -100 to 1000 with three decimals and is converted from
@@ -352,6 +355,7 @@ namespace ZalraRex
         {
             this._axis.HomeCompleteEvent -= new MotionCompleteEventHandler(this._axis_HomeCompleteEvent);
             this._axis.MotionCompleteEvent -= new MotionCompleteEventHandler(this._axis_MotionCompleteEvent);
+            this._axis.ErrorEvent -= new EnhancedEventHandler(this._axis_ErrorEvent);
             this._axis.Stop();
             if (_updateAxisInfoManually)
             {

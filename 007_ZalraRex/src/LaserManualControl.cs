@@ -166,10 +166,10 @@ namespace ZalraRex
         {
             if (this.InvokeRequired)
             {
-                this.BeginInvoke(new MethodInvoker(delegate { txtCurrentPower.Text = Power.ToString() + ".0"; }));
+                this.BeginInvoke(new MethodInvoker(delegate { txtCurrentPower.Text = Power.ToString("0.0##"); }));
             }
             else
-                txtCurrentPower.Text = Power.ToString() + ".0";
+                txtCurrentPower.Text = Power.ToString("0.0##");
         }
         #endregion
 

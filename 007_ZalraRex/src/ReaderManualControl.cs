@@ -100,6 +100,8 @@ namespace ZalraRex
             }
             catch (Exception ex)
             {
+                // The failed scan sends no result, so its handler goes again.
+                _reader.ReaderEvent -= new ReaderEventHandler(_reader_BarcodeReaderEvent);
                 MessageBox.Show(this, "Error: " + ex.Message, "Error");
             }
         }

@@ -257,7 +257,7 @@ namespace ZalraRex
                 // safety manager is hooked, so there is nothing to unhook.
                 if (_inProcess)
                 {
-                    // A local, so the running execution's _error is left as it is.
+                    // A local, and _singleStepping untouched, so the running execution is left as it is.
                     string error = "State machine already executing!  Wait until current execution complete.";
                     new TraceEntry(error, TraceLevel.Error, _name);
                     if (StateMachineCompleteEvent != null)
@@ -265,7 +265,6 @@ namespace ZalraRex
                         StateMachineCompleteEvent(
                             new TracingErrorEventArgs(_name, error));
                     }
-                    _singleStepping = false;
                     return false;
                 }
                 else

@@ -214,9 +214,12 @@ namespace ZalraRex
             {
                 new TraceEntry("Starting Retract Cylinder", TraceLevel.Info, this.Name);
 
-                // Without a retracted sensor, the extended input going off is taken as retracted.
+                // Without a retracted sensor, the extended input going off is taken as retracted;
+                // if it is already off, no edge will come and there is nothing to wait for.
                 if (_retractedInput != null)
                     _retractedInput.NowOn += new UpdateIOPointState(_nowRetracted);
+                else if (_extendedInput.Off)
+                    QuitBeforeExecute = true;
                 else
                     _extendedInput.NowOff += new UpdateIOPointState(_nowRetracted);
                 if (_extendOutput != null)

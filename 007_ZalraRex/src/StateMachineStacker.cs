@@ -125,8 +125,9 @@ namespace ZalraRex
         private void _stackerOverTravelInputFastMoveDown_NowOn()
         {
             // Detach first so MoveToBottomComplete fires once per fast move, even if the input
-            // bounces.
+            // bounces; the motor stops at the limit before the event is raised.
             _stackerOverTravelInput.NowOn -= new UpdateIOPointState(_stackerOverTravelInputFastMoveDown_NowOn);
+            StopMove();
             if (MoveToBottomComplete != null)
             {
                 this.MoveToBottomComplete(new EventParams(_name, "At Bottom"));
@@ -313,12 +314,11 @@ namespace ZalraRex
 
         private bool DoorLockUnlock(bool Lock)
         {
-            // With no door, every move and door command returns here without moving and without a
-            // complete event.
+            // With no door there is nothing to lock or unlock, so moves go ahead unlocked.
             if (_door == null)
             {
                 new TraceEntry("Stacker Doesn't have a door", TraceLevel.Info, Name);
-                return false;
+                return true;
             }
 
             // Set before the door state machine runs, because StartDoor and the door's Go read it.

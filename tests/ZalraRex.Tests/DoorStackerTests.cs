@@ -106,6 +106,31 @@ namespace ZalraRex.Tests
         }
 
         [Fact]
+        public void FastMoveToBottomStopsMotorAtOverTravel()
+        {
+            var s = Stacker(Logged(Rig.Out(46, "Up", false)), Rig.Out(45, "DoorLock", false, locked), 3000, 3000);
+            s.MoveToBottomComplete += moved.Add;
+            s.MoveToBottom();
+            Assert.Equal("Down+", Rig.Next(log));
+            over.UpdateStateFromController(true);
+            Assert.Equal("At Bottom", Rig.Next(moved).Description);
+            Assert.Equal("Down-", Rig.Next(log));
+        }
+
+        [Fact]
+        public void StackerWithoutDoorMovesUpUntilEmpty()
+        {
+            var up = Logged(Rig.Out(46, "Up", false));
+            up.WriteBack += (a, st, n) => { if (st) empty.UpdateStateFromController(true); };
+            var s = new StateMachineStacker("Stacker", null, empty, over, up, Logged(Rig.Out(47, "Down", false)),
+                Logged(Rig.Out(48, "Dir", false)), Logged(Rig.Out(49, "Slow", false)), 3000, 3000);
+            s.StateMachineCompleteEvent += moved.Add;
+            s.MoveUpNext();
+            Assert.Equal("Stacker Completed", Rig.Next(moved).Description);
+            Assert.Equal("Dir+ Up+ Up- Dir-", string.Join(" ", Enumerable.Range(0, 4).Select(i => Rig.Next(log))));
+        }
+
+        [Fact]
         public void DoorThatDoesNotLockFailsMoveBeforeMotorStarts()
         {
             Stacker(Logged(Rig.Out(46, "Up", false)), Rig.Out(45, "DoorLock", false), 100, 3000).MoveUpNext();

@@ -131,6 +131,90 @@ namespace ZalraRex.Tests
             }
         }
 
+        class Axis : IMotionAxis
+        {
+            public int Stops;
+            public string Name { get; set; }
+            public string PositionUnits { get; set; }
+            public string VelocityUnits { get; set; }
+            public int MaxVelocity { get { return 50; } }
+            public double ActualPosition { get { return 0; } }
+            public double ActualVelocity { get { return 0; } }
+            public bool IsEnabled { get { return true; } }
+            public string CheckObstructed { get; set; }
+            public void Home() { }
+            public void AbsoluteMove(double Position) { }
+            public void RelativeMove(double Distance) { }
+            public void JogPositive() { }
+            public void JogNegative() { }
+            public void Stop() { Stops++; }
+            public void SetCommandedVelocityPercent(double Velocity) { }
+            public event MotionCompleteEventHandler HomeCompleteEvent;
+            public event MotionCompleteEventHandler MotionCompleteEvent;
+            public event MotionAxisParameterUpdateEventHandler MotionAxisParameterUpdateEvent;
+            public event EnhancedEventHandler ErrorEvent;
+            public void Error() { if (ErrorEvent != null) ErrorEvent(new ErrorEventArgs(Name, "Timeout")); }
+            public void Moved() { if (MotionCompleteEvent != null) MotionCompleteEvent(new MotionCompleteEventArgs(Name)); }
+            public void Params(double velocity) { MotionAxisParameterUpdateEvent(new MotionAxisParameterUpdateEventArgs(0, velocity)); }
+        }
+
+        /// <summary>Runs the action while a timer closes each form it opens; returns their captions.</summary>
+        static string Closing(Form host, Action action)
+        {
+            var seen = new List<string>();
+            using (var t = new Timer { Interval = 100 })
+            {
+                t.Tick += (s, e) => { foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f != host).ToList()) { seen.Add(f.Text); f.Close(); } };
+                t.Start();
+                action();
+            }
+            return string.Join(",", seen);
+        }
+
+        [Fact]
+        public void AxisHomeAndMoveClicksLeaveOneHandlerAndNoneWhenObstructed()
+        {
+            var axis = new Axis { Name = "X", CheckObstructed = "Jam" };
+            var c = new AxisManualControl();
+            c.Init(axis);
+            using (var host = Rig.Host(c))
+            {
+                Rig.Find<CheckBox>(c, "chkbxMotionComplete").Checked = false;
+                Button home = Rig.Find<Button>(c, "btnHome"), move = Rig.Find<Button>(c, "btnGoCommandMove");
+                Assert.Equal("Error: Axis Obstruction", Closing(host, home.PerformClick));
+                Assert.Equal("Error: Axis Obstruction", Closing(host, move.PerformClick));
+                axis.Moved();
+                axis.Error();
+                Assert.Equal(0, axis.Stops);
+                axis.CheckObstructed = "";
+                home.PerformClick();
+                home.PerformClick();
+                axis.Error();
+                Assert.Equal(1, axis.Stops);
+                move.PerformClick();
+                move.PerformClick();
+                axis.Moved();
+                Assert.Equal(2, axis.Stops);
+            }
+        }
+
+        [Fact]
+        public void AxisSpeedSliderIsSeededFromNegativeOrTooHighVelocityWithoutError()
+        {
+            var axis = new Axis { Name = "X", CheckObstructed = "" };
+            var c = new AxisManualControl();
+            c.Init(axis);
+            using (var host = Rig.Host(c))
+            {
+                var slider = Rig.Find<TrackBar>(c, "trackBarVelocity");
+                Assert.Equal("", Closing(host, () => axis.Params(-25)));
+                Assert.Equal(50, slider.Value);
+                slider.Value = 0;
+                Assert.Equal("", Closing(host, () => axis.Params(75)));
+                Assert.Equal(100, slider.Value);
+            }
+        }
+
         [Fact]
         public void NumericEditStepsWithinRangeAndTruncatesToInt()
         {

@@ -59,6 +59,16 @@ namespace ZalraRex.Tests
         }
 
         [Fact]
+        public void RetractWithoutRetractedSensorWhenAlreadyRetractedCompletes()
+        {
+            var extOut = Rig.Out(33, "ExtendValve", false);
+            Watch(new StateMachineAirCylinder("Cyl", ext, null, extOut, 500, 0, null)).RetractCylinder();
+            var e = Rig.Next(done);
+            Assert.False(e.IsError, e.Description);
+            Assert.Equal("Cyl Completed", e.Description);
+        }
+
+        [Fact]
         public void UnsafeInputStopsMoveBeforeAnyWrite()
         {
             var clamp = new InputPoint(3, "ClampOpen", "I:3");
@@ -180,6 +190,22 @@ namespace ZalraRex.Tests
             var s = Watch(new Seq(true, Step("A"), Step("B")));
             string x;
             Assert.False(ran.TryTake(out x, 100));
+            s.SingleStep();
+            Assert.Equal("A", Rig.Next(ran));
+            Assert.False(ran.TryTake(out x, 100));
+            s.SingleStep();
+            Assert.Equal("B", Rig.Next(ran));
+            Assert.Equal("Seq Completed", Rig.Next(done).Description);
+        }
+
+        [Fact]
+        public void RejectedSecondRunLeavesRunningOneSingleStepping()
+        {
+            var s = Watch(new Seq(true, Step("A"), Step("B")));
+            string x;
+            Assert.False(ran.TryTake(out x, 100));
+            s.Run();
+            Assert.Contains("already executing", Rig.Next(done).Description);
             s.SingleStep();
             Assert.Equal("A", Rig.Next(ran));
             Assert.False(ran.TryTake(out x, 100));
