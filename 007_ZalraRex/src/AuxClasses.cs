@@ -86,10 +86,12 @@ namespace ZalraRex
         public void Quit()
         {
             // Clearing _timer lets an Elapsed callback that arrives late see null and leave the
-            // timer alone.
-            if (_timer != null)
+            // timer alone. Each use reads _timer once into a local, so a Quit on another thread
+            // cannot null it between the test and the use.
+            Timer timer = _timer;
+            if (timer != null)
             {
-                _timer.Enabled = false;
+                timer.Enabled = false;
                 _timer = null;
             }
             if (_InputToTriggerOn != null)
@@ -108,9 +110,12 @@ namespace ZalraRex
 
         private void _InputToTriggerOn_NewState(int address, bool state)
         {
+            // An input event that arrives while Quit runs finds no timer and is ignored.
+            Timer timer = _timer;
+            if (timer == null) return;
             if (state == _triggerState)
             {
-                _timer.Enabled = true;
+                timer.Enabled = true;
                 new TraceEntry("TriggerTimer " + _triggerName + " State Triggered for Input: " + _inputName,System.Diagnostics.TraceLevel.Info, "IO");
                 new TraceEntry("TriggerTimer " + _triggerName + " State Triggered ", System.Diagnostics.TraceLevel.Verbose, "System Status");
             }
@@ -120,7 +125,7 @@ namespace ZalraRex
                 // leaves TriggerState, and IsTimeElapsed stays set.
                 if (_shutOffTimerOnClear)
                 {
-                    _timer.Enabled = false;
+                    timer.Enabled = false;
                     _IsTimeElapsed = false;
                     new TraceEntry("TriggerTimer " + _triggerName + " State Cleared for Input: " + _inputName, System.Diagnostics.TraceLevel.Info, "IO");
                     new TraceEntry("TriggerTimer " + _triggerName + " State Cleared ", System.Diagnostics.TraceLevel.Verbose, "System Status");
@@ -136,9 +141,10 @@ namespace ZalraRex
         {
             new TraceEntry("TriggerTimer " + _triggerName + " Fired for Input: " + _inputName, System.Diagnostics.TraceLevel.Info, "IO");
             new TraceEntry("TriggerTimer " + _triggerName + " Fired ", System.Diagnostics.TraceLevel.Verbose, "System Status");
-            if (_timer != null)
+            Timer timer = _timer;
+            if (timer != null)
             {
-                _timer.Enabled = false;
+                timer.Enabled = false;
                 // IsTimeElapsed is set before handlers run. A one-shot timer detaches from its
                 // input only after they return.
                 _IsTimeElapsed = true;
@@ -160,11 +166,12 @@ namespace ZalraRex
 
         /// <summary>
         /// Stops the timer and clears the flag without restarting it. The next change into
-        /// TriggerState arms it again.
+        /// TriggerState arms it again. After Quit only the flag is cleared.
         /// </summary>
         public void Reset()
         {
-            _timer.Enabled = false;    
+            Timer timer = _timer;
+            if (timer != null) timer.Enabled = false;    
             _IsTimeElapsed= false;
 
         }

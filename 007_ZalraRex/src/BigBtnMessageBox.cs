@@ -86,12 +86,14 @@ namespace ZalraRex
         {
             // Each call builds a new form, and the chosen buttons and icon are fixed at
             // construction.
-            BigButtonMessageBox TempBox = new BigButtonMessageBox(Message, Caption,
-                                                                  ButtonSelection, IconSelection);
-
-            // Shown modally, so the calling thread waits until a button closes the box. The button
-            // that closes it decides the returned DialogResult.
-            return TempBox.ShowDialog();
+            using (BigButtonMessageBox TempBox = new BigButtonMessageBox(Message, Caption,
+                                                                  ButtonSelection, IconSelection))
+            {
+                // Shown modally, so the calling thread waits until a button closes the box. The
+                // button that closes it decides the returned DialogResult. A modal form is not
+                // disposed by closing, so the using block disposes it.
+                return TempBox.ShowDialog();
+            }
         }
     }
 }

@@ -93,6 +93,8 @@ namespace ZalraRex
             _sampleList = new ItemList<bool>();
             _samplesToSwitchToOn = SamplesToSwitchState;
             _samplesToSwitchToOff = SamplesToSwitchState;
+            if (SamplesToSwitchState == 1)
+               _input.NewState += new UpdateIOPoint(_input_NewState);
             _sampleTimer = new Timer(SampleFrequencyMS);
             _sampleTimer.Elapsed += new ElapsedEventHandler(_sampleTimer_Elapsed);
             _sampleTimer.Enabled = true;
@@ -146,7 +148,7 @@ namespace ZalraRex
                     // change is released on the third matching tick, about 200 to 300 ms after it
                     // appears.
                     if (_sampleList.Count < comparison)
-                        _sampleList.Add(_input.State);
+                        _sampleList.Add(reading);
 
                     if ((_state != reading) && _sampleList.Count == comparison)
                     {

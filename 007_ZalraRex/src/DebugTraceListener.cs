@@ -31,8 +31,7 @@ namespace ZalraRex
                 if ((int)_currentLevel >= (int)(m.EntryLevel)) // reverse order
                 {
                     // check for exact matches and for messages going to 'System'
-                    if (m.Device.Contains(_device) ||
-                        _parent.Designation == "System" ||
+                    if (_parent.Designation == "System" ||
                         m.Device.Equals(_device, StringComparison.CurrentCultureIgnoreCase))
                         _parent.Log = m;
 

@@ -51,21 +51,21 @@ namespace ZalraRex
            if (_state != state) _state = state;
 
             //local changes to state cant raise handlers on different thread than controlling thread.
-            ThreadPool.QueueUserWorkItem(Update);               
+            ThreadPool.QueueUserWorkItem(Update, _state);               
         }
         private void Update(object state)
         {
-            // This runs on a thread-pool thread and reads _state when it runs, not when it was
-            // queued, so two quick updates can both report the later value.
+            // This runs on a thread-pool thread and reports the state queued with it, so two quick
+            // updates each report their own value.
             if (NewState != null)
             {
-                NewState(_address, _state);
+                NewState(_address, (bool)state);
             }
-            if (_state == true && NowOn != null)
+            if ((bool)state == true && NowOn != null)
             {
                 NowOn();
             }
-            if (_state == false && NowOff != null)
+            if ((bool)state == false && NowOff != null)
             {
                 NowOff();
             }

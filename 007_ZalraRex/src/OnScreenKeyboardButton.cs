@@ -91,6 +91,8 @@ namespace ZalraRex
             {
                 components.Dispose();
             }
+            // The keyboard is a top-level form, so closing the hosting window does not close it.
+            if (disposing) oskf.Dispose();
             base.Dispose(disposing);
         }
 

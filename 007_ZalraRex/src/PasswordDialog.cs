@@ -246,8 +246,8 @@ namespace ZalraRex
 
             // This is log2(charSet^length), which equals length × log2(charSet). Eight lowercase
             // letters give 8 × 4.70 ≈ 37.6, shown as a 38-bit key and rated mediocre. Empty text
-            // gives Pow(0, 0) = 1 and 0 bits.
-            double entropy = Math.Log(System.Math.Pow(charSet, passSize)) / Math.Log(2);
+            // gives Pow(0, 0) = 1 and 0 bits, and text of no counted class also gives 0 bits.
+            double entropy = Math.Max(0, Math.Log(System.Math.Pow(charSet, passSize)) / Math.Log(2));
             // The bands are: up to 32 weak, up to 64 mediocre, up to 128 OK, and above that great.
             if (entropy <= 32)
                 status = "weak;";

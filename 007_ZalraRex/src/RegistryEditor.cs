@@ -25,6 +25,7 @@ namespace ZalraRex
 				rk = GetKey(path);
 				// Stored as a 32-bit DWORD.
 				rk.SetValue(key, value, RegistryValueKind.DWord);
+				rk.Close();
 			}
 			catch (Exception ex)
 			{
@@ -46,6 +47,7 @@ namespace ZalraRex
 			{
 				rk = GetKey(path);
 				rk.SetValue(key, value, RegistryValueKind.String);
+				rk.Close();
 			}
 			catch (Exception ex)
 			{
@@ -61,12 +63,14 @@ namespace ZalraRex
 		/// </summary>
 		public static void ReadKey(string path, string key, ref int value, int defaultValue)
 		{
-			object o = GetKey(path).GetValue(key);
+			RegistryKey rk = GetKey(path);
+			object o = rk.GetValue(key);
 			if (o == null)
 			{
-				GetKey(path).SetValue(key, defaultValue);
-				o = GetKey(path).GetValue(key);
+				rk.SetValue(key, defaultValue);
+				o = rk.GetValue(key);
 			}
+			rk.Close();
 			try
 			{
 				value = Convert.ToInt32(o);
@@ -82,13 +86,15 @@ namespace ZalraRex
 		/// </summary>
 		public static void ReadKey(string path, string key, ref string value, string defaultValue)
 		{
-			object o = GetKey(path).GetValue(key);
+			RegistryKey rk = GetKey(path);
+			object o = rk.GetValue(key);
 
 			if (o == null)
 			{
-				GetKey(path).SetValue(key, defaultValue);
-				o = GetKey(path).GetValue(key);
+				rk.SetValue(key, defaultValue);
+				o = rk.GetValue(key);
 			}
+			rk.Close();
 
 			if (o != null)
 			{

@@ -231,7 +231,9 @@ namespace ZalraRex {
             if (state) {
                 new TraceEntry("Enabling System", TraceLevel.Info, _name);
                 // The inputs are hooked and cancel is cleared before the enable event goes out. A
-                // falling enable input is not handled here.
+                // falling enable input is not handled here, so handlers still hooked from an
+                // earlier enable are removed before hooking again.
+                HookUnhookSafetyInputEvents(false);
                 HookUnhookSafetyInputEvents(true);
                 _cancel = false;
                 SendEnableEvent();

@@ -34,6 +34,7 @@ namespace ZalraRex
         private bool _bigColors;
         private bool _colorBackground;
         private OutputPoint _outputPoint;
+        private InputPoint _inputPoint;
         private IActionStatusUpdater _actionUpdater;
         private IStatusUpdater _statusUpdater;
         private string _ioOnText;
@@ -142,6 +143,7 @@ namespace ZalraRex
             
             // The event may be raised on a non-UI thread, so IO_NewState marshals it to the UI
             // thread.
+            _inputPoint = Input;
             Input.NewState += new UpdateIOPoint(IO_NewState);
         }
 
@@ -155,7 +157,7 @@ namespace ZalraRex
         public StatusIndicator(InputPoint Input, string OnText, string OffText, bool UseBigColors)
             : this(Input)
         {
-            _bigColors = UseBigColors;
+            LargeColors = UseBigColors;
             _ioOnText = OnText;
             _ioOffText = OffText;
             // This recomputes the text because this(Input) chose it with the default ON/OFF
@@ -174,7 +176,7 @@ namespace ZalraRex
         public StatusIndicator(InputPoint Input, string DisplayText, string OnText, string OffText, bool UseBigColors)
             : this(Input)
         {
-            _bigColors = UseBigColors;
+            LargeColors = UseBigColors;
             _ioOnText = OnText;
             _ioOffText = OffText;
             ButtonLabelText = Input.State ? _ioOnText : _ioOffText;
@@ -271,7 +273,7 @@ namespace ZalraRex
         public StatusIndicator(OutputPoint Output, string OnText, string OffText, bool UseBigColors)
             : this(Output)
         {
-            _bigColors = UseBigColors;
+            LargeColors = UseBigColors;
             _ioOnText = OnText;
             _ioOffText = OffText;
             ButtonLabelText = Output.State ? _ioOnText : _ioOffText;
@@ -299,8 +301,7 @@ namespace ZalraRex
             ButtonLabelText = Output.State ? _ioOnText : _ioOffText;
             AddressLabelText = DisplayText;
             IndicatorIsButton = UseButton;
-            _outputPoint = Output;
-            _outputPoint.NewState += new UpdateIOPoint(IO_NewState);
+            // this(Output) has already bound the point and hooked its event.
         }
 
         #endregion //StatusIndicator Classes
@@ -458,7 +459,9 @@ namespace ZalraRex
             set
             {
                 // Back colours change only when _colorBackground is true. Otherwise the previous
-                // back colour stays.
+                // back colour stays. Each resource read builds a new bitmap, so the one replaced
+                // here is disposed once neither control shows it.
+                Image oldImage = labelIndicator.Image;
                 switch (value)
                 {
                     case Colors.Green:
@@ -546,6 +549,7 @@ namespace ZalraRex
                 // The checkbox shares the label's image, so switching IndicatorIsButton keeps the
                 // same colour.
                 checkBoxIndicator.Image = labelIndicator.Image;                
+                if (oldImage != null && oldImage != labelIndicator.Image) oldImage.Dispose();
             }
         }
 
@@ -699,6 +703,11 @@ namespace ZalraRex
             {
                 components.Dispose();
             }
+            // The points and updaters outlive this control, so their events are unhooked here.
+            if (disposing && _inputPoint != null) _inputPoint.NewState -= new UpdateIOPoint(IO_NewState);
+            if (disposing && _outputPoint != null) _outputPoint.NewState -= new UpdateIOPoint(IO_NewState);
+            if (disposing && _statusUpdater != null) _statusUpdater.StatusIndicatorUpdateEvent -= new StatusIndicatorUpdate(_statusUpdater_StatusIndicatorUpdateEvent);
+            if (disposing && _actionUpdater != null) _actionUpdater.StatusIndicatorUpdateEvent -= new StatusIndicatorUpdate(_statusUpdater_StatusIndicatorUpdateEvent);
             base.Dispose(disposing);
         }
 

@@ -103,9 +103,10 @@ namespace ZalraRex
 		private void DeserializeFile(string FileName)
 		{
 			XmlSerializer lmd = new XmlSerializer(typeof(SystemDebugList));
-			TextReader wr = new System.IO.StreamReader(FileName);
-			_newList = (SystemDebugList)lmd.Deserialize(wr);
-			wr.Close();
+			using (TextReader wr = new System.IO.StreamReader(FileName))
+			{
+				_newList = (SystemDebugList)lmd.Deserialize(wr);
+			}
 		}
 
 		/// <summary>

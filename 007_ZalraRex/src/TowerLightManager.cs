@@ -26,6 +26,7 @@ namespace ZalraRex
 
         private System.Timers.Timer _blinkyTimer;
         private States _currentState;
+        private readonly object _lightsLock = new object();
 
         public TowerLightManager(OutputPoint AmberTowerLight, 
             OutputPoint RedTowerLight, OutputPoint GreenTowerLight)
@@ -48,8 +49,9 @@ namespace ZalraRex
         void _blinkyTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
             // Only the colour of the current blinking state is toggled. A tick already queued when
-            // the timer is stopped can still arrive; solid and Off states ignore it.
-            switch (_currentState)
+            // the timer is stopped can still arrive; solid and Off states ignore it. The lock keeps
+            // a tick from toggling a colour while ChangeState sets the lights.
+            lock (_lightsLock) switch (_currentState)
             {
                 case States.BlinkyAmber:
                     if (_towerAmberLight.State)
@@ -101,7 +103,7 @@ namespace ZalraRex
             // The state is stored before the outputs change, so a tick arriving during the change
             // toggles the new colour rather than the old one.
             _currentState = NewState;
-            switch (NewState)
+            lock (_lightsLock) switch (NewState)
             {
                 case States.BlinkyAmber:
                     // Blinking starts with the colour lit. Enabling a timer that is already

@@ -86,6 +86,7 @@ namespace ZalraRex
         /// before indicating that this vacuum timer has completed.
         /// </summary>
         protected System.Timers.Timer _vacuumReachLevelTmr;
+        private readonly object _checkLock = new object();
 
         /// <summary>
         /// This is the local name of this object
@@ -182,8 +183,14 @@ namespace ZalraRex
         protected void CheckVacuumReached()
         {
             // Stopping the settle timer here keeps a later elapse from running the check a second
-            // time when the input has already triggered it.
-            _vacuumReachLevelTmr.Stop();
+            // time when the input has already triggered it. The settle timer runs from StartVacuum
+            // until the first check, so a caller that finds it already stopped, under the lock,
+            // came second (the timer and the input call in on different threads) and leaves.
+            lock (_checkLock)
+            {
+                if (!_vacuumReachLevelTmr.Enabled) return;
+                _vacuumReachLevelTmr.Stop();
+            }
             // The handler is removed with a new delegate instance, which matches the one added in
             // StartVacuum because delegates compare by target and method. Removing it means
             // whichever of the settle timer or the input turning on comes first is the only one

@@ -23,6 +23,24 @@ namespace ZalraRex.Tests
         }
 
         [Fact]
+        public void QuickOnThenOffRaisesBothTransitions()
+        {
+            var ip = new InputPoint(7, "Eye", "I:7");
+            var gate = new ManualResetEvent(false);
+            var got = new BlockingCollection<string>();
+            ip.NewState += (a, s) => { gate.WaitOne(Rig.Ms); got.Add(s.ToString()); };
+            ip.NowOn += () => got.Add("on");
+            ip.NowOff += () => got.Add("off");
+            ip.UpdateStateFromController(true);
+            ip.UpdateStateFromController(false);
+            gate.Set();
+            var all = new List<string>();
+            for (int i = 0; i < 4; i++) all.Add(Rig.Next(got));
+            all.Sort(System.StringComparer.Ordinal);
+            Assert.Equal(new[] { "False", "True", "off", "on" }, all);
+        }
+
+        [Fact]
         public void InvertedInputHoldsLogicalStateAndReadsBackRawLevel()
         {
             var ip = new InputPoint(6, "AirOK", "I:6", true);
@@ -97,6 +115,20 @@ namespace ZalraRex.Tests
             Assert.True(SpinWait.SpinUntil(() => d.State, Rig.Ms));
             ip.UpdateStateFromController(false);
             Assert.True(d.State);
+            Assert.False(Rig.Next(got));
+        }
+
+        [Fact]
+        public void DebounceWithOneSampleSwitchesAtOnceBothWays()
+        {
+            var ip = new InputPoint(8, "Label", "I:8");
+            var d = new DebouncedInputPoint(ip, 1, 20);
+            var got = new BlockingCollection<bool>();
+            d.NewState += (a, s) => got.Add(s);
+            ip.UpdateStateFromController(true);
+            Assert.True(Rig.Next(got));
+            Assert.True(SpinWait.SpinUntil(() => d.State, Rig.Ms));
+            ip.UpdateStateFromController(false);
             Assert.False(Rig.Next(got));
         }
     }

@@ -54,6 +54,21 @@ namespace ZalraRex.Tests
         }
 
         [Fact]
+        public void ReEnabledSystemReportsAGuardDropOnce()
+        {
+            var ss = new SafetySystem("Cell", false, new ItemList<InputPoint>(guard), enable, null);
+            ss.SafetySystemEvent += ev.Add;
+            Rig.Set(enable, true);
+            Rig.Set(enable, false);
+            Rig.Set(enable, true);
+            Assert.True(Rig.Next(ev).SystemEnabled && Rig.Next(ev).SystemEnabled);
+            guard.UpdateStateFromController(false);
+            Assert.Equal("Guard", Rig.Next(ev).Violator);
+            SafetySystemEventArgs again;
+            Assert.False(ev.TryTake(out again, 300), "violation reported twice");
+        }
+
+        [Fact]
         public void CancelCannotBeClearedWhileEnableInputIsOff()
         {
             var ss = new SafetySystem("Cell", false, new ItemList<InputPoint>(guard), enable, null);

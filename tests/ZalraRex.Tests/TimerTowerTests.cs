@@ -81,6 +81,20 @@ namespace ZalraRex.Tests
             t.Reset();
             NoMore(300);
         }
+
+        [Fact]
+        public void ResetAfterQuitOrAfterAOneShotFiredDoesNotThrow()
+        {
+            var one = Timer("One", 30, false, true);
+            Rig.Set(eye, true);
+            Assert.Equal("OneTrue", Rig.Next(fired));
+            Thread.Sleep(100);   // the one-shot quits on its timer thread once its handlers return
+            one.Reset();
+            var t = Timer("T", 30, false, false);
+            t.Quit();
+            t.Reset();
+            Assert.False(one.IsTimeElapsed || t.IsTimeElapsed);
+        }
     }
 
     public class TowerLightTests
