@@ -301,7 +301,10 @@ namespace ZalraRex
             ButtonLabelText = Output.State ? _ioOnText : _ioOffText;
             AddressLabelText = DisplayText;
             IndicatorIsButton = UseButton;
-            // this(Output) has already bound the point and hooked its event.
+            _outputPoint = Output;
+            // this(Output) hooked the event already; it is removed first so it is hooked once.
+            _outputPoint.NewState -= new UpdateIOPoint(IO_NewState);
+            _outputPoint.NewState += new UpdateIOPoint(IO_NewState);
         }
 
         #endregion //StatusIndicator Classes
