@@ -73,16 +73,15 @@ namespace GardeLin
         /// </summary>
         public static void DeleteProfile(Profile Prof)
         {
+            SqlCeConnection cn = new SqlCeConnection(Settings.Default.DatabaseProfilesConnectionString);
             try
             {
-                SqlCeConnection cn = new SqlCeConnection(Settings.Default.DatabaseProfilesConnectionString);
                 cn.Open();
                 SqlCeCommand cmd = new SqlCeCommand();
                 cmd.Connection = cn;
                 cmd.CommandText = "DELETE FROM PROFILETABLE WHERE Name = @Name";
                 cmd.Parameters.Add("@Name", Prof.Name ?? string.Empty);
                 cmd.ExecuteNonQuery();
-                cn.Close();
             }
             catch (Exception Caught)
             {
@@ -91,16 +90,20 @@ namespace GardeLin
                 TraceEntry tmp = new TraceEntry("DeleteProfile Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
                 throw Caught;
             }
+            finally
+            {
+                cn.Close();
+            }
         }
 
         public static void SaveProfile(Profile Prof)
         {
+            SqlCeConnection cn = new SqlCeConnection(Settings.Default.DatabaseProfilesConnectionString);
             try
             {
                 // Existence is checked by ID before this connection opens. A found ID updates that
                 // row, name included; otherwise a new row is inserted without an ID.
                 bool ProfileExist = ProfileExists(Prof.ID);
-                SqlCeConnection cn = new SqlCeConnection(Settings.Default.DatabaseProfilesConnectionString);
                 cn.Open();
                 SqlCeCommand cmd = new SqlCeCommand();
                 cmd.Connection = cn;
@@ -120,12 +123,15 @@ namespace GardeLin
                 cmd.Parameters.Add("@GatePosition", Prof.GatePosition);
 
                 cmd.ExecuteNonQuery();
-                cn.Close();
             }
             catch (Exception Caught)
             {
                 TraceEntry tmp = new TraceEntry("SaveProfile Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
                 throw Caught;
+            }
+            finally
+            {
+                cn.Close();
             }
         }
 
@@ -136,21 +142,27 @@ namespace GardeLin
         {
             SqlCeConnection cn = new SqlCeConnection(Settings.Default.DatabaseLoggingConnectionString);
             cn.Open();
-            SqlCeCommand cmd = new SqlCeCommand();
-            cmd.Connection = cn;
-            cmd.CommandText = "INSERT INTO LOGGINGTABLE (TagData, ResultCode, Mach1ErrorCode, WriteAttempts, ProcessTimeMS, Time_Stamp) VALUES (@TagData, @ResultCode, @Mach1ErrorCode, @WriteAttempts, @ProcessTimeMS, @Time_Stamp)";
+            try
+            {
+                SqlCeCommand cmd = new SqlCeCommand();
+                cmd.Connection = cn;
+                cmd.CommandText = "INSERT INTO LOGGINGTABLE (TagData, ResultCode, Mach1ErrorCode, WriteAttempts, ProcessTimeMS, Time_Stamp) VALUES (@TagData, @ResultCode, @Mach1ErrorCode, @WriteAttempts, @ProcessTimeMS, @Time_Stamp)";
 
-            cmd.Parameters.Add("@TagData", TagData);
-            cmd.Parameters.Add("@ResultCode", ResultCode);
-            cmd.Parameters.Add("@Mach1ErrorCode", Mach1ErrorCode);
-            cmd.Parameters.Add("@WriteAttempts", WriteAttemps);
-            // Write and read times share one column: a 120 ms write plus a 35 ms read is stored as
-            // 155.
-            cmd.Parameters.Add("@ProcessTimeMS", ProcessTimeWriteMS + ProcessTimeReadMS);
-            cmd.Parameters.Add("@Time_Stamp", TimeStamp);
+                cmd.Parameters.Add("@TagData", TagData);
+                cmd.Parameters.Add("@ResultCode", ResultCode);
+                cmd.Parameters.Add("@Mach1ErrorCode", Mach1ErrorCode);
+                cmd.Parameters.Add("@WriteAttempts", WriteAttemps);
+                // Write and read times share one column: a 120 ms write plus a 35 ms read is stored
+                // as 155.
+                cmd.Parameters.Add("@ProcessTimeMS", ProcessTimeWriteMS + ProcessTimeReadMS);
+                cmd.Parameters.Add("@Time_Stamp", TimeStamp);
 
-            cmd.ExecuteNonQuery();
-            cn.Close();
+                cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                cn.Close();
+            }
         }
 
         /// <summary>
@@ -189,12 +201,15 @@ namespace GardeLin
                 // Fill puts the result set into one table, which callers read as Tables[0].
                 SqlCeDataAdapter DataAdap = new SqlCeDataAdapter(cmd);
                 DataAdap.Fill(DS);
-                cn.Close();
             }
             catch (Exception Caught)
             {
                 TraceEntry tmp = new TraceEntry("DoQuery Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
                 throw Caught;
+            }
+            finally
+            {
+                cn.Close();
             }
             return DS;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using TrioControllerDriver;
 using YamahaControllerDriver;
 using ZalraRex;
@@ -402,16 +403,16 @@ namespace GardeLin
 
             //Set some axis parameters 
 
-            _trioController.QueueCommand(string.Format("SPEED AXIS({0}) = {1}", _labelApplicationAxis.Number, Properties.Settings.Default.AxisLabelApplicationMaxVelocityMMperSec));
+            _trioController.QueueCommand(string.Format(CultureInfo.InvariantCulture, "SPEED AXIS({0}) = {1}", _labelApplicationAxis.Number, Properties.Settings.Default.AxisLabelApplicationMaxVelocityMMperSec));
             // SPEED takes the maximum velocity settings, the same values passed to the axis
             // constructors above.
-            _trioController.QueueCommand(string.Format("SPEED AXIS({0}) = {1}", _tapePositioningAxis.Number, Properties.Settings.Default.AxisTapePositionerMaxVelocityMMperSec));
-            _trioController.QueueCommand(string.Format("JOGSPEED AXIS({0}) = {1}", _labelApplicationAxis.Number, Properties.Settings.Default.AxisAcquireLabelVelocityMMperSec));
+            _trioController.QueueCommand(string.Format(CultureInfo.InvariantCulture, "SPEED AXIS({0}) = {1}", _tapePositioningAxis.Number, Properties.Settings.Default.AxisTapePositionerMaxVelocityMMperSec));
+            _trioController.QueueCommand(string.Format(CultureInfo.InvariantCulture, "JOGSPEED AXIS({0}) = {1}", _labelApplicationAxis.Number, Properties.Settings.Default.AxisAcquireLabelVelocityMMperSec));
             // Both axes share the acquire-label velocity as their jog speed.
-            _trioController.QueueCommand(string.Format("JOGSPEED AXIS({0}) = {1}", _tapePositioningAxis.Number, Properties.Settings.Default.AxisAcquireLabelVelocityMMperSec));
+            _trioController.QueueCommand(string.Format(CultureInfo.InvariantCulture, "JOGSPEED AXIS({0}) = {1}", _tapePositioningAxis.Number, Properties.Settings.Default.AxisAcquireLabelVelocityMMperSec));
             // CREEP is set only for the tape positioning axis, from the find-registration-mark
             // velocity.
-            _trioController.QueueCommand(string.Format("CREEP AXIS({0}) = {1}", _tapePositioningAxis.Number, Properties.Settings.Default.AxisTapePositionerFindRegMarkVelocityMMperSec));
+            _trioController.QueueCommand(string.Format(CultureInfo.InvariantCulture, "CREEP AXIS({0}) = {1}", _tapePositioningAxis.Number, Properties.Settings.Default.AxisTapePositionerFindRegMarkVelocityMMperSec));
 
             _trioController.Commands.Add("ENABLE_ALL");
             _trioController.Commands.Add("DISABLE_ALL");

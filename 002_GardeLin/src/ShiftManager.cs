@@ -8,6 +8,7 @@ namespace GardeLin
         /// <summary>
         /// Compares only the local time of day and assumes the first start is before the second.
         /// With starts at 06:00, 14:00 and 22:00, 07:00 gives 1, 15:00 gives 2 and 03:00 gives 3.
+        /// A third start before noon is taken as after midnight: with 02:00, 01:00 gives 2.
         /// </summary>
         public static uint GetShiftFromCurrentTime()
         {
@@ -33,6 +34,8 @@ namespace GardeLin
                         return 3;
                 }
             }
+            else if (Settings.Default.ShiftThirdStartTime.TimeOfDay.Hours < 12)
+                return 2;
             else
                 return 3;
         }

@@ -367,9 +367,8 @@ namespace GardeLin
 			_safetyManager.Cancel = false;
 			//Force execution of state machine init
 			//Make sure Init occurs before thread ends
-			CallStateMachine(StateMachineInit, true);
-			// The init result is not checked, so this is set once the init sequence returns.
-			_initialized = true;
+			// Only an init sequence that completed marks the machine initialized.
+			_initialized = CallStateMachine(StateMachineInit, true);
 		}
 		
 		private void StarterThreadStart(object data)

@@ -142,7 +142,9 @@ namespace GardeLin
         private void btnApplyLabel_Click(object sender, EventArgs e)
         {
             // The subscription comes before the start so that a sequence finishing quickly still
-            // raises the message.
+            // raises the message. Removing it first keeps a single subscription when an earlier
+            // click is still waiting for its completion.
+            _labelApplicatorSM.StateMachineCompleteEvent -= _labelApplicatorSM_StateMachineCompleteEvent;
             _labelApplicatorSM.StateMachineCompleteEvent += _labelApplicatorSM_StateMachineCompleteEvent;
             _labelApplicatorSM.ClampAndApply();
 			
@@ -150,6 +152,7 @@ namespace GardeLin
 
         private void btnAlignFirstLabel_Click(object sender, EventArgs e)
         {
+            _labelApplicatorSM.StateMachineCompleteEvent -= _labelApplicatorSM_StateMachineCompleteEvent;
             _labelApplicatorSM.StateMachineCompleteEvent += _labelApplicatorSM_StateMachineCompleteEvent;
             _labelApplicatorSM.FindFirstLabel();
 			
@@ -157,18 +160,21 @@ namespace GardeLin
 
         private void btnInit_Click(object sender, EventArgs e)
         {
+            _labelApplicatorSM.StateMachineCompleteEvent -= _labelApplicatorSM_StateMachineCompleteEvent;
             _labelApplicatorSM.StateMachineCompleteEvent += _labelApplicatorSM_StateMachineCompleteEvent;
             _labelApplicatorSM.Init();
         }
 
         private void btnRFID_Click(object sender, EventArgs e)
         {
+            _labelApplicatorSM.StateMachineCompleteEvent -= _labelApplicatorSM_StateMachineCompleteEvent;
             _labelApplicatorSM.StateMachineCompleteEvent += _labelApplicatorSM_StateMachineCompleteEvent;
             _labelApplicatorSM.WriteReadTag();
         }
 
         private void btnAcquire_Click(object sender, EventArgs e)
         {
+            _labelApplicatorSM.StateMachineCompleteEvent -= _labelApplicatorSM_StateMachineCompleteEvent;
             _labelApplicatorSM.StateMachineCompleteEvent += _labelApplicatorSM_StateMachineCompleteEvent;
             _labelApplicatorSM.AcquireAndApplyLabel();
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using ZalraRex;
 
 namespace YamahaControllerDriver
@@ -217,7 +218,7 @@ namespace YamahaControllerDriver
                 // includes NG and "illegal type" replies, which fail to parse and go to the error
                 // event.
                 double pos = 0;
-                if (double.TryParse(response, out pos))
+                if (double.TryParse(response, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out pos))
                 {
                     if (ResponsePositionDelegate != null)
                     {
@@ -239,7 +240,7 @@ namespace YamahaControllerDriver
         {
             // Position is rounded to two decimals before sending. For example, Move(12.3456, 50)
             // sends "@MOVD 12.35,50".
-            Send(String.Format("{0} {1},{2}", MOVE_COMMAND, Math.Round(Position, 2), Speed));
+            Send(String.Format(CultureInfo.InvariantCulture, "{0} {1},{2}", MOVE_COMMAND, Math.Round(Position, 2), Speed));
         }
 
         public void Home()
@@ -309,7 +310,7 @@ namespace YamahaControllerDriver
                         {
                             // A missing second value or an unparsable number throws here and ends
                             // up in the trace below.
-                            Move(Double.Parse(values[0]), Int32.Parse(values[1]));
+                            Move(Double.Parse(values[0], CultureInfo.InvariantCulture), Int32.Parse(values[1]));
                             break;
                         }
                     case "SRVO 1 (SERVO ON)":

@@ -53,6 +53,20 @@ namespace GardeLin.Tests
         }
 
         [Fact]
+        public void InitThatFailsLeavesTheMachineNotInitialized()
+        {
+            _m.TrioDevice.Command("in 23 0");   // the label apply vertical cylinder never reports retracted
+            Assert.True(Machine.Until(() => _sm.LabelApplyVerticalSM.RetractedInput.Off));
+            IEventArgs done = Machine.Run(_sm, _sm.Init);
+            _m.TrioDevice.Command("in 23 1");
+
+            Assert.NotNull(done);
+            Assert.True(done.IsError);
+            System.Threading.Thread.Sleep(500);   // the init thread ends just after the completion
+            Assert.False(_sm.Initialized);
+        }
+
+        [Fact]
         public void FindFirstLabelRunsPrepareThenFindRegistrationMark()
         {
             Forget();

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Concurrent;
+using System.Globalization;
+using System.Threading;
 using GardeLin.Properties;
 using ZalraRex;
 using Xunit;
@@ -70,6 +73,41 @@ namespace GardeLin.Tests
             Assert.True(came);
             Assert.False(c.IsError);
             Assert.True(Machine.Until(() => axis.ActualPosition == 42.5));
+        }
+    }
+
+    /// <summary>
+    /// A machine of its own, built under a culture whose decimal separator is a comma (outside the
+    /// shared machine's collection, since a machine holds the controller's port).
+    /// </summary>
+    public class IOContainerCultureTests
+    {
+        [Fact]
+        public void AxisSpeedsReachTheControllerWithADecimalPoint()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            double jog = Settings.Default.AxisAcquireLabelVelocityMMperSec, creep = Settings.Default.AxisTapePositionerFindRegMarkVelocityMMperSec;
+            Settings.Default.AxisAcquireLabelVelocityMMperSec = 12.5;
+            Settings.Default.AxisTapePositionerFindRegMarkVelocityMMperSec = 2.25;
+            Machine m;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                m = new Machine();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Settings.Default.AxisAcquireLabelVelocityMMperSec = jog;
+                Settings.Default.AxisTapePositionerFindRegMarkVelocityMMperSec = creep;
+            }
+            using (m)
+            {
+                Func<string, bool> sent = line => { lock (m.TrioDevice.Received) return m.TrioDevice.Received.Contains(line); };
+                Assert.True(Machine.Until(() => sent("EXECUTE CREEP AXIS(0) = 2.25")));
+                Assert.True(sent("EXECUTE JOGSPEED AXIS(1) = 12.5"));
+                Assert.True(sent("EXECUTE JOGSPEED AXIS(0) = 12.5"));
+            }
         }
     }
 }

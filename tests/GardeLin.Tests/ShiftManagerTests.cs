@@ -28,6 +28,7 @@ namespace GardeLin.Tests
         // night third shift (starts after midnight): 06:00, 14:00, 02:00
         [InlineData(6, 14, 2, 18, 2u)]
         [InlineData(6, 14, 2, 4, 3u)]
+        [InlineData(6, 14, 2, 0, 2u)]
         public void ShiftFollowsTheStartTimes(int first, int second, int third, int localHour, uint shift)
         {
             Settings.Default.ShiftFirstStartTime = DateTime.Today.AddHours(first);

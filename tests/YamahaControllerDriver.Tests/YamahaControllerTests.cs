@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -89,6 +90,33 @@ namespace YamahaControllerDriver.Tests
             Assert.Equal("OK", Next());
             _axis.GetPosition();
             Assert.Equal("POS 7.5", Next());
+        }
+
+        /// <summary>
+        /// Under a culture whose decimal separator is a comma, a move still goes out with a decimal
+        /// point, the terminal's MOVD values still read with one, and so does a position reply.
+        /// </summary>
+        [Fact]
+        public void DecimalsUseAPointUnderACommaCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture, fallback = CultureInfo.DefaultThreadCurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+                string[] got = Exchange(() => _axis.Move(12.3456, 50), () => _axis.RunCommand("MOVD", "7.5,10"));
+                Assert.Equal(new[] { "@MOVD 12.35,50", "@MOVD 7.5,10" }, got);
+                BlockingCollection<double> positions = new BlockingCollection<double>();
+                _axis.ResponsePositionEvent += p => positions.Add(p);
+                _axis.GetPosition();
+                double position;
+                Assert.True(positions.TryTake(out position, Ms));
+                Assert.Equal(7.5, position);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                CultureInfo.DefaultThreadCurrentCulture = fallback;
+            }
         }
 
         /// <summary>Stop's control character draws NG, a reply that is neither OK nor a number.</summary>
