@@ -74,6 +74,7 @@ namespace ZalraRex
         /// </summary>
         public void ClearInputBuffer()
         {
+            lock (_recievedBuffer)
             _recievedBuffer.Remove(0, _recievedBuffer.Length);
         }
         
@@ -173,18 +174,17 @@ namespace ZalraRex
                 new TraceEntry("Byte Data: " + data, TraceLevel.Verbose, Name);
                 _recievedBuffer.Append(data);
 
-                if (_recievedBuffer.ToString().Contains(EndOfTransmission))
+                while (_recievedBuffer.ToString().Contains(EndOfTransmission))
                 {
                     new TraceEntry("End Of Transmission Found - Calling OnDataReceived", TraceLevel.Info, Name);
-                    // Each event delivers only the text before the first marker, and anything
-                    // after it stays buffered for the next event. For example, buffer "AB\r\nCD"
-                    // with marker "\r\n" delivers "AB", removes 2 + 2 = 4 characters and keeps
-                    // "CD".
+                    // Each pass delivers the text before the first marker, and a partial tail
+                    // stays buffered for the next event. For example, buffer "AB\r\nCD\r\nE"
+                    // with marker "\r\n" delivers "AB", then "CD", and keeps "E".
                     string dataString = _recievedBuffer.ToString(0, _recievedBuffer.ToString().IndexOf(EndOfTransmission));
                     _recievedBuffer.Remove(0, _recievedBuffer.ToString().IndexOf(EndOfTransmission) + EndOfTransmission.Length);
                     OnDataReceived(dataString);
                 }
-                else
+                if (_recievedBuffer.Length > 0)
                 {
                     new TraceEntry("End Of Transmission Not Found", TraceLevel.Info, Name);
                 }

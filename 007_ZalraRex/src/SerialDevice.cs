@@ -66,6 +66,7 @@ namespace ZalraRex
         /// </summary>
         private void ReadData()
         {
+            lock (_recievedB)
             try
             {
                 if (_recievedB.Length == 0)
@@ -98,6 +99,7 @@ namespace ZalraRex
                     string command = string.Empty; 
                     // With the queue on, replies are paired in order with the sent commands, one
                     // dequeue per parsed message.
+                    lock (_commandQ)
                     if (_useCommandQ && _commandQ.Count>0)
                     {
                         command = _commandQ.Dequeue().ToString();
@@ -107,13 +109,14 @@ namespace ZalraRex
                     //is there start of text?
                     if (_receiveSOT.Length > 0)
                     {
-                        int currentSOT = testString.LastIndexOf(_receiveSOT);
-                        while (currentSOT != currentEOT + 1)   //did the current SOT line up with the termination? if not then we should position the beginning of text indicator differently
+                        int currentSOT = testString.IndexOf(_receiveSOT, currentEOT);
+                        while (currentSOT != currentEOT)   //did the next SOT line up with the termination? if not then we should position the beginning of text indicator differently
                         {
                             int nextEOT = testString.IndexOf(_receiveEOT, currentEOT) + _receiveEOT.Length;
-                            if (nextEOT < 1)//this is just to make sure we don't end up in an infinite loop 
+                            if (nextEOT < _receiveEOT.Length)//this is just to make sure we don't end up in an infinite loop 
                                 break; //did we hit a terminator?  
                             currentEOT = nextEOT;
+                            currentSOT = testString.IndexOf(_receiveSOT, currentEOT);
                         }
                     }
                     string parsedString = testString.Substring(tempPtr, currentEOT - tempPtr);
@@ -183,13 +186,12 @@ namespace ZalraRex
             {
                 throw new TraceException(_name, "Device is not initialized");
             }
-            _port.DataReceived += new SerialDataReceivedEventHandler(_port_DataReceived);
-
             _port.Open();
+            _port.DataReceived += new SerialDataReceivedEventHandler(_port_DataReceived);
             _tmrPoll.Start();
             
             // Drops command pairings left from an earlier session.
-            _commandQ.Clear();
+            lock (_commandQ) _commandQ.Clear();
 
             _tmrRead.Elapsed += new ElapsedEventHandler(_tmrRead_Elapsed);
             _tmrTimeout.Elapsed += new ElapsedEventHandler(_tmrTimeout_Elapsed);
@@ -268,6 +270,7 @@ namespace ZalraRex
 
         protected void SendData(string data)
         {
+            lock (_mrePortAccess)
             try
             {
                 // Only one command may wait for a reply at a time. Access is released when the
@@ -295,7 +298,7 @@ namespace ZalraRex
                     _port.Write(_sendSOT + data + _sendEOT);//send the data with the start- and end-of-text tags
                     if (_useCommandQ)
                     {
-                        _commandQ.Enqueue(data);
+                        lock (_commandQ) _commandQ.Enqueue(data);
                     }
 
                 }
@@ -358,7 +361,8 @@ namespace ZalraRex
             new TraceEntry("Sending Data Direct: " + state.ToString(), TraceLevel.Verbose, _name);
             _tmrTimeout.Stop();
             _mrePortAccess.Set();
-            string command = _commandQ.Count > 0 ? _commandQ.Dequeue().ToString() : string.Empty;
+            string command;
+            lock (_commandQ) command = _commandQ.Count > 0 ? _commandQ.Dequeue().ToString() : string.Empty;
             ProcessData(true, state.ToString(), command); 
         }
 

@@ -143,6 +143,10 @@ namespace ZalraRex
             {
                 components.Dispose();
             }
+            if (disposing && _deviceConnection != null)
+            {
+                _deviceConnection.Connection.DataReceivedEvent -= new EnhancedEventHandler(_serialDevice_DataReceivedEvent);
+            }
             base.Dispose(disposing);
         }
 

@@ -18,6 +18,7 @@ namespace ZalraRex
 		Socket			_socket;
 		string			_ipAddress;
 		int				_port;
+		Decoder			_decoder;
 		#endregion
 
 		#region Constructor
@@ -46,6 +47,8 @@ namespace ZalraRex
 				_socket.NoDelay = true;
 				_port = Port;
 				_ipAddress = IPAddress;
+				// Keeps a character split across two receives whole.
+				_decoder = Encoding.UTF8.GetDecoder();
 			}
 			catch (Exception ex)
 			{
@@ -56,8 +59,8 @@ namespace ZalraRex
 		}
 
 		/// <summary>
-		/// Runs on a thread-pool thread. Each call handles at most the first marker in the buffer,
-		/// then posts the next receive.
+		/// Runs on a thread-pool thread. Each call handles every marker in the buffer, then posts
+		/// the next receive.
 		/// </summary>
 		private void _socket_ReceiveAsyncCallback(IAsyncResult ar)
 		{
@@ -75,29 +78,34 @@ namespace ZalraRex
                         // The out SocketError overload reports socket errors through the variable
                         // instead of throwing. Zero bytes means the remote end closed.
                         int receiveByteCount = _socket.EndReceive(ar, out socketError);
-                        string receiveData = Encoding.UTF8.GetString(so.Buffer, 0, receiveByteCount);
+                        char[] receiveChars = new char[_decoder.GetCharCount(so.Buffer, 0, receiveByteCount)];
+                        _decoder.GetChars(so.Buffer, 0, receiveByteCount, receiveChars, 0);
+                        string receiveData = new string(receiveChars);
                         new TraceEntry("Read Data: " + receiveData, TraceLevel.Verbose, Name);
 
                         // On zero bytes or an error no new receive is posted, so reading stops
-                        // until Connect runs again.
+                        // and the connection is marked closed.
                         if ( receiveByteCount > 0 && socketError == SocketError.Success )
                         {
                             // append to rcv buffer
-                            _recievedBuffer.Append(receiveData);
-
-                            // check for end of transmission
-                            if ( _recievedBuffer.ToString().Contains(EndOfTransmission))
+                            lock (_recievedBuffer)
                             {
-                                // get substring of data
-                                new TraceEntry("End Of Transmission Found - Calling OnDataReceived", TraceLevel.Info, Name);
-                                receivedData = _recievedBuffer.ToString(0, _recievedBuffer.ToString().IndexOf(EndOfTransmission));
-                                _recievedBuffer.Remove(0, _recievedBuffer.ToString().IndexOf(EndOfTransmission) + EndOfTransmission.Length);
+                                _recievedBuffer.Append(receiveData);
 
-                                OnDataReceived(receivedData);
-                            }
-                            else
-                            {
-                                new TraceEntry("End Of Transmission Not Found", TraceLevel.Info, Name);
+                                // check for end of transmission
+                                while ( _recievedBuffer.ToString().Contains(EndOfTransmission))
+                                {
+                                    // get substring of data
+                                    new TraceEntry("End Of Transmission Found - Calling OnDataReceived", TraceLevel.Info, Name);
+                                    receivedData = _recievedBuffer.ToString(0, _recievedBuffer.ToString().IndexOf(EndOfTransmission));
+                                    _recievedBuffer.Remove(0, _recievedBuffer.ToString().IndexOf(EndOfTransmission) + EndOfTransmission.Length);
+
+                                    OnDataReceived(receivedData);
+                                }
+                                if ( _recievedBuffer.Length > 0 )
+                                {
+                                    new TraceEntry("End Of Transmission Not Found", TraceLevel.Info, Name);
+                                }
                             }
 
                             // Each receive gets a fresh buffer of BUFFER_SIZE - 1 = 8191 bytes.
@@ -108,6 +116,7 @@ namespace ZalraRex
                         else
                         {
                             new TraceEntry(string.Format("Read Error - BytesRead: {0} ErrorCode: {1}", receiveByteCount, socketError), TraceLevel.Error, Name);
+                            _isConnected = false;
                         }
                     }
 				}
@@ -115,6 +124,7 @@ namespace ZalraRex
 			catch (Exception ex)
 			{
 				new TraceEntry(string.Format("Error Reading Socket {0} Port {1}:{2}", _ipAddress, _port, ex.Message), TraceLevel.Error, Name);
+				_isConnected = false;
 			}
 		}
 
@@ -175,8 +185,7 @@ namespace ZalraRex
 					}
 					else
 					{
-						// close the socket 
-						_socket.EndConnect( aResult );
+						// close the socket, which ends the pending connect
 						// Closing here means Init is needed before another Connect attempt.
 						_socket.Close();
 						_isConnected = false;
@@ -197,6 +206,7 @@ namespace ZalraRex
 			catch (Exception ex)
 			{
 				new TraceEntry(string.Format("Error Connecting Socket {0} Port {1}:{2}", _ipAddress, _port, ex.Message), TraceLevel.Error, Name);
+				_socket.Close();
 				_isConnected = false;
 
 				throw ex;
@@ -219,6 +229,7 @@ namespace ZalraRex
 			catch (Exception ex)
 			{
 				new TraceEntry(string.Format("Error Disconnecting Socket {0} Port {1}:{2}", _ipAddress, _port, ex.Message), TraceLevel.Error, Name);
+				_socket.Close();
 				_isConnected = false;
 			}
 		}

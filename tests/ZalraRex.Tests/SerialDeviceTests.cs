@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 using YamahaControllerStandIn;
 
@@ -28,7 +29,26 @@ namespace ZalraRex.Tests
                 if (init) Init(50, 400);
             }
             public void Send(string command) { SendData(command); }
+            public string ReceiveSOT { set { _receiveSOT = value; } }
             protected override void ProcessData(bool complete, string data, string command) { Replies.Add(command + "=" + data); }
+        }
+
+        class Line : ByteStreamConnection
+        {
+            public Line() : base("Line", "\r\n") { }
+            public override void Send(string Data) { }
+            public override bool Connect() { return true; }
+            public override void Disconnect() { }
+            public override string ConnectionName { get { return "line"; } }
+            public void Receive(string data) { OnDataReceived(data); }
+        }
+
+        class Device : IDeviceConnectionDebug
+        {
+            public readonly Line Line = new Line();
+            public string Name { get { return "Device"; } }
+            public IByteStreamConnection Connection { get { return Line; } }
+            public void RunCommand(string Command, string Params) { }
         }
 
         readonly Process _socat;
@@ -87,6 +107,49 @@ namespace ZalraRex.Tests
             _robot.Send("");
             Assert.StartsWith("Timeout Reading data from Robot", Rig.Next(timeouts).Description);
             Assert.Equal("Device is not initialized", Assert.Throws<TraceException>(() => new Robot(_link + "app", false).Connect()).Message);
+        }
+
+        [Fact]
+        public void BackToBackRepliesWithAStartMarkerArriveOneByOne()
+        {
+            _robot.ReceiveSOT = "@";
+            _stand.Send("@A\r\n@B\r\n@C");
+            Assert.Equal("=A", Rig.Next(_robot.Replies));
+            Assert.Equal("=B", Rig.Next(_robot.Replies));
+            Assert.Equal("=C", Rig.Next(_robot.Replies));
+        }
+
+        [Fact]
+        public void SerialPortConnectionDeliversEachMessageOfAChunk()
+        {
+            _robot.Disconnect();
+            var c = new SerialPortConnection("Serial", "\r\n");
+            c.Init(_link + "app", 9600, Parity.None, 8, StopBits.One);
+            var data = new BlockingCollection<string>();
+            c.DataReceivedEvent += e => data.Add(e.Description);
+            c.Connect();
+            try
+            {
+                _stand.Send("A\r\nB");
+                Assert.Equal("A", Rig.Next(data));
+                Assert.Equal("B", Rig.Next(data));
+            }
+            finally { c.Disconnect(); }
+        }
+
+        [Fact]
+        public void ClosedDebugPanelNoLongerShowsTraffic()
+        {
+            var device = new Device();
+            var panel = new SerialDeviceDebug();
+            panel.Init(device);
+            var form = Rig.Host(panel);
+            Rig.Find<CheckBox>(panel, "chkbxShowTerminalTraffic").Checked = true;
+            device.Line.Receive("A");
+            Rig.Pump(() => Rig.Find<RichTextBox>(panel, "txtDeviceTerminal").Text.Contains(">A"));
+            form.Close();
+            Assert.True(panel.IsDisposed);
+            device.Line.Receive("B");
         }
     }
 }
