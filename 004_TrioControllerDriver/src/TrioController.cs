@@ -118,7 +118,7 @@ namespace TrioControllerDriver
             _controller = _controllerForm.Controller;
             _controller.HostAddress = IPaddress;
 
-            _outputQ = new Queue();
+            _outputQ = Queue.Synchronized(new Queue());
             _inputQ = new Queue<string>();
             _messageSequenceList = new ArrayList();
 
@@ -261,10 +261,12 @@ namespace TrioControllerDriver
                         if (output.Address == 38 && !output.State)
                         {
                             _AsyncPort.Write("0");
+                            result = true;
                         }
                         else if (output.Address == 80)
                         {
                             _AsyncPort.Write("1");
+                            result = true;
                         }
                         else
                         {
@@ -286,14 +288,17 @@ namespace TrioControllerDriver
                             if (gvar.Address == TRIO_UPDATE_AXIS_PARAMS)
                             {
                                 _AsyncPort.Write("2");
+                                result = true;
                             }
                             else if (gvar.Address == TRIO_SERIAL_TEST)
                             {
                                 _AsyncPort.Write("1");
+                                result = true;
                             }
                             else if (gvar.Address == 1022)
                             {
                                 _AsyncPort.Write("3");
+                                result = true;
                             }
                             else
                             {
@@ -318,6 +323,7 @@ namespace TrioControllerDriver
                                 // the byte 5.
                                 data[0] = (Byte)(gvar.Value - 100.0);
                                 _AsyncPort.Write(data, 0, 1);
+                                result = true;
                                 new TraceEntry(string.Format("Set Global Program Start Var: {0}, Value={1}, StrVal={2}", gvar.Address, gvar.Value, data[0]), TraceLevel.Verbose, _name);
                             }
                         }
@@ -341,9 +347,8 @@ namespace TrioControllerDriver
                     // Do other commands
                     else
                     {
-                        _controller.Execute(Command.ToString());
+                        result = _controller.Execute(Command.ToString());
                         new TraceEntry("Executing: " + Command.ToString(), TraceLevel.Info, _name);
-                        // Don't have any way of getting if the command executed
                     }
 
 
@@ -576,11 +581,10 @@ namespace TrioControllerDriver
                         try
                         {
                             axis = Int32.Parse(SplitData[2], System.Globalization.NumberStyles.HexNumber);
-                            // Position and velocity are decimal and parsed with the current
-                            // culture, so the decimal separator must match the PC's regional
-                            // settings.
-                            position = Double.Parse(SplitData[3]);
-                            velocity = Double.Parse(SplitData[4]);
+                            // Position and velocity are decimal with a dot, whatever the PC's
+                            // regional settings.
+                            position = Double.Parse(SplitData[3], System.Globalization.CultureInfo.InvariantCulture);
+                            velocity = Double.Parse(SplitData[4], System.Globalization.CultureInfo.InvariantCulture);
                             status = Int32.Parse(SplitData[5], System.Globalization.NumberStyles.HexNumber);
                             enabled = Int32.Parse(SplitData[6], System.Globalization.NumberStyles.HexNumber);
                             new TraceEntry("Axis Data from Trio: " + data.Trim(), TraceLevel.Verbose, _name + "Status");
@@ -857,7 +861,7 @@ namespace TrioControllerDriver
                         {
                             // An odd number of parts leaves the last address without a value and
                             // throws here; pairs queued before the failure stay in the queue.
-                            SetGlobalVariable(Convert.ToInt32(parts[i]), Convert.ToDouble(parts[i + 1]));
+                            SetGlobalVariable(Convert.ToInt32(parts[i]), Convert.ToDouble(parts[i + 1], System.Globalization.CultureInfo.InvariantCulture));
                         }
                         catch (Exception exc)
                         {

@@ -116,7 +116,7 @@ namespace TrioControllerDriver
             {
                 _negativeLimit = value;
                 // No range check; the value is stored locally before the command is queued.
-                _trio.QueueCommand(String.Format("RS_LIMIT AXIS({0})={1}", _axisNumber, value));
+                _trio.QueueCommand(String.Format(System.Globalization.CultureInfo.InvariantCulture, "RS_LIMIT AXIS({0})={1}", _axisNumber, value));
             }
         }
 
@@ -133,7 +133,7 @@ namespace TrioControllerDriver
                 if (value > 0)
                 {
                     _positiveLimit = value;
-                    _trio.QueueCommand(String.Format("FS_LIMIT AXIS({0})={1}", _axisNumber, value));
+                    _trio.QueueCommand(String.Format(System.Globalization.CultureInfo.InvariantCulture, "FS_LIMIT AXIS({0})={1}", _axisNumber, value));
                 }
             }
         }
@@ -212,7 +212,7 @@ namespace TrioControllerDriver
         public void SetCommandedVelocityPercent(double Velocity)
         {
             // Example: 50 percent with a maximum of 2000 sends SPEED=1000.
-            _trio.QueueCommand(String.Format("SPEED AXIS({0})={1}", _axisNumber, (Velocity / 100.0) * _maxVelocity));
+            _trio.QueueCommand(String.Format(System.Globalization.CultureInfo.InvariantCulture, "SPEED AXIS({0})={1}", _axisNumber, (Velocity / 100.0) * _maxVelocity));
         }
 
         public void SetCommandedVelocity(double Velocity)
@@ -222,7 +222,7 @@ namespace TrioControllerDriver
             {
                 throw new TraceInvalidArgumentException(_name, "Commanded Velocity", Velocity.ToString(), "0", _maxVelocity.ToString());
             }
-            _trio.QueueCommand(String.Format("SPEED AXIS({0})={1}", _axisNumber, Velocity));
+            _trio.QueueCommand(String.Format(System.Globalization.CultureInfo.InvariantCulture, "SPEED AXIS({0})={1}", _axisNumber, Velocity));
         }
 
         public double ActualVelocity

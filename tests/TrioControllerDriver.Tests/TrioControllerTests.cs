@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Concurrent;
+using System.Globalization;
+using System.Threading;
 using Xunit;
 using ZalraRex;
 
@@ -171,6 +173,56 @@ namespace TrioControllerDriver.Tests
             Assert.Equal(TrioController.CONNECTED, Rig.Next(states));
             r.Stand.Dispose();
             Assert.Equal(TrioController.NOTCONNECTED, Rig.Next(states));
+        }
+
+        /// <summary>Writes that go out on the serial link are sent, not communication errors.</summary>
+        [Fact]
+        public void SerialWritesRaiseNoError()
+        {
+            var errors = new BlockingCollection<string>();
+            r.Trio.TrioError += e => errors.Add(e.Description);
+            r.Trio.Init(r.IO);
+            r.Trio.SetOutput(38, false);
+            r.Trio.SetGlobalVariable(1023, 1);
+            r.Trio.SetGlobalVariable(1005, 2.5);
+            Rig.Until(() => r.Trio.ReadDirectGlobalVariable(1005) == 2.5, "VR 1005 behind the serial writes");
+            Assert.Empty(errors);
+        }
+
+        [Fact]
+        public void QueuedCommandRaisesNoError()
+        {
+            var errors = new BlockingCollection<string>();
+            r.Trio.TrioError += e => errors.Add(e.Description);
+            r.Trio.Init(r.IO);
+            r.Trio.QueueCommand("SPEED AXIS(1)=40");
+            r.Trio.SetGlobalVariable(1005, 2.5);
+            Rig.Until(() => r.Trio.ReadDirectGlobalVariable(1005) == 2.5, "VR 1005 behind the command");
+            Assert.True(r.Got("EXECUTE SPEED AXIS(1)=40"));
+            Assert.Empty(errors);
+        }
+
+        /// <summary>With a comma decimal separator the controller's numbers still have a dot.</summary>
+        [Fact]
+        public void CommaDecimalCultureKeepsControllerNumbers()
+        {
+            CultureInfo before = CultureInfo.DefaultThreadCurrentCulture, own = Thread.CurrentThread.CurrentCulture;
+            CultureInfo.DefaultThreadCurrentCulture = Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                r.Trio.Init(r.IO);
+                var axis = new TrioMotionAxis(r.Trio, 1, "Label", "mm", "mm/s", 100, 148, 0, 0, 0, 173, 172);
+                r.Trio.AxisInformationEvent += e => { if (e.Axis == axis.Number) axis.UpdateAxisParameters(e); };
+                axis.SetCommandedVelocity(40.5);
+                axis.AbsoluteMove(12.5);
+                Rig.Until(() => axis.ActualPosition == 12.5, "position 12.5");
+                Assert.Equal(40.5, axis.ActualVelocity);
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = before;
+                Thread.CurrentThread.CurrentCulture = own;
+            }
         }
     }
 }
