@@ -284,6 +284,7 @@ namespace ApplicatorReaderInterface
             {
                 Stopwatch StopWatch = Stopwatch.StartNew();
                 mProcessTime_Read_ms = 0;
+                mReadTagData = null;
                 if (!StartInventoryWithHaltOnEPCPC(Gen2PC, 0))
                 {
                     AppLogger.LogMsg(AppLogger.LogLevel.Critical, "VerifyTag: StartInventoryWithHaltOnEPCPC Failed");
@@ -310,8 +311,7 @@ namespace ApplicatorReaderInterface
                             }
 
                             // The decoded result is kept for StartScan and may be null when
-                            // decoding fails. It is not cleared when no tag answers, so an earlier
-                            // value survives a timeout.
+                            // decoding fails. It was cleared above, so a timeout leaves it null.
                             mReadTagData = CALVENEX.TagData.TryDecodeData(Ntf.Gen2PC, Ntf.EPC);
                             // The first halted tag decides the result; a mismatch fails at once
                             // without looking at further tags.
@@ -502,6 +502,7 @@ namespace ApplicatorReaderInterface
 
         public void StartWrite(UInt16[] Data)
         {
+            mCompare = false;
             string Message = string.Empty;
             bool Success = InitializeTag(NextTag, ref Message);
             if (Success)

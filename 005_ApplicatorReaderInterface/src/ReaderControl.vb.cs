@@ -87,6 +87,7 @@ namespace ApplicatorReaderInterface {
                 }
 
                 if ((ok == true)) {
+                    this.mSpeedway.AntennaAlert -= this.mSpeedway_AntennaAlert;
                     this.mSpeedway.AntennaAlert += this.mSpeedway_AntennaAlert;
                 }
 
@@ -158,7 +159,7 @@ namespace ApplicatorReaderInterface {
         public bool WriteToHaltedTag(InventoryNtf InvNtf, ushort Gen2PCWriteValue, ushort[] EPCValue, int MaxWriteAttempts = 3) {
             bool wx;
 
-            wx = this.WritePCAndEPC(Gen2PCWriteValue, EPCValue, 5);
+            wx = this.WritePCAndEPC(Gen2PCWriteValue, EPCValue, MaxWriteAttempts);
             if ((wx != true)) {
                 AppLogger.LogMsg(AppLogger.LogLevel.Error, "WriteToHaltedTag: Failed to Write Tag Data: {0:X4} / {1} => {2:X4} / {3}", InvNtf.Gen2PC, ArrayEx.AsString(InvNtf.EPC, "X4", ""), Gen2PCWriteValue, ArrayEx.AsString(EPCValue, "X4", ""));
             }

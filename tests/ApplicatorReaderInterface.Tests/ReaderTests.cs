@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using NorthernApex.RFID.Impinj;
 using ZalraRex;
 using Xunit;
@@ -113,8 +114,59 @@ namespace ApplicatorReaderInterface.Tests
             InventoryNtf blank = HaltOnBlankTag(c);
             c.Reader.TagWriteWordLimit = 1;
 
-            Assert.False(c.WriteToHaltedTag(blank, 0x3108, new ushort[] { 1, 2, 3, 4, 5, 6 }));
+            Assert.False(c.WriteToHaltedTag(blank, 0x3108, new ushort[] { 1, 2, 3, 4, 5, 6 }, 5));
             Assert.Equal(5, c.WriteAttempts);
+        }
+
+        [Fact]
+        public void WriteToHaltedTagKeepsToItsAttemptLimit()
+        {
+            StandInReaderControl c = new StandInReaderControl();
+            InventoryNtf blank = HaltOnBlankTag(c);
+            c.Reader.TagWriteWordLimit = 1;
+
+            Assert.False(c.WriteToHaltedTag(blank, 0x3108, new ushort[] { 1, 2, 3, 4, 5, 6 }, 2));
+            Assert.Equal(2, c.WriteAttempts);
+        }
+
+        [Fact]
+        public void ScanWithNoTagAfterAScanThatFoundOneIsNoRead()
+        {
+            StandInReaderControl c = new StandInReaderControl();
+            RFIDTagManager m = new RFIDTagManager("RFID", c);
+            ReaderEventArgs r = null;
+            m.ReaderEvent += e => r = e;
+            Assert.True(m.WriteNextTag());
+            m.StartScan(1000);
+            Assert.False(r.NoRead);
+
+            c.Reader.TagInField = false;
+            m.StartScan(1000);
+            Assert.True(r.NoRead);
+        }
+
+        [Fact]
+        public void FailedWriteAfterAVerifiedOneClearsTagsCompared()
+        {
+            StandInReaderControl c = new StandInReaderControl();
+            RFIDTagManager m = new RFIDTagManager("RFID", c);
+            Assert.True(m.WriteNextTag());
+            Assert.True(m.TagsCompared);
+
+            c.Reader.TagInField = false;
+            m.StartWrite(null);
+            Assert.False(m.TagsCompared);
+        }
+
+        [Fact]
+        public void ReconnectHandlesAntennaAlertOnce()
+        {
+            StandInReaderControl c = new StandInReaderControl();
+            Assert.True(c.Connect());
+            Assert.True(c.Disconnect());
+            Assert.True(c.Connect());
+            Delegate alert = (Delegate)typeof(Speedway).GetField("AntennaAlert", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c.Reader);
+            Assert.Single(alert.GetInvocationList());
         }
     }
 }
