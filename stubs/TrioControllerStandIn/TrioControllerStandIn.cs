@@ -155,20 +155,21 @@ namespace TrioControllerStandIn
         {
             _outputs[address] = state;
             Send("IO," + address.ToString("X") + "," + (state ? 1 : 0));
-            Drive(f => f.Output == address, state);
+            Drive(f => f.Output == address);
         }
 
         /// <summary>
-        /// Inputs wired to a written output or VR follow it after the delay; a label-sensing input
-        /// is on only while a label is on the pad as well.
+        /// Inputs wired to a written output or VR follow it after the delay, to its state at that
+        /// time (so quick writes end in the last one); a label-sensing input is on only while a
+        /// label is on the pad as well.
         /// </summary>
-        private void Drive(Predicate<Follow> wired, bool state)
+        private void Drive(Predicate<Follow> wired)
         {
             foreach (Follow f in _follows)
             {
                 if (!wired(f)) continue;
                 Follow g = f;
-                new Timer(x => SetInput(g.Input, Senses(g, state)), null, _delay, Timeout.Infinite);
+                new Timer(x => { lock (_lock) SetInput(g.Input, Senses(g, g.Output >= 0 ? _outputs[g.Output] : _vr.ContainsKey(g.Vr) && _vr[g.Vr] != 0)); }, null, _delay, Timeout.Infinite);
             }
         }
 
@@ -293,7 +294,7 @@ namespace TrioControllerStandIn
                     int vr = int.Parse(a[0]);
                     double v = double.Parse(a[1], Inv);
                     _vr[vr] = v;
-                    Drive(f => f.Vr == vr, v != 0);
+                    Drive(f => f.Vr == vr);
                     if (vr == 1023 && v == 1) Send("OK");
                     if (vr == 103) StartProgram((int)v);
                     if (vr == 1001 && v == 1) { List<int> run; lock (_lock) run = new List<int>(_running.Keys); run.ForEach(Cancel); }
