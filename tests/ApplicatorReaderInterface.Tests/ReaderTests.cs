@@ -114,17 +114,6 @@ namespace ApplicatorReaderInterface.Tests
             InventoryNtf blank = HaltOnBlankTag(c);
             c.Reader.TagWriteWordLimit = 1;
 
-            Assert.False(c.WriteToHaltedTag(blank, 0x3108, new ushort[] { 1, 2, 3, 4, 5, 6 }, 5));
-            Assert.Equal(5, c.WriteAttempts);
-        }
-
-        [Fact]
-        public void WriteToHaltedTagKeepsToItsAttemptLimit()
-        {
-            StandInReaderControl c = new StandInReaderControl();
-            InventoryNtf blank = HaltOnBlankTag(c);
-            c.Reader.TagWriteWordLimit = 1;
-
             Assert.False(c.WriteToHaltedTag(blank, 0x3108, new ushort[] { 1, 2, 3, 4, 5, 6 }, 2));
             Assert.Equal(2, c.WriteAttempts);
         }

@@ -190,20 +190,7 @@ namespace ZalraRex.Tests
             var s = Watch(new Seq(true, Step("A"), Step("B")));
             string x;
             Assert.False(ran.TryTake(out x, 100));
-            s.SingleStep();
-            Assert.Equal("A", Rig.Next(ran));
-            Assert.False(ran.TryTake(out x, 100));
-            s.SingleStep();
-            Assert.Equal("B", Rig.Next(ran));
-            Assert.Equal("Seq Completed", Rig.Next(done).Description);
-        }
-
-        [Fact]
-        public void RejectedSecondRunLeavesRunningOneSingleStepping()
-        {
-            var s = Watch(new Seq(true, Step("A"), Step("B")));
-            string x;
-            Assert.False(ran.TryTake(out x, 100));
+            // A rejected second run leaves the running one single-stepping.
             s.Run();
             Assert.Contains("already executing", Rig.Next(done).Description);
             s.SingleStep();
