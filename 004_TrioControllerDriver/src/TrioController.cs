@@ -739,7 +739,8 @@ namespace TrioControllerDriver
             _AsyncPort.DataReceived -= new SerialDataReceivedEventHandler(_AsyncPort_DataReceived);
             _AsyncPort.Close();
             _outputQtimer.Enabled = false;
-            _inputQtimer.Enabled = false;
+            // Under the port lock, so a tick that is running cannot turn the timer on again.
+            lock (_AsyncPort) _inputQtimer.Enabled = false;
             _ConnectedTimer.Enabled = false;
             _outputQ.Clear();
             _controller.Close();

@@ -311,11 +311,12 @@ namespace TrioControllerDriver
         }
 
         /// <summary>
-        /// The handler detaches itself on the first tick, so it runs only once.
+        /// The handler detaches itself and stops the timer on the first tick, so it runs only once.
         /// </summary>
         private void _parameterUpdateTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             _parameterUpdateTimer.Elapsed -= new System.Timers.ElapsedEventHandler(_parameterUpdateTimer_Elapsed);
+            _parameterUpdateTimer.Enabled = false;
         }
 
         #endregion

@@ -139,6 +139,10 @@ namespace GardeLin.Tests
         public void Dispose()
         {
             try { if (Trio != null) Trio.Quit(); } catch (Exception) { }
+            // The serial connections' read timers would otherwise still tick when the test domain
+            // unloads.
+            if (LabelAppAxis != null) ((ByteStreamConnection)LabelAppAxis.Connection).Disconnect();
+            if (TapePositAxis != null) ((ByteStreamConnection)TapePositAxis.Connection).Disconnect();
             if (TrioDevice != null) TrioDevice.Dispose();
             if (LabelAppAxisDevice != null) LabelAppAxisDevice.Dispose();
             if (TapePositAxisDevice != null) TapePositAxisDevice.Dispose();
