@@ -1,5 +1,5 @@
 // Stand-in for the RFID reader library's NorthernApex.Utility.Delegates (the library is not served
-// by any registry). Own code, written from the callers in 005_ApplicatorReaderInterface.
+// by any registry). Own code, written from the callers in ApplicatorReaderInterface.
 namespace NorthernApex.Utility.Delegates
 {
     /// <summary>

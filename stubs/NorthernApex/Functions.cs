@@ -1,6 +1,6 @@
 // Stand-in for the RFID reader library's NorthernApex.RFID.EPCglobal.Gen2.Functions (the library
 // is not served by any registry). Own code, written from the callers in
-// 005_ApplicatorReaderInterface.
+// ApplicatorReaderInterface.
 using System;
 
 namespace NorthernApex.RFID.EPCglobal.Gen2

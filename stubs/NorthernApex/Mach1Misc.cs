@@ -1,5 +1,5 @@
 // Stand-in for the RFID reader library's NorthernApex.RFID.Utils.Mach1Misc (the library is not
-// served by any registry). Own code, written from the callers in 005_ApplicatorReaderInterface.
+// served by any registry). Own code, written from the callers in ApplicatorReaderInterface.
 using System;
 
 namespace NorthernApex.RFID.Utils

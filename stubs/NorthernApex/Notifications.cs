@@ -1,6 +1,6 @@
 // Stand-in for the notification and enum types of the RFID reader library's
 // NorthernApex.RFID.Impinj namespace (the library is not served by any registry). Own code, written
-// from the callers in 005_ApplicatorReaderInterface; only the members they use, plus the states and
+// from the callers in ApplicatorReaderInterface; only the members they use, plus the states and
 // results the Speedway stand-in reports.
 using System;
 using NorthernApex.Utility;

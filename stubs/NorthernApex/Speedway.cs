@@ -1,6 +1,6 @@
 // Stand-in for the Impinj Speedway RFID reader (the device) as the reader library's
 // NorthernApex.RFID.Impinj.Speedway class drives it; the library is not served by any registry.
-// Own code, written from the callers in 005_ApplicatorReaderInterface. Nothing is sent anywhere:
+// Own code, written from the callers in ApplicatorReaderInterface. Nothing is sent anywhere:
 // the reader and one 96-bit Gen2 tag in its field are kept in process. Configuration calls succeed
 // and are remembered, an inventory reports the tag's current PC and EPC, TagWrite changes the tag's
 // EPC memory bank, and GetTagWriteNtf reports the result. Each product brings one blank tag: the
