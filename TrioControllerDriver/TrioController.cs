@@ -448,7 +448,7 @@ namespace TrioControllerDriver
             if (_inputQ.Count <= 0) return;
             _inputQtimer.Enabled = false;
             string data;
-            int address;
+            int sequenceNumber;
 
             try
             {
@@ -471,7 +471,7 @@ namespace TrioControllerDriver
                     {
                         // Parsed as hex, so "1A" gives 26. A non-hex first field drops the line
                         // and leaves the rest of the queue for the next tick.
-                        address = Int32.Parse(SplitData[0], System.Globalization.NumberStyles.HexNumber);
+                        sequenceNumber = Int32.Parse(SplitData[0], System.Globalization.NumberStyles.HexNumber);
                     }
                     catch
                     {
@@ -482,14 +482,14 @@ namespace TrioControllerDriver
                     // Sequence 0 restarts the list of seen numbers. A nonzero number already seen
                     // since the last 0 counts as a repeat and is dropped. So after "0,OK" and
                     // "1,IO,...", a second "1,..." is ignored until another 0 arrives.
-                    if (address == 0)
+                    if (sequenceNumber == 0)
                     {
                         _messageSequenceList.Clear();
-                        _messageSequenceList.Add(address);
+                        _messageSequenceList.Add(sequenceNumber);
                     }
                     else
                     {
-                        if (_messageSequenceList.Contains(address))
+                        if (_messageSequenceList.Contains(sequenceNumber))
                         {
                             new TraceEntry("Data from Trio: " + data.Trim(), TraceLevel.Verbose, _name);
                             _inputQtimer.Enabled = true;
@@ -497,7 +497,7 @@ namespace TrioControllerDriver
                         }
                         else
                         {
-                            _messageSequenceList.Add(address);
+                            _messageSequenceList.Add(sequenceNumber);
                         }
                     }
 
