@@ -988,7 +988,7 @@ namespace TrioControllerDriver
         }
         #endregion Command Classes
 
-        #region Port loca
+        #region Port
 
         public string PortName
         {
@@ -998,7 +998,7 @@ namespace TrioControllerDriver
             }
         }
 
-        #endregion Port loca
+        #endregion Port
 
 
 
