@@ -88,7 +88,7 @@ namespace TrioControllerDriver
         /// </summary>
         public TrioMotionAxis()
         {
-            TraceEntry _tEntry = new TraceEntry("Invalid Method to Init TrioMotionAxis", System.Diagnostics.TraceLevel.Error, "IO");
+            new TraceEntry("Invalid Method to Init TrioMotionAxis", System.Diagnostics.TraceLevel.Error, "IO");
             throw new Exception("Invalid Method to Init TrioMotionAxis");
         }
 
