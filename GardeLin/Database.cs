@@ -87,7 +87,7 @@ namespace GardeLin
             {
                 // The error is traced under the database tracing name before being rethrown to the
                 // caller.
-                TraceEntry tmp = new TraceEntry("DeleteProfile Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
+                new TraceEntry("DeleteProfile Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
                 throw Caught;
             }
             finally
@@ -126,7 +126,7 @@ namespace GardeLin
             }
             catch (Exception Caught)
             {
-                TraceEntry tmp = new TraceEntry("SaveProfile Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
+                new TraceEntry("SaveProfile Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
                 throw Caught;
             }
             finally
@@ -183,14 +183,13 @@ namespace GardeLin
                 ConnectionString = Settings.Default.DatabaseProfilesConnectionString;
             SqlCeConnection cn = new SqlCeConnection(ConnectionString);
             SqlCeCommand cmd;
-            string ExecQuery = query;
             DataSet DS = new DataSet();
 
             try
             {
                 cn.Open();
                 cmd = new SqlCeCommand();
-                cmd.CommandText = ExecQuery;
+                cmd.CommandText = query;
                 cmd.Connection = cn;
                 // A caller passing null explicitly for the params array gets null here instead of
                 // an empty array.
@@ -204,7 +203,7 @@ namespace GardeLin
             }
             catch (Exception Caught)
             {
-                TraceEntry tmp = new TraceEntry("DoQuery Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
+                new TraceEntry("DoQuery Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
                 throw Caught;
             }
             finally
