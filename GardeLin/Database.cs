@@ -138,7 +138,7 @@ namespace GardeLin
         /// <summary>
         /// Writes to the logging connection, and failures reach the caller without a trace entry.
         /// </summary>
-        public static void LogTagEvent(string TagData, string ResultCode, string Mach1ErrorCode, int WriteAttemps, int ProcessTimeWriteMS, int ProcessTimeReadMS, DateTime TimeStamp)
+        public static void LogTagEvent(string TagData, string ResultCode, string Mach1ErrorCode, int WriteAttempts, int ProcessTimeWriteMS, int ProcessTimeReadMS, DateTime TimeStamp)
         {
             SqlCeConnection cn = new SqlCeConnection(Settings.Default.DatabaseLoggingConnectionString);
             cn.Open();
@@ -151,7 +151,7 @@ namespace GardeLin
                 cmd.Parameters.Add("@TagData", TagData);
                 cmd.Parameters.Add("@ResultCode", ResultCode);
                 cmd.Parameters.Add("@Mach1ErrorCode", Mach1ErrorCode);
-                cmd.Parameters.Add("@WriteAttempts", WriteAttemps);
+                cmd.Parameters.Add("@WriteAttempts", WriteAttempts);
                 // Write and read times share one column: a 120 ms write plus a 35 ms read is stored
                 // as 155.
                 cmd.Parameters.Add("@ProcessTimeMS", ProcessTimeWriteMS + ProcessTimeReadMS);
