@@ -98,22 +98,22 @@ namespace GardeLin
             _systemIO.Trio.SetGlobalVariable(1022, 1);
         }
 
-        EnhancedEventHandler ae;
+        EnhancedEventHandler _logoutEvent;
         /// <summary>
-        /// The custom accessors keep subscribers in the private delegate ae, which the Logout
+        /// The custom accessors keep subscribers in the private delegate _logoutEvent, which the Logout
         /// button raises.
         /// </summary>
         public event EnhancedEventHandler LogoutEvent
         {
-            add { ae += value; }
-            remove { ae -= value; }
+            add { _logoutEvent += value; }
+            remove { _logoutEvent -= value; }
         }
 
         private void btnLogout_Click(object sender, EventArgs e)
         {
             // With no subscribers, the Logout click does nothing.
-            if (ae != null)
-                ae(new EventParams());
+            if (_logoutEvent != null)
+                _logoutEvent(new EventParams());
         }
     }
 }
