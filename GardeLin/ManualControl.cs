@@ -43,7 +43,7 @@ namespace GardeLin
 
             trioProgramManualControlAcquireLabel.Init(SystemIO.AcquireLabelPG);
             trioProgramManualControlPrepareToAcquireLabel.Init(SystemIO.PrepareToAcquireLabelPG);
-            trioProgramManualControlTakeUpReal.Init(SystemIO.TakeUpReelPG);
+            trioProgramManualControlTakeUpReel.Init(SystemIO.TakeUpReelPG);
             trioProgramManualControlApplyLabel.Init(SystemIO.ApplyLabelPG);
             trioProgramManualControlClampProduct.Init(SystemIO.ClampProductPG);
             trioProgramManualControlAutoMode.Init(SystemIO.AutoModePG);

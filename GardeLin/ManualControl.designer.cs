@@ -58,7 +58,7 @@ namespace GardeLin
             this.serialDeviceDebugTrio = new ZalraRex.SerialDeviceDebug();
             this.trioProgramManualControlAcquireLabel = new TrioControllerDriver.TrioProgramManualControl();
             this.trioProgramManualControlPrepareToAcquireLabel = new TrioControllerDriver.TrioProgramManualControl();
-            this.trioProgramManualControlTakeUpReal = new TrioControllerDriver.TrioProgramManualControl();
+            this.trioProgramManualControlTakeUpReel = new TrioControllerDriver.TrioProgramManualControl();
             this.tabPageYamahas = new System.Windows.Forms.TabPage();
             this.label2 = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
@@ -288,7 +288,7 @@ namespace GardeLin
             this.tabPageTrio.Controls.Add(this.serialDeviceDebugTrio);
             this.tabPageTrio.Controls.Add(this.trioProgramManualControlAcquireLabel);
             this.tabPageTrio.Controls.Add(this.trioProgramManualControlPrepareToAcquireLabel);
-            this.tabPageTrio.Controls.Add(this.trioProgramManualControlTakeUpReal);
+            this.tabPageTrio.Controls.Add(this.trioProgramManualControlTakeUpReel);
             this.tabPageTrio.Location = new System.Drawing.Point(4, 22);
             this.tabPageTrio.Name = "tabPageTrio";
             this.tabPageTrio.Padding = new System.Windows.Forms.Padding(3);
@@ -362,13 +362,13 @@ namespace GardeLin
             this.trioProgramManualControlPrepareToAcquireLabel.Size = new System.Drawing.Size(186, 122);
             this.trioProgramManualControlPrepareToAcquireLabel.TabIndex = 4;
             // 
-            // trioProgramManualControlTakeUpReal
+            // trioProgramManualControlTakeUpReel
             // 
-            this.trioProgramManualControlTakeUpReal.Location = new System.Drawing.Point(682, 262);
-            this.trioProgramManualControlTakeUpReal.Name = "trioProgramManualControlTakeUpReal";
-            this.trioProgramManualControlTakeUpReal.ProgramCompleteEventDialog = true;
-            this.trioProgramManualControlTakeUpReal.Size = new System.Drawing.Size(186, 122);
-            this.trioProgramManualControlTakeUpReal.TabIndex = 3;
+            this.trioProgramManualControlTakeUpReel.Location = new System.Drawing.Point(682, 262);
+            this.trioProgramManualControlTakeUpReel.Name = "trioProgramManualControlTakeUpReel";
+            this.trioProgramManualControlTakeUpReel.ProgramCompleteEventDialog = true;
+            this.trioProgramManualControlTakeUpReel.Size = new System.Drawing.Size(186, 122);
+            this.trioProgramManualControlTakeUpReel.TabIndex = 3;
             // 
             // tabPageYamahas
             // 
@@ -545,7 +545,7 @@ namespace GardeLin
         private ZalraRex.SerialDeviceDebug serialDeviceDebugTrio;
         private TrioControllerDriver.TrioProgramManualControl trioProgramManualControlAcquireLabel;
         private TrioControllerDriver.TrioProgramManualControl trioProgramManualControlPrepareToAcquireLabel;
-        private TrioControllerDriver.TrioProgramManualControl trioProgramManualControlTakeUpReal;
+        private TrioControllerDriver.TrioProgramManualControl trioProgramManualControlTakeUpReel;
         private System.Windows.Forms.TabPage tabPageYamahas;
         private ZalraRex.SerialDeviceDebug serialDeviceDebugLabelApplicator;
         private System.Windows.Forms.TabPage tabPageIO;
