@@ -590,11 +590,11 @@ namespace GardeLin
 
             // Only outputs reach this loop, and only the first output with a matching address is
             // updated.
-            foreach (OutputPoint OutputPointM in this.OutputPoints)
+            foreach (OutputPoint OutputPointX in this.OutputPoints)
             {
-                if (OutputPointM.Address == address)
+                if (OutputPointX.Address == address)
                 {
-                    OutputPointM.UpdateStateFromController(state);
+                    OutputPointX.UpdateStateFromController(state);
                     break;
 
                 }
