@@ -455,7 +455,7 @@ namespace GardeLin
         /// </summary>
         private string LookupErrorCode(int ErrorCode)
         {
-            string Temp = string.Empty;
+            string ErrorText = string.Empty;
 
 
 
@@ -464,18 +464,18 @@ namespace GardeLin
                 // The four known codes are checked first. Otherwise they would fall into the
                 // default split, e.g. 9000 into row 90 and position 0.
                 case TRIO_ERROR_CODE_REGISTRATION_MARK_NOT_FOUND:
-                    Temp = Properties.Settings.Default.ErrorTextRegistrationIndexNotFound;
+                    ErrorText = Properties.Settings.Default.ErrorTextRegistrationIndexNotFound;
                     break;
                 case TRIO_ERROR_CODE_LABEL_NOT_FOUND:
-                    Temp = Properties.Settings.Default.ErrorTextLabelNotFound;
+                    ErrorText = Properties.Settings.Default.ErrorTextLabelNotFound;
                     break;
 
                 case TRIO_ERROR_CODE_MOTION_NOT_ENABLED:
-                    Temp = Properties.Settings.Default.ErrorTextMotionNotEnabled;
+                    ErrorText = Properties.Settings.Default.ErrorTextMotionNotEnabled;
                     break;
 
                 case TRIO_ERROR_CODE_REJECT_LABEL_AREA_FULL:
-                    Temp = Properties.Settings.Default.ErrorTextRejectFull;
+                    ErrorText = Properties.Settings.Default.ErrorTextRejectFull;
                     break;
 
                 default:
@@ -487,13 +487,13 @@ namespace GardeLin
                     // can produce text that is only a space.
                     int RowIndex = ErrorCode / 100;
                     int PosIndex = ErrorCode % 100;
-                    Temp = System.Enum.GetName(typeof(IOContainer.IOPointNames), RowIndex) + " " + System.Enum.GetName(typeof(IOContainer.IOPointNames), PosIndex);
+                    ErrorText = System.Enum.GetName(typeof(IOContainer.IOPointNames), RowIndex) + " " + System.Enum.GetName(typeof(IOContainer.IOPointNames), PosIndex);
                     break;
 
             }
 
 
-            return Temp;
+            return ErrorText;
 
         }
 
@@ -614,19 +614,19 @@ namespace GardeLin
 
             if (_statusIndicatorUpdate != null)
             {
-                StatusIndicator.Colors Temp;
+                StatusIndicator.Colors Color;
                 // The check is case-sensitive: any description containing "Not", such as "Not
                 // Connected", sets the indicator red. Everything else sets it green.
                 if (e.Description.Contains("Not"))
                 {
-                    Temp = StatusIndicator.Colors.Red;
+                    Color = StatusIndicator.Colors.Red;
                 }
                 else
                 {
-                    Temp = StatusIndicator.Colors.Green;
+                    Color = StatusIndicator.Colors.Green;
                 }
 
-                _statusIndicatorUpdate(new StatusIndicatorUpdateArgs(e.Description, Temp));
+                _statusIndicatorUpdate(new StatusIndicatorUpdateArgs(e.Description, Color));
 
             }
 
