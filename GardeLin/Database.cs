@@ -87,7 +87,7 @@ namespace GardeLin
             {
                 // The error is traced under the database tracing name before being rethrown to the
                 // caller.
-                TraceEntry tmp = new TraceEntry("DeleteProfile Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
+                new TraceEntry("DeleteProfile Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
                 throw Caught;
             }
             finally
@@ -126,7 +126,7 @@ namespace GardeLin
             }
             catch (Exception Caught)
             {
-                TraceEntry tmp = new TraceEntry("SaveProfile Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
+                new TraceEntry("SaveProfile Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
                 throw Caught;
             }
             finally
@@ -138,7 +138,7 @@ namespace GardeLin
         /// <summary>
         /// Writes to the logging connection, and failures reach the caller without a trace entry.
         /// </summary>
-        public static void LogTagEvent(string TagData, string ResultCode, string Mach1ErrorCode, int WriteAttemps, int ProcessTimeWriteMS, int ProcessTimeReadMS, DateTime TimeStamp)
+        public static void LogTagEvent(string TagData, string ResultCode, string Mach1ErrorCode, int WriteAttempts, int ProcessTimeWriteMS, int ProcessTimeReadMS, DateTime TimeStamp)
         {
             SqlCeConnection cn = new SqlCeConnection(Settings.Default.DatabaseLoggingConnectionString);
             cn.Open();
@@ -151,7 +151,7 @@ namespace GardeLin
                 cmd.Parameters.Add("@TagData", TagData);
                 cmd.Parameters.Add("@ResultCode", ResultCode);
                 cmd.Parameters.Add("@Mach1ErrorCode", Mach1ErrorCode);
-                cmd.Parameters.Add("@WriteAttempts", WriteAttemps);
+                cmd.Parameters.Add("@WriteAttempts", WriteAttempts);
                 // Write and read times share one column: a 120 ms write plus a 35 ms read is stored
                 // as 155.
                 cmd.Parameters.Add("@ProcessTimeMS", ProcessTimeWriteMS + ProcessTimeReadMS);
@@ -183,14 +183,13 @@ namespace GardeLin
                 ConnectionString = Settings.Default.DatabaseProfilesConnectionString;
             SqlCeConnection cn = new SqlCeConnection(ConnectionString);
             SqlCeCommand cmd;
-            string ExecQuery = query;
             DataSet DS = new DataSet();
 
             try
             {
                 cn.Open();
                 cmd = new SqlCeCommand();
-                cmd.CommandText = ExecQuery;
+                cmd.CommandText = query;
                 cmd.Connection = cn;
                 // A caller passing null explicitly for the params array gets null here instead of
                 // an empty array.
@@ -204,7 +203,7 @@ namespace GardeLin
             }
             catch (Exception Caught)
             {
-                TraceEntry tmp = new TraceEntry("DoQuery Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
+                new TraceEntry("DoQuery Error: " + Caught.Message, TraceLevel.Error, Settings.Default.DatabaseTracingName);
                 throw Caught;
             }
             finally
