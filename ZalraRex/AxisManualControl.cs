@@ -241,7 +241,7 @@ namespace ZalraRex
                 // negative jog) with MaxVelocity 50 gives 50; a speed above MaxVelocity gives 100.
                 if (trackBarVelocity.Value == 0)
                 {
-                    trackBarVelocity.Value = Math.Min(trackBarVelocity.Maximum, (int)(((double)100.0 * Math.Abs(parameters.Velocity)) / _axis.MaxVelocity));
+                    trackBarVelocity.Value = Math.Min(trackBarVelocity.Maximum, (int)((100.0 * Math.Abs(parameters.Velocity)) / _axis.MaxVelocity));
                 }
             }
             catch (Exception ex)

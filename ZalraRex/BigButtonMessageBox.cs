@@ -46,7 +46,7 @@ namespace ZalraRex
             // 
             // pictureBoxIcon
             // 
-            pictureBoxIcon.Image = (System.Drawing.Image)(Properties.Resources.forbidden);
+            pictureBoxIcon.Image = Properties.Resources.forbidden;
             pictureBoxIcon.Location = new System.Drawing.Point(1, 40);
             pictureBoxIcon.Name = "pictureBoxIcon";
             pictureBoxIcon.Size = new System.Drawing.Size(48, 48);

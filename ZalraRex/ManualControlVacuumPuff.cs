@@ -55,11 +55,11 @@ namespace ZalraRex
                 {
                     if (radioButtonTimedVac.Checked == true)
                     {
-                        ((IVacuum)_vacAndPuff).StartVacuum((int)this.numericUpDownVacuumTime.Value);
+                        _vacAndPuff.StartVacuum((int)this.numericUpDownVacuumTime.Value);
                     }
                     else
                     {
-                        ((IVacuum)_vacAndPuff).StartVacuum();
+                        _vacAndPuff.StartVacuum();
                     }
                 }
 
