@@ -63,8 +63,7 @@ namespace ZalraRex
 
 			System.Reflection.Assembly o = System.Reflection.Assembly.GetExecutingAssembly();
 			string dir = System.IO.Path.GetDirectoryName(o.Location);
-			string path = dir;
-			string FileName= path + @"\" + DefaultDebugFileName;
+			string FileName= dir + @"\" + DefaultDebugFileName;
 
 			try
 			{
@@ -392,9 +391,8 @@ namespace ZalraRex
 						return;
 					}
 
-					DebugItem[] DebugItems = (DebugItem[])value;
 					listDebug.Clear();
-					foreach (DebugItem debugItem in DebugItems)
+					foreach (DebugItem debugItem in value)
 					{
 						listDebug.Add(debugItem);
 					}
