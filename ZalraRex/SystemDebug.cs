@@ -61,8 +61,8 @@ namespace ZalraRex
 				return;
 			}
 
-			System.Reflection.Assembly o = System.Reflection.Assembly.GetExecutingAssembly();
-			string dir = System.IO.Path.GetDirectoryName(o.Location);
+			System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
+			string dir = System.IO.Path.GetDirectoryName(assembly.Location);
 			string FileName= dir + @"\" + DefaultDebugFileName;
 
 			try
@@ -101,10 +101,10 @@ namespace ZalraRex
 
 		private void DeserializeFile(string FileName)
 		{
-			XmlSerializer lmd = new XmlSerializer(typeof(SystemDebugList));
-			using (TextReader wr = new System.IO.StreamReader(FileName))
+			XmlSerializer serializer = new XmlSerializer(typeof(SystemDebugList));
+			using (TextReader reader = new System.IO.StreamReader(FileName))
 			{
-				_newList = (SystemDebugList)lmd.Deserialize(wr);
+				_newList = (SystemDebugList)serializer.Deserialize(reader);
 			}
 		}
 
@@ -208,9 +208,9 @@ namespace ZalraRex
 
 				if (saveFileDialog1.ShowDialog(this) == DialogResult.OK)
 				{
-					XmlSerializer lmd = new XmlSerializer(typeof(SystemDebugList));
+					XmlSerializer serializer = new XmlSerializer(typeof(SystemDebugList));
 					TextWriter wr = new System.IO.StreamWriter(saveFileDialog1.FileName);
-					lmd.Serialize(wr, newList);
+					serializer.Serialize(wr, newList);
 					wr.Close();
 				}
 			}
