@@ -75,7 +75,7 @@ namespace ZalraRex {
         ///<summary>Get the <see cref="ProgressBar">ProgressBar</see></summary>
         public ProgressBar PrgressBar { get { return prgsBar; } }
 
-        ///<summary>Get/Set the _prgsTickMS </summary>
+        ///<summary>Get/Set the progress timer interval in milliseconds</summary>
         public int ProgressTickMS { get { return tmrProgress.Interval; } set { tmrProgress.Interval = value; } }
 
         ///<summary>Allow the parent form to programatically close and set the DialogResult for this form to OK.</summary>
