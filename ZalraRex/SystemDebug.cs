@@ -61,10 +61,9 @@ namespace ZalraRex
 				return;
 			}
 
-			System.Reflection.Assembly o = System.Reflection.Assembly.GetExecutingAssembly();
-			string dir = System.IO.Path.GetDirectoryName(o.Location);
-			string path = dir;
-			string FileName= path + @"\" + DefaultDebugFileName;
+			System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
+			string dir = System.IO.Path.GetDirectoryName(assembly.Location);
+			string FileName= dir + @"\" + DefaultDebugFileName;
 
 			try
 			{
@@ -102,10 +101,10 @@ namespace ZalraRex
 
 		private void DeserializeFile(string FileName)
 		{
-			XmlSerializer lmd = new XmlSerializer(typeof(SystemDebugList));
-			using (TextReader wr = new System.IO.StreamReader(FileName))
+			XmlSerializer serializer = new XmlSerializer(typeof(SystemDebugList));
+			using (TextReader reader = new System.IO.StreamReader(FileName))
 			{
-				_newList = (SystemDebugList)lmd.Deserialize(wr);
+				_newList = (SystemDebugList)serializer.Deserialize(reader);
 			}
 		}
 
@@ -209,9 +208,9 @@ namespace ZalraRex
 
 				if (saveFileDialog1.ShowDialog(this) == DialogResult.OK)
 				{
-					XmlSerializer lmd = new XmlSerializer(typeof(SystemDebugList));
+					XmlSerializer serializer = new XmlSerializer(typeof(SystemDebugList));
 					TextWriter wr = new System.IO.StreamWriter(saveFileDialog1.FileName);
-					lmd.Serialize(wr, newList);
+					serializer.Serialize(wr, newList);
 					wr.Close();
 				}
 			}
@@ -392,9 +391,8 @@ namespace ZalraRex
 						return;
 					}
 
-					DebugItem[] DebugItems = (DebugItem[])value;
 					listDebug.Clear();
-					foreach (DebugItem debugItem in DebugItems)
+					foreach (DebugItem debugItem in value)
 					{
 						listDebug.Add(debugItem);
 					}
