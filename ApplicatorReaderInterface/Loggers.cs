@@ -15,19 +15,19 @@ namespace ApplicatorReaderInterface
 
         public static void TraceEntry(string Message, System.Diagnostics.TraceLevel TraceLev, string Sender)
         {
-            ZalraRex.TraceEntry entry = new ZalraRex.TraceEntry(Message, TraceLev, Sender);
+            new ZalraRex.TraceEntry(Message, TraceLev, Sender);
         }
 
         public static void Log(string Fmt, params Object[] Params)
         {
             // string.Format throws FormatException when Fmt refers to more arguments than Params
             // holds.
-            ZalraRex.TraceEntry entry = new ZalraRex.TraceEntry(string.Format(Fmt, Params), TraceLevel.Verbose, "Impinj Reader");
+            new ZalraRex.TraceEntry(string.Format(Fmt, Params), TraceLevel.Verbose, "Impinj Reader");
         }
 
         public static void Log(string Message)
         {
-            ZalraRex.TraceEntry entry = new ZalraRex.TraceEntry(Message, TraceLevel.Verbose, "Impinj Reader");
+            new ZalraRex.TraceEntry(Message, TraceLevel.Verbose, "Impinj Reader");
         }
     }
 
@@ -52,12 +52,12 @@ namespace ApplicatorReaderInterface
         /// </summary>
         public static void LogMsg(LogLevel Lev, string Message)
         {
-            ZalraRex.TraceEntry entry = new ZalraRex.TraceEntry(Message, TraceLevel.Error, "Impinj Reader");
+            new ZalraRex.TraceEntry(Message, TraceLevel.Error, "Impinj Reader");
         }
 
         public static void LogMsg(LogLevel Lev, string Fmt, params Object[] Params)
         {
-            ZalraRex.TraceEntry entry = new ZalraRex.TraceEntry(string.Format(Fmt, Params), TraceLevel.Error, "Impinj Reader");
+            new ZalraRex.TraceEntry(string.Format(Fmt, Params), TraceLevel.Error, "Impinj Reader");
         }
     }
 }
