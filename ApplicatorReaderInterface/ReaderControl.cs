@@ -130,7 +130,7 @@ namespace ApplicatorReaderInterface {
         }
         
         public bool SetInventoryReport(bool ReportTagWhenAdded) {
-            return this.mSpeedway.SetInventoryReport(((byte)(1)), ((byte)(1)), Microsoft.VisualBasic.CompilerServices.Conversions.ToByte(Microsoft.VisualBasic.Interaction.IIf(ReportTagWhenAdded, 1, 0)), ((byte)(255)), ((byte)(0)), ((byte)(0)), ((byte)(255)));
+            return this.mSpeedway.SetInventoryReport(1, 1, (byte)(ReportTagWhenAdded ? 1 : 0), 255, 0, 0, 255);
         }
         
         public bool Inventory() {
@@ -138,7 +138,7 @@ namespace ApplicatorReaderInterface {
         }
         
         public bool InventoryWithHaltOnEPCPC(ushort Value, byte Compare) {
-            return this.mSpeedway.InventoryWithHaltFilterA(((byte)(1)), 1, ((ushort)(65535)), Value, Compare);
+            return this.mSpeedway.InventoryWithHaltFilterA(1, 1, 65535, Value, Compare);
         }
         
         public InventoryNtf GetNextInventoryNtf() {
@@ -230,7 +230,7 @@ namespace ApplicatorReaderInterface {
                             // ErrorRowAddress 4, three words were written, so Data[3..6] moves to
                             // the front, Data shrinks to 4 words and RowAddr becomes 4. The
                             // shortened Data is kept for later attempts in this call.
-                            Array.ConstrainedCopy(Data, (int)(twNtf.ErrorRowAddress - RowAddr), Data, 0, ErrorUnwrittenLength);
+                            Array.ConstrainedCopy(Data, twNtf.ErrorRowAddress - RowAddr, Data, 0, ErrorUnwrittenLength);
                             Array.Resize(ref Data, ErrorUnwrittenLength);
                             RowAddr = twNtf.ErrorRowAddress;
                             break;
