@@ -45,21 +45,21 @@ namespace ApplicatorReaderInterface {
             this.mSpeedway.Connect(this.mSpeedwayIPAddress);
 
             if ((this.mSpeedway.IsConnected)) {
-                ModemStates mSpeedwayStatus = default(ModemStates);
+                ModemStates speedwayState = default(ModemStates);
 
-                ok = this.mSpeedway.GetState(ref mSpeedwayStatus);
+                ok = this.mSpeedway.GetState(ref speedwayState);
 
-                if ((ok == true && mSpeedwayStatus == ModemStates.Disabled)) {
+                if ((ok == true && speedwayState == ModemStates.Disabled)) {
                     ok = this.mSpeedway.BootModemAndWait();
                 }
 
                 // State is read again because booting changes it, and the region check below needs
                 // the current state.
                 if ((ok == true)) {
-                    ok = this.mSpeedway.GetState(ref mSpeedwayStatus);
+                    ok = this.mSpeedway.GetState(ref speedwayState);
                 }
 
-                if ((ok == true && mSpeedwayStatus == ModemStates.ReadyNoRegion)) {
+                if ((ok == true && speedwayState == ModemStates.ReadyNoRegion)) {
                     ok = this.mSpeedway.SetRegulatoryRegionAndWait(RegulatoryRegion.NAmer);
                 }
 
@@ -157,14 +157,14 @@ namespace ApplicatorReaderInterface {
         /// InvNtf is used only to log the tag's previous contents when the write fails.
         /// </summary>
         public bool WriteToHaltedTag(InventoryNtf InvNtf, ushort Gen2PCWriteValue, ushort[] EPCValue, int MaxWriteAttempts = 3) {
-            bool wx;
+            bool ok;
 
-            wx = this.WritePCAndEPC(Gen2PCWriteValue, EPCValue, MaxWriteAttempts);
-            if ((wx != true)) {
+            ok = this.WritePCAndEPC(Gen2PCWriteValue, EPCValue, MaxWriteAttempts);
+            if ((ok != true)) {
                 AppLogger.LogMsg(AppLogger.LogLevel.Error, "WriteToHaltedTag: Failed to Write Tag Data: {0:X4} / {1} => {2:X4} / {3}", InvNtf.Gen2PC, ArrayEx.AsString(InvNtf.EPC, "X4", ""), Gen2PCWriteValue, ArrayEx.AsString(EPCValue, "X4", ""));
             }
 
-            return wx;
+            return ok;
         }
         
         /// <summary>
