@@ -121,7 +121,7 @@ namespace ApplicatorReaderInterface
             byte Gen2PCHaltCompare = 1;
             if (mFilterOnGen2PCAsEPC)
             {
-                Gen2PCHaltValue = Functions.EncodeProtocolControl(Functions.NumBitsToNumWords(96));
+                Gen2PCHaltValue = Functions.EncodeProtocolControl(Functions.NumBitsToNumWords(CALVENEX.TagData.NumBits));
                 Gen2PCHaltCompare = 0;
             }
 
@@ -478,7 +478,7 @@ namespace ApplicatorReaderInterface
 
         public void StartScan(int ScanTimeMS)
         {
-            bool Success = VerifyTag(mNextTag);
+            VerifyTag(mNextTag);
             // No decoded tag is reported as ReaderEventArgs(true); otherwise listeners get the
             // decoded text.
             if (mReadTagData == null)
