@@ -206,7 +206,7 @@ namespace ApplicatorReaderInterface
                             // also includes ModemStopAndWait.
                             ProcessTime_ms = StopWatch.ElapsedMilliseconds;
                             Message = string.Format("{0}, {1:X4} / {2}, {3}, {4} ms",
-                                Interaction.IIf(WriteCmdResult, "Success", "Failure"),
+                                WriteCmdResult ? "Success" : "Failure",
                                 Ntf.Gen2PC,
                                 ArrayEx.AsString(Ntf.EPC, "X4"),
                                 TagData.ToString(),
