@@ -21,7 +21,7 @@ namespace ApplicatorReaderInterface
         protected CALVENEX.TagData mReadTagData = null;
 
         protected string mStatusMsg;
-        protected bool mCompare;
+        protected bool mTagsCompared;
 
         protected int mProcessTime_Write_ms;
         protected int mProcessTime_Read_ms;
@@ -64,7 +64,7 @@ namespace ApplicatorReaderInterface
 
         public bool TagsCompared
         {
-            get { return mCompare; }
+            get { return mTagsCompared; }
         }
 
         public int ProcessTime_Write_ms
@@ -83,7 +83,7 @@ namespace ApplicatorReaderInterface
         /// </summary>
         public bool WriteNextTag()
         {
-            mCompare = false;
+            mTagsCompared = false;
             string Message = string.Empty;
             bool Success = InitializeTag(NextTag, ref Message);
             mStatusMsg = Message;
@@ -133,9 +133,9 @@ namespace ApplicatorReaderInterface
             if (Success)
             {
                 // Verification runs only after a successful write, so a failed write leaves
-                // mCompare false.
+                // mTagsCompared false.
                 Success = VerifyTag(TagData);
-                mCompare = Success;
+                mTagsCompared = Success;
 
                 if (Success)
                     Message += ", Verified";
@@ -502,7 +502,7 @@ namespace ApplicatorReaderInterface
 
         public void StartWrite(UInt16[] Data)
         {
-            mCompare = false;
+            mTagsCompared = false;
             string Message = string.Empty;
             bool Success = InitializeTag(NextTag, ref Message);
             if (Success)
