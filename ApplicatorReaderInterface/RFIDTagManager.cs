@@ -434,7 +434,7 @@ namespace ApplicatorReaderInterface
             return Compare;
         }
 
-        private ReaderEventHandler ReaderEventEvent;
+        private ReaderEventHandler mReaderEvent;
 
         public event ReaderEventHandler ReaderEvent
         {
@@ -444,19 +444,19 @@ namespace ApplicatorReaderInterface
             {
                 lock (this)
                 {
-                    ReaderEventEvent = (ReaderEventHandler) System.Delegate.Combine(ReaderEventEvent, value);
+                    mReaderEvent = (ReaderEventHandler) System.Delegate.Combine(mReaderEvent, value);
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    ReaderEventEvent = (ReaderEventHandler) System.Delegate.Remove(ReaderEventEvent, value);
+                    mReaderEvent = (ReaderEventHandler) System.Delegate.Remove(mReaderEvent, value);
                 }
             }
         }
 
-        private WriterEventHandler WriteEventEvent;
+        private WriterEventHandler mWriteEvent;
 
         public event WriterEventHandler WriteEvent
         {
@@ -464,14 +464,14 @@ namespace ApplicatorReaderInterface
             {
                 lock (this)
                 {
-                    WriteEventEvent = (WriterEventHandler) System.Delegate.Combine(WriteEventEvent, value);
+                    mWriteEvent = (WriterEventHandler) System.Delegate.Combine(mWriteEvent, value);
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    WriteEventEvent = (WriterEventHandler) System.Delegate.Remove(WriteEventEvent, value);
+                    mWriteEvent = (WriterEventHandler) System.Delegate.Remove(mWriteEvent, value);
                 }
             }
         }
@@ -483,11 +483,11 @@ namespace ApplicatorReaderInterface
             // decoded text.
             if (mReadTagData == null)
             {
-                ReaderEventEvent?.Invoke(new ReaderEventArgs(true));
+                mReaderEvent?.Invoke(new ReaderEventArgs(true));
             }
             else
             {
-                ReaderEventEvent?.Invoke(new ReaderEventArgs(mReadTagData.ToString()));
+                mReaderEvent?.Invoke(new ReaderEventArgs(mReadTagData.ToString()));
             }
         }
 
@@ -509,11 +509,11 @@ namespace ApplicatorReaderInterface
             {
                 // Success raises WriteEvent with no text; failure passes the status message from
                 // InitializeTag.
-                WriteEventEvent?.Invoke(new WriteEventArgs());
+                mWriteEvent?.Invoke(new WriteEventArgs());
             }
             else
             {
-                WriteEventEvent?.Invoke(new WriteEventArgs(Message));
+                mWriteEvent?.Invoke(new WriteEventArgs(Message));
             }
         }
 
