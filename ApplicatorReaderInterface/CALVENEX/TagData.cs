@@ -314,7 +314,7 @@ namespace ApplicatorReaderInterface.CALVENEX {
 
             // If the data doesn't end on a word boundary right now, add a byte of 0x00 to get it there...
             if ((teBytes.Length % 2 != 0)) {
-                teBytes = ((byte[])(Microsoft.VisualBasic.CompilerServices.Utils.CopyArray(teBytes, new byte[teBytes.Length + 1])));
+                Array.Resize(ref teBytes, teBytes.Length + 1);
             }
 
             // Convert From IEC BitNumbering order we read the bytes in to native .NET Bit Order, and pack into ushorts...
@@ -354,7 +354,7 @@ namespace ApplicatorReaderInterface.CALVENEX {
             byte afi;
             // This is a copy because it is reversed in place below, and reversing EPCData would
             // alter the caller's array.
-            ushort[] EPC = new ushort[EPCData.Length-1+1];
+            ushort[] EPC = new ushort[EPCData.Length];
             Array.Copy(EPCData, EPC, EPCData.Length);
             byte[] teBytes;
             // EPC Bits Templage
@@ -370,7 +370,7 @@ namespace ApplicatorReaderInterface.CALVENEX {
 
             // Convert EPC information To IEC Order and create bit set...
             System.Array.Reverse(EPC);
-            teBytes = new byte[EPC.Length*checked(2)-1+1];
+            teBytes = new byte[EPC.Length*2];
             var elIndex = 0;
             var loopTo = EPC.Length-1;
             {
@@ -380,8 +380,8 @@ namespace ApplicatorReaderInterface.CALVENEX {
                     ebIndex = (etIndex + 1);
                     // Low byte first, then high byte, which is the inverse of the packing in
                     // GetEPCData.
-                    teBytes[etIndex] = (byte)((byte)(EPC[elIndex] & 255));
-                    teBytes[ebIndex] = (byte)((byte)(0xff & (EPC[elIndex] >> 8)));
+                    teBytes[etIndex] = (byte)(EPC[elIndex] & 255);
+                    teBytes[ebIndex] = (byte)(0xff & (EPC[elIndex] >> 8));
                 }
             }
             bs = new BitSet(teBytes);
