@@ -566,7 +566,7 @@ namespace GardeLin
 				if(_rfidReader.NextTag.Shift != Shift)
 				{
 					new TraceEntry("Reset Tag Serial Numbers and set shift to: " + Shift.ToString(), TraceLevel.Info, Name);
-					_rfidReader.NextTag.ResetSerailNumber();
+					_rfidReader.NextTag.ResetSerialNumber();
 					_rfidReader.NextTag.Shift = Shift;
 					_counterShiftGood.CurrentCount = 0;
 					_counterShiftBad.CurrentCount = 0;

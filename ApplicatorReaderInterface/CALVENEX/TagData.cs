@@ -260,7 +260,7 @@ namespace ApplicatorReaderInterface.CALVENEX {
         /// <summary>
         /// Returns to MinSerialNumber.
         /// </summary>
-        public void ResetSerailNumber() {
+        public void ResetSerialNumber() {
             mSerialNumber = 1;
         }
 
