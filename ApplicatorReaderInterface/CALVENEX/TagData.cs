@@ -261,7 +261,7 @@ namespace ApplicatorReaderInterface.CALVENEX {
         /// Returns to MinSerialNumber.
         /// </summary>
         public void ResetSerialNumber() {
-            mSerialNumber = 1;
+            mSerialNumber = MinSerialNumber;
         }
 
         public string AsHexString() {
