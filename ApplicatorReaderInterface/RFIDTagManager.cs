@@ -21,7 +21,7 @@ namespace ApplicatorReaderInterface
         protected CALVENEX.TagData mReadTagData = null;
 
         protected string mStatusMsg;
-        protected bool mCompare;
+        protected bool mTagsCompared;
 
         protected int mProcessTime_Write_ms;
         protected int mProcessTime_Read_ms;
@@ -64,7 +64,7 @@ namespace ApplicatorReaderInterface
 
         public bool TagsCompared
         {
-            get { return mCompare; }
+            get { return mTagsCompared; }
         }
 
         public int ProcessTime_Write_ms
@@ -83,7 +83,7 @@ namespace ApplicatorReaderInterface
         /// </summary>
         public bool WriteNextTag()
         {
-            mCompare = false;
+            mTagsCompared = false;
             string Message = string.Empty;
             bool Success = InitializeTag(NextTag, ref Message);
             mStatusMsg = Message;
@@ -121,7 +121,7 @@ namespace ApplicatorReaderInterface
             byte Gen2PCHaltCompare = 1;
             if (mFilterOnGen2PCAsEPC)
             {
-                Gen2PCHaltValue = Functions.EncodeProtocolControl(Functions.NumBitsToNumWords(96));
+                Gen2PCHaltValue = Functions.EncodeProtocolControl(Functions.NumBitsToNumWords(CALVENEX.TagData.NumBits));
                 Gen2PCHaltCompare = 0;
             }
 
@@ -133,9 +133,9 @@ namespace ApplicatorReaderInterface
             if (Success)
             {
                 // Verification runs only after a successful write, so a failed write leaves
-                // mCompare false.
+                // mTagsCompared false.
                 Success = VerifyTag(TagData);
-                mCompare = Success;
+                mTagsCompared = Success;
 
                 if (Success)
                     Message += ", Verified";
@@ -206,7 +206,7 @@ namespace ApplicatorReaderInterface
                             // also includes ModemStopAndWait.
                             ProcessTime_ms = StopWatch.ElapsedMilliseconds;
                             Message = string.Format("{0}, {1:X4} / {2}, {3}, {4} ms",
-                                Interaction.IIf(WriteCmdResult, "Success", "Failure"),
+                                WriteCmdResult ? "Success" : "Failure",
                                 Ntf.Gen2PC,
                                 ArrayEx.AsString(Ntf.EPC, "X4"),
                                 TagData.ToString(),
@@ -434,7 +434,7 @@ namespace ApplicatorReaderInterface
             return Compare;
         }
 
-        private ReaderEventHandler ReaderEventEvent;
+        private ReaderEventHandler mReaderEvent;
 
         public event ReaderEventHandler ReaderEvent
         {
@@ -444,19 +444,19 @@ namespace ApplicatorReaderInterface
             {
                 lock (this)
                 {
-                    ReaderEventEvent = (ReaderEventHandler) System.Delegate.Combine(ReaderEventEvent, value);
+                    mReaderEvent = (ReaderEventHandler) System.Delegate.Combine(mReaderEvent, value);
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    ReaderEventEvent = (ReaderEventHandler) System.Delegate.Remove(ReaderEventEvent, value);
+                    mReaderEvent = (ReaderEventHandler) System.Delegate.Remove(mReaderEvent, value);
                 }
             }
         }
 
-        private WriterEventHandler WriteEventEvent;
+        private WriterEventHandler mWriteEvent;
 
         public event WriterEventHandler WriteEvent
         {
@@ -464,30 +464,30 @@ namespace ApplicatorReaderInterface
             {
                 lock (this)
                 {
-                    WriteEventEvent = (WriterEventHandler) System.Delegate.Combine(WriteEventEvent, value);
+                    mWriteEvent = (WriterEventHandler) System.Delegate.Combine(mWriteEvent, value);
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    WriteEventEvent = (WriterEventHandler) System.Delegate.Remove(WriteEventEvent, value);
+                    mWriteEvent = (WriterEventHandler) System.Delegate.Remove(mWriteEvent, value);
                 }
             }
         }
 
         public void StartScan(int ScanTimeMS)
         {
-            bool Success = VerifyTag(mNextTag);
+            VerifyTag(mNextTag);
             // No decoded tag is reported as ReaderEventArgs(true); otherwise listeners get the
             // decoded text.
             if (mReadTagData == null)
             {
-                ReaderEventEvent?.Invoke(new ReaderEventArgs(true));
+                mReaderEvent?.Invoke(new ReaderEventArgs(true));
             }
             else
             {
-                ReaderEventEvent?.Invoke(new ReaderEventArgs(mReadTagData.ToString()));
+                mReaderEvent?.Invoke(new ReaderEventArgs(mReadTagData.ToString()));
             }
         }
 
@@ -502,18 +502,18 @@ namespace ApplicatorReaderInterface
 
         public void StartWrite(UInt16[] Data)
         {
-            mCompare = false;
+            mTagsCompared = false;
             string Message = string.Empty;
             bool Success = InitializeTag(NextTag, ref Message);
             if (Success)
             {
                 // Success raises WriteEvent with no text; failure passes the status message from
                 // InitializeTag.
-                WriteEventEvent?.Invoke(new WriteEventArgs());
+                mWriteEvent?.Invoke(new WriteEventArgs());
             }
             else
             {
-                WriteEventEvent?.Invoke(new WriteEventArgs(Message));
+                mWriteEvent?.Invoke(new WriteEventArgs(Message));
             }
         }
 

@@ -45,21 +45,21 @@ namespace ApplicatorReaderInterface {
             this.mSpeedway.Connect(this.mSpeedwayIPAddress);
 
             if ((this.mSpeedway.IsConnected)) {
-                ModemStates mSpeedwayStatus = default(ModemStates);
+                ModemStates speedwayState = default(ModemStates);
 
-                ok = this.mSpeedway.GetState(ref mSpeedwayStatus);
+                ok = this.mSpeedway.GetState(ref speedwayState);
 
-                if ((ok == true && mSpeedwayStatus == ModemStates.Disabled)) {
+                if ((ok == true && speedwayState == ModemStates.Disabled)) {
                     ok = this.mSpeedway.BootModemAndWait();
                 }
 
                 // State is read again because booting changes it, and the region check below needs
                 // the current state.
                 if ((ok == true)) {
-                    ok = this.mSpeedway.GetState(ref mSpeedwayStatus);
+                    ok = this.mSpeedway.GetState(ref speedwayState);
                 }
 
-                if ((ok == true && mSpeedwayStatus == ModemStates.ReadyNoRegion)) {
+                if ((ok == true && speedwayState == ModemStates.ReadyNoRegion)) {
                     ok = this.mSpeedway.SetRegulatoryRegionAndWait(RegulatoryRegion.NAmer);
                 }
 
@@ -130,7 +130,7 @@ namespace ApplicatorReaderInterface {
         }
         
         public bool SetInventoryReport(bool ReportTagWhenAdded) {
-            return this.mSpeedway.SetInventoryReport(((byte)(1)), ((byte)(1)), Microsoft.VisualBasic.CompilerServices.Conversions.ToByte(Microsoft.VisualBasic.Interaction.IIf(ReportTagWhenAdded, 1, 0)), ((byte)(255)), ((byte)(0)), ((byte)(0)), ((byte)(255)));
+            return this.mSpeedway.SetInventoryReport(1, 1, (byte)(ReportTagWhenAdded ? 1 : 0), 255, 0, 0, 255);
         }
         
         public bool Inventory() {
@@ -138,7 +138,7 @@ namespace ApplicatorReaderInterface {
         }
         
         public bool InventoryWithHaltOnEPCPC(ushort Value, byte Compare) {
-            return this.mSpeedway.InventoryWithHaltFilterA(((byte)(1)), 1, ((ushort)(65535)), Value, Compare);
+            return this.mSpeedway.InventoryWithHaltFilterA(1, 1, 65535, Value, Compare);
         }
         
         public InventoryNtf GetNextInventoryNtf() {
@@ -157,14 +157,14 @@ namespace ApplicatorReaderInterface {
         /// InvNtf is used only to log the tag's previous contents when the write fails.
         /// </summary>
         public bool WriteToHaltedTag(InventoryNtf InvNtf, ushort Gen2PCWriteValue, ushort[] EPCValue, int MaxWriteAttempts = 3) {
-            bool wx;
+            bool ok;
 
-            wx = this.WritePCAndEPC(Gen2PCWriteValue, EPCValue, MaxWriteAttempts);
-            if ((wx != true)) {
+            ok = this.WritePCAndEPC(Gen2PCWriteValue, EPCValue, MaxWriteAttempts);
+            if ((ok != true)) {
                 AppLogger.LogMsg(AppLogger.LogLevel.Error, "WriteToHaltedTag: Failed to Write Tag Data: {0:X4} / {1} => {2:X4} / {3}", InvNtf.Gen2PC, ArrayEx.AsString(InvNtf.EPC, "X4", ""), Gen2PCWriteValue, ArrayEx.AsString(EPCValue, "X4", ""));
             }
 
-            return wx;
+            return ok;
         }
         
         /// <summary>
@@ -230,7 +230,7 @@ namespace ApplicatorReaderInterface {
                             // ErrorRowAddress 4, three words were written, so Data[3..6] moves to
                             // the front, Data shrinks to 4 words and RowAddr becomes 4. The
                             // shortened Data is kept for later attempts in this call.
-                            Array.ConstrainedCopy(Data, (int)(twNtf.ErrorRowAddress - RowAddr), Data, 0, ErrorUnwrittenLength);
+                            Array.ConstrainedCopy(Data, twNtf.ErrorRowAddress - RowAddr, Data, 0, ErrorUnwrittenLength);
                             Array.Resize(ref Data, ErrorUnwrittenLength);
                             RowAddr = twNtf.ErrorRowAddress;
                             break;
