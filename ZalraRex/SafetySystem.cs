@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 
 namespace ZalraRex {
     ///<summary>Abstract base class representing a Safety System.</summary>
-    public abstract class ISafetySystem {
+    public abstract class SafetySystemBase {
         /// <summary>Raised when a Status Indicator needs to update its message</summary>
         [method: MethodImplAttribute(MethodImplOptions.Synchronized)]
         public event StatusIndicatorUpdate StatusIndicatorUpdateEvent;
@@ -69,10 +69,10 @@ namespace ZalraRex {
             // object on each call.
             get { return new StatusIndicatorUpdateArgs("Not Enabled", _name, StatusIndicator.Colors.Red); }
         }
-    }//end of class ISafetySystem
+    }//end of class SafetySystemBase
 
     ///<summary>Represents one system that contains a collection of safety inputs that can be enabled or disabled collectively.</summary>
-    public class SafetySystem : ISafetySystem, IStatusUpdater {
+    public class SafetySystem : SafetySystemBase, IStatusUpdater {
         //class fields
         private ItemList<InputPoint> _safetyInputs;
         private InputPoint _systemEnabled;
@@ -378,7 +378,7 @@ namespace ZalraRex {
     ///<summary>Class representing a manager for <see cref="SafetySystem"/> objects.</summary>
     /// he manager manages two outptus. One for the manual master control, and the other for the safety controller itself.
     ///It is ready when both the safety system and the manual master control are both enabled.
-    public class SafetySystemManager : ISafetySystem, IActionStatusUpdater, IStatusUpdater {
+    public class SafetySystemManager : SafetySystemBase, IActionStatusUpdater, IStatusUpdater {
         /// <summary>Re-initialize a <see cref="SafetySystemManager"/> Object.</summary>
         /// <param name="SafetyInputs">An <see cref="ItemList">ItemList</see> of Estops that enable or disable all <see cref="SafetySystem"/>s.</param>
         /// <param name="SafetySystems">An <see cref="ItemList">ItemList</see> of <see cref="SafetySystem"/> objects.</param>
@@ -405,13 +405,13 @@ namespace ZalraRex {
 
         
         void ss_SafetySystemEvent(SafetySystemEventArgs e) {
-            int enabledCount = 0;
+            int notEnabledCount = 0;
             foreach (SafetySystem safetySystem in _safetySystems) {
-                if (!safetySystem.IsEnabled()) enabledCount++;
+                if (!safetySystem.IsEnabled()) notEnabledCount++;
             }
-            // enabledCount counts systems that are not enabled, so equality means none is enabled.
+            // Equality means none is enabled.
             // An empty list also takes this branch, since 0 equals 0.
-            if (enabledCount == _safetySystems.Count) {
+            if (notEnabledCount == _safetySystems.Count) {
                 SendViolationEvent();
                 return;
             }
