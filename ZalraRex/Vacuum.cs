@@ -146,7 +146,7 @@ namespace ZalraRex
 
         private void _vacuumTmr_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            TraceEntry oDebug1 = new TraceEntry("Vacuum Time Done", System.Diagnostics.TraceLevel.Info, _name);
+            new TraceEntry("Vacuum Time Done", System.Diagnostics.TraceLevel.Info, _name);
 
             // The vacuum is stopped before VacuumCompleteEvent is raised, so listeners see the
             // output already off. In VacuumAndPuff the puff is also started before the event.
@@ -198,7 +198,7 @@ namespace ZalraRex
             _vacuumInput.NowOn -= new UpdateIOPointState(_vacuumInput_NowOn);
             if (_vacuumInput.Off)
             {
-                TraceEntry oTraceEntry = new TraceEntry("Vacuum not attained", System.Diagnostics.TraceLevel.Info, _name);
+                new TraceEntry("Vacuum not attained", System.Diagnostics.TraceLevel.Info, _name);
                 if (VacuumReachedEvent != null)
                 {
                     // A failure raises both events with ErrorEventArgs, so a listener on either
@@ -216,7 +216,7 @@ namespace ZalraRex
             }
             else
             {
-                TraceEntry oTraceEntry = new TraceEntry("Vacuum attained", System.Diagnostics.TraceLevel.Info, _name);
+                new TraceEntry("Vacuum attained", System.Diagnostics.TraceLevel.Info, _name);
                 if (VacuumReachedEvent != null)
                 {
                     VacuumReachedEvent(new EventParams(_name, "Vacuum Attained"));
@@ -240,7 +240,7 @@ namespace ZalraRex
         /// </summary>
         public void StartVacuum(int VacuumTimeMS)
         {
-            TraceEntry oTraceEntry = new TraceEntry("Starting Vacuum for: " + (VacuumTimeMS > 0 ? VacuumTimeMS.ToString() : "Infinity") + " MS", System.Diagnostics.TraceLevel.Info, _name);
+            new TraceEntry("Starting Vacuum for: " + (VacuumTimeMS > 0 ? VacuumTimeMS.ToString() : "Infinity") + " MS", System.Diagnostics.TraceLevel.Info, _name);
 
             _vacuumTimeMS = VacuumTimeMS;
             // System.Timers.Timer rejects an Interval of zero or less, so the interval is set only
@@ -275,7 +275,7 @@ namespace ZalraRex
         /// <returns>True if vacuum is attained, false if it is not.</returns>
         public bool CheckVacuum()
         {
-            TraceEntry oTraceEntry = new TraceEntry("Checking Vacuum: " + _vacuumInput.State.ToString(), System.Diagnostics.TraceLevel.Info, _name);
+            new TraceEntry("Checking Vacuum: " + _vacuumInput.State.ToString(), System.Diagnostics.TraceLevel.Info, _name);
             // This only reads the input; no timer, handler or output is changed.
             return _vacuumInput.On;
         }
@@ -286,7 +286,7 @@ namespace ZalraRex
         /// </summary>
         public virtual void StopVacuum()
         {
-            TraceEntry oTraceEntry = new TraceEntry("Vacuum Stopping", System.Diagnostics.TraceLevel.Info, _name);
+            new TraceEntry("Vacuum Stopping", System.Diagnostics.TraceLevel.Info, _name);
 
             _vacuumOutput.TurnOff();
 
@@ -403,7 +403,7 @@ namespace ZalraRex
         /// <param name="PuffTimeMS">Time in MS that the puffer is on</param>
         public void StartVacuumThenPuff(int VacuumTimeMS, int PuffTimeMS)
         {
-            TraceEntry oTraceEntry = new TraceEntry("Starting Vacuum for: " + (VacuumTimeMS > 0 ? VacuumTimeMS.ToString() : "Infinity") + " MS and Puffer for: " + (PuffTimeMS) + " MS after vacuum completes", System.Diagnostics.TraceLevel.Info, _name);
+            new TraceEntry("Starting Vacuum for: " + (VacuumTimeMS > 0 ? VacuumTimeMS.ToString() : "Infinity") + " MS and Puffer for: " + (PuffTimeMS) + " MS after vacuum completes", System.Diagnostics.TraceLevel.Info, _name);
 
             // The puff time is stored before the vacuum starts, because StopVacuum can run from a
             // timer thread and reads it there.
@@ -425,7 +425,7 @@ namespace ZalraRex
 
             base.StopVacuum();
 
-            TraceEntry oTraceEntry = new TraceEntry("Vacuum Stopped " + (WasOn ? "" : "NOT ") + "Starting Puffer", System.Diagnostics.TraceLevel.Info, _name);
+            new TraceEntry("Vacuum Stopped " + (WasOn ? "" : "NOT ") + "Starting Puffer", System.Diagnostics.TraceLevel.Info, _name);
 
             if (WasOn)
             {
