@@ -64,8 +64,7 @@ namespace ZalraRex
         {
             if (DataReceivedEvent != null)
             {
-                EventParams ep = new EventParams(_name,Data);
-                DataReceivedEvent(ep);
+                DataReceivedEvent(new EventParams(_name,Data));
             }
         }
 

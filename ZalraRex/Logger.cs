@@ -74,7 +74,7 @@ namespace ZalraRex
             {
                 // Any file error is reported to the trace and swallowed, so callers never see an
                 // exception from logging.
-                new TraceEntry("Error logging to file: " + ex.Message.ToString(),  TraceLevel.Error, typeof(Logger), "General");
+                new TraceEntry("Error logging to file: " + ex.Message,  TraceLevel.Error, typeof(Logger), "General");
             }
         }
 
@@ -89,7 +89,7 @@ namespace ZalraRex
             {
                 // If the assembly location can't be read, path stays empty and only the Logs
                 // suffix is returned.
-                path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location).ToLower().ToString();                
+                path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location).ToLower();                
             }
 
             catch (Exception ex)

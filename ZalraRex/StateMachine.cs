@@ -196,7 +196,7 @@ namespace ZalraRex
             // release the first wait or pause. The method runs on a thread-pool thread.
             _mre.Reset();
             _singleStepMRE.Reset();
-            ThreadPool.QueueUserWorkItem(new WaitCallback(method));
+            ThreadPool.QueueUserWorkItem(method);
         }
 
         protected void StartSMTask(WaitCallback method, object state)
@@ -204,7 +204,7 @@ namespace ZalraRex
             new TraceEntry("Resetting MRE with new state", TraceLevel.Verbose, _name);
             _mre.Reset();
             _singleStepMRE.Reset();
-            ThreadPool.QueueUserWorkItem(new WaitCallback(method), state);
+            ThreadPool.QueueUserWorkItem(method, state);
         }
 
         protected void ChildStateMachineComplete(IEventArgs e)
