@@ -64,7 +64,7 @@ namespace ZalraRex
 		/// </summary>
 		private void _socket_ReceiveAsyncCallback(IAsyncResult ar)
 		{
-            string receivedData;
+            string message;
 			try
 			{
 				if ( _socket.Connected )
@@ -97,10 +97,10 @@ namespace ZalraRex
                                 {
                                     // get substring of data
                                     new TraceEntry("End Of Transmission Found - Calling OnDataReceived", TraceLevel.Info, Name);
-                                    receivedData = _recievedBuffer.ToString(0, _recievedBuffer.ToString().IndexOf(EndOfTransmission));
+                                    message = _recievedBuffer.ToString(0, _recievedBuffer.ToString().IndexOf(EndOfTransmission));
                                     _recievedBuffer.Remove(0, _recievedBuffer.ToString().IndexOf(EndOfTransmission) + EndOfTransmission.Length);
 
-                                    OnDataReceived(receivedData);
+                                    OnDataReceived(message);
                                 }
                                 if ( _recievedBuffer.Length > 0 )
                                 {
