@@ -24,7 +24,7 @@ namespace ZalraRex
 
         #region constructor
         /// <summary>
-        /// Constructor for a DebouncedDigitalInput.  
+        /// Constructor for a DebouncedInputPoint.  
         /// This class basically does a majority rule voting after X samples in a row of hysterises to smooth out issues with jitter and measurement flakiness.
         /// </summary>
         /// <param name="input"></param>
@@ -80,7 +80,7 @@ namespace ZalraRex
         }
 
          /// <summary>
-        /// Constructor for a DebouncedDigitalInput.  
+        /// Constructor for a DebouncedInputPoint.  
         /// This class basically does a majority rule voting after X samples in a row of hysterises to smooth out issues with jitter and measurement flakiness.
         /// </summary>
         /// <param name="input"></param>
