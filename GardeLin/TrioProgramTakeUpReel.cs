@@ -14,7 +14,7 @@ namespace GardeLin
         {
         }
 
-        #region IProgram Members
+        #region ITrioProgram Members
 
         public override void Run()
         {

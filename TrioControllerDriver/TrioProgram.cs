@@ -87,7 +87,7 @@ namespace TrioControllerDriver
         }
         #endregion
 
-        #region IProgram Members
+        #region ITrioProgram Members
 
         /// <summary>
         /// Runs the Trio program
@@ -136,7 +136,7 @@ namespace TrioControllerDriver
             _programStartAddress = ProgramStartAddress;
         }
 
-        #region IProgram Members
+        #region ITrioProgram Members
 
         public override void Run()
         {
