@@ -133,9 +133,10 @@ namespace GardeLin
         private void _labelApplicatorSM_StateMachineCompleteEvent(IEventArgs e)
         {
             // The handler unsubscribes itself, so a click's subscription lasts for one completion
-            // only. Each click subscribes again.
+            // only. Each click subscribes again. The completion comes on the state machine's thread,
+            // so BeginInvoke shows the message on the UI thread.
             _labelApplicatorSM.StateMachineCompleteEvent -= _labelApplicatorSM_StateMachineCompleteEvent;
-            MessageBox.Show(e.Description);
+            this.BeginInvoke(new MethodInvoker(() => MessageBox.Show(e.Description)));
         }
 
     
