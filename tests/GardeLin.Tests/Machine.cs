@@ -152,6 +152,12 @@ namespace GardeLin.Tests
                 p.WaitForExit(2000);
             }
             Directory.Delete(_dir, true);
+            // Mono's timer scheduler keeps what the machine started for a while after this: the
+            // stand-in's delayed inputs (150 ms), and the axes' parameter timers, which tick once 500 ms
+            // after their start and whose stopped entries it drops only at their next tick, 1 s after
+            // the start. Were the test domain to unload then, its thread abort could hit the scheduler
+            // while it sorts them, and the unload would never end.
+            Thread.Sleep(1500);
         }
     }
 
