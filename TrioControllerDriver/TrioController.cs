@@ -215,7 +215,7 @@ namespace TrioControllerDriver
         {
             // Drains the output queue in FIFO order. The timer is stopped while draining so a slow
             // ActiveX or serial call cannot overlap the next 10 ms tick. It is restarted at the
-            // end, even after an exception.
+            // end, even after an exception, while the port is open.
             bool result = false;
             if (_outputQ.Count <= 0) return;
             _outputQtimer.Enabled = false;
@@ -379,7 +379,7 @@ namespace TrioControllerDriver
                 }
             }
 
-            _outputQtimer.Enabled = true;
+            lock (_AsyncPort) _outputQtimer.Enabled = _AsyncPort.IsOpen;
         }
         #endregion Output Queue Handling
 
@@ -738,9 +738,8 @@ namespace TrioControllerDriver
             // output queue is cleared, but lines already in the input queue are kept.
             _AsyncPort.DataReceived -= new SerialDataReceivedEventHandler(_AsyncPort_DataReceived);
             _AsyncPort.Close();
-            _outputQtimer.Enabled = false;
-            // Under the port lock, so a tick that is running cannot turn the timer on again.
-            lock (_AsyncPort) _inputQtimer.Enabled = false;
+            // Under the port lock, so a tick that is running cannot turn a timer on again.
+            lock (_AsyncPort) { _outputQtimer.Enabled = false; _inputQtimer.Enabled = false; }
             _ConnectedTimer.Enabled = false;
             _outputQ.Clear();
             _controller.Close();
